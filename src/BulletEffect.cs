@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class BulletEffect : MonoBehaviour
+{
+    public MaterialTypes type;
+
+}

@@ -1,0 +1,17 @@
+using UnityEngine;
+
+/// <summary>
+/// Placeholder component with no behaviour yet; the class name is spelled differently from the file
+/// name.
+/// </summary>
+public class InvnetoryNoADS : MonoBehaviour {
+
+    // Use this for initialization
+    void Start () {
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+}

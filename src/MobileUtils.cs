@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class MobileUtils
+{
+    public static bool IsMobile()
+    {
+        return Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer;
+    }
+}

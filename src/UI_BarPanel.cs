@@ -1,0 +1,17 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty behaviour; neither Unity callback does anything in this class.
+/// </summary>
+public class UI_BarPanel : MonoBehaviour 
+{
+    void Start()
+    {
+        
+    }
+
+    void Update()
+    {
+        
+    }
+}
