@@ -82,7 +82,7 @@ public static class Utilities
         int random = UnityEngine.Random.Range(0, totalProbability);
         foreach (KeyValuePair<T, int> pair in samples) {
             random -= pair.Value;
-            if (random <= 0) {
+            if (random < 0) {
                 return pair.Key;
             }
         }

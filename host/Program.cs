@@ -1,0 +1,166 @@
+// The start: plays Unity's part. It builds the start menu scene, runs the frame loop and reads
+// typed commands from standard input, one per line (see README.md).
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Reflection;
+using System.Text;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+namespace Host
+{
+    public static class Program
+    {
+        public static int Main(string[] args)
+        {
+            SceneBuilder.Install();
+            EngineLoop.LoadNow(args.Length > 0 ? args[0] : "Armory");
+            EngineLoop.Frame();
+            string line;
+            while (!EngineLoop.QuitRequested && (line = Console.In.ReadLine()) != null) {
+                line = line.Trim();
+                if (line.Length == 0) continue;
+                if (line == "quit") break;
+                try {
+                    Console.Out.Write(Run(line));
+                } catch (Exception e) {
+                    Console.Out.WriteLine("error: " + e.Message);
+                }
+            }
+            Quit();
+            return 0;
+        }
+
+        public static void Quit()
+        {
+            EngineLoop.SendToAll("OnApplicationQuit", null);
+            PlayerPrefs.Save();
+        }
+
+        /// <summary>Runs one typed command and returns what it prints.</summary>
+        public static string Run(string line)
+        {
+            string[] parts = line.Split(new[] { ' ' }, 2);
+            string rest = parts.Length > 1 ? parts[1].Trim() : "";
+            StringBuilder output = new StringBuilder();
+            switch (parts[0]) {
+                case "show":
+                    if (rest.Length == 0) {
+                        foreach (GameObject root in EngineLoop.Roots()) Show(root, 0, output);
+                    } else {
+                        Show(Find(rest), 0, output);
+                    }
+                    return output.ToString();
+                case "click":
+                    Click(Find(rest));
+                    break;
+                case "call":
+                    Call(rest.Split(' '));
+                    break;
+                case "type":
+                    string[] typed = rest.Split(new[] { ' ' }, 2);
+                    InputField field = Find(typed[0]).GetComponent<InputField>();
+                    field.text = typed.Length > 1 ? typed[1] : "";
+                    field.onEndEdit.Invoke(field.text);
+                    break;
+                case "key":
+                    Input.Press(rest, true);
+                    break;
+                case "wait":
+                    Wait(float.Parse(rest, CultureInfo.InvariantCulture));
+                    return "";
+                case "load":
+                    Application.LoadLevel(rest);
+                    break;
+                default:
+                    return "unknown command: " + parts[0] + "\n";
+            }
+            EngineLoop.Frame();
+            return "";
+        }
+
+        public static void Wait(float seconds)
+        {
+            int frames = Math.Max(1, (int)Math.Ceiling(seconds / Time.Step - 0.001));
+            for (int i = 0; i < frames && !EngineLoop.QuitRequested; i++) EngineLoop.Frame();
+        }
+
+        /// <summary>The first active object of that name, or of that path ("a/b").</summary>
+        public static GameObject Find(string name)
+        {
+            string[] path = name.Split('/');
+            foreach (GameObject go in EngineLoop.AllObjects()) {
+                if (!go.activeInHierarchy) continue;
+                Transform t = go.transform;
+                int i = path.Length - 1;
+                while (i >= 0 && t != null && t.name == path[i]) { t = t.parent; i--; }
+                if (i < 0) return go;
+            }
+            throw new ArgumentException("no active object named " + name);
+        }
+
+        private static void Show(GameObject go, int depth, StringBuilder output)
+        {
+            if (!go.activeInHierarchy) return;
+            output.Append(new string(' ', depth * 2)).Append(go.name);
+            foreach (Component c in go.GetComponents<Component>()) {
+                if (c is Text) output.Append(" \"").Append(((Text)c).text.Replace("\n", "\\n")).Append('"');
+                else if (c is InputField) output.Append(" [input \"").Append(((InputField)c).text).Append("\"]");
+                else if (c is Button) output.Append(((Button)c).interactable ? " [button]" : " [button, disabled]");
+                else if (c is Toggle) output.Append(((Toggle)c).isOn ? " [toggle on]" : " [toggle off]");
+                else if (c is Slider) output.Append(" [slider ").Append(((Slider)c).value.ToString(CultureInfo.InvariantCulture)).Append(']');
+            }
+            output.Append('\n');
+            foreach (Transform child in go.transform) Show(child.gameObject, depth + 1, output);
+        }
+
+        /// <summary>Presses the object as a finger would: down, up and click to the nearest handler.</summary>
+        public static void Click(GameObject go)
+        {
+            PointerEventData data = new PointerEventData { pointerPress = go, pointerEnter = go };
+            Send<IPointerDownHandler>(go, h => h.OnPointerDown(data));
+            Send<IPointerUpHandler>(go, h => h.OnPointerUp(data));
+            Send<IPointerClickHandler>(go, h => h.OnPointerClick(data));
+        }
+
+        private static void Send<T>(GameObject go, Action<T> action) where T : class
+        {
+            for (Transform t = go.transform; t != null; t = t.parent) {
+                T[] handlers = t.GetComponents<T>();
+                if (handlers.Length == 0) continue;
+                foreach (T h in handlers) {
+                    if ((h as Behaviour) == null || ((Behaviour)(object)h).isActiveAndEnabled) action(h);
+                }
+                return;
+            }
+        }
+
+        /// <summary>call name Component.Method args: runs a handler that a scene would wire to a UI event.</summary>
+        private static void Call(string[] words)
+        {
+            GameObject go = Find(words[0]);
+            string[] target = words[1].Split('.');
+            Component component = null;
+            foreach (Component c in go.GetComponents<Component>()) {
+                if (c.GetType().Name == target[0]) component = c;
+            }
+            if (component == null) throw new ArgumentException(words[0] + " has no " + target[0]);
+            int count = words.Length - 2;
+            foreach (MethodInfo m in component.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)) {
+                ParameterInfo[] ps = m.GetParameters();
+                if (m.Name != target[1] || ps.Length != count) continue;
+                object[] values = new object[count];
+                for (int i = 0; i < count; i++) {
+                    Type pt = ps[i].ParameterType;
+                    values[i] = pt.IsEnum ? Enum.Parse(pt, words[i + 2], true) : Convert.ChangeType(words[i + 2], pt, CultureInfo.InvariantCulture);
+                }
+                m.Invoke(component, values);
+                return;
+            }
+            throw new ArgumentException(target[0] + " has no method " + target[1] + " with " + count + " arguments");
+        }
+    }
+}

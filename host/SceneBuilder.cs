@@ -1,0 +1,94 @@
+// The host's scene builder: it plays the part of Unity's scene files, which this project doesn't
+// have. Each scene is a list of root objects with the game's components, named by type so that a
+// class not yet in the build is left out. Unset serialized references are filled the way a scene
+// file would fill them.
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+
+namespace Host
+{
+    public static class SceneBuilder
+    {
+        private static readonly Assembly game = typeof(ApplicationController).Assembly;
+
+        /// <summary>Root objects of each scene: object name, then the component types it holds.</summary>
+        private static readonly Dictionary<string, string[][]> scenes = new Dictionary<string, string[][]>
+        {
+            { "Armory", new[] {
+                new[] { "ApplicationController", "ApplicationController" },
+                new[] { "MainThreadExecutor", "MainThreadExecutor" },
+                new[] { "GameServicesProvider", "GameServicesProvider" },
+            } },
+        };
+
+        public static void Install() { EngineLoop.SceneBuilder = Build; }
+
+        public static void Build(string scene)
+        {
+            string[][] roots;
+            if (!scenes.TryGetValue(scene, out roots)) {
+                Debug.LogError("Scene '" + scene + "' couldn't be loaded: the host doesn't build it.");
+                return;
+            }
+            List<GameObject> built = new List<GameObject>();
+            foreach (string[] root in roots) {
+                GameObject go = new GameObject(root[0]);
+                go.SetActive(false);
+                for (int i = 1; i < root.Length; i++) {
+                    Type type = game.GetType(root[i]);
+                    if (type != null) go.AddComponent(type);
+                }
+                if (go.GetComponents<MonoBehaviour>().Length == 0) UnityEngine.Object.DestroyImmediate(go);
+                else built.Add(go);
+            }
+            foreach (GameObject go in built) {
+                foreach (MonoBehaviour mb in go.GetComponents<MonoBehaviour>()) Fill(mb, 0);
+            }
+            foreach (GameObject go in built) go.SetActive(true);
+        }
+
+        /// <summary>
+        /// A GameObject field gets a new child named after the field; a component field gets the
+        /// game class the scene already holds, or a new child with that component, recursively.
+        /// </summary>
+        public static void Fill(Component c, int depth)
+        {
+            if (depth > 4) return;
+            for (Type t = c.GetType(); t != null && t.Assembly == game; t = t.BaseType) {
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
+                    if (!f.IsPublic && !f.IsDefined(typeof(SerializeField), false)) continue;
+                    if (f.IsDefined(typeof(NonSerializedAttribute), false) || (f.GetValue(c) as UnityEngine.Object) != null) continue;
+                    Type ft = f.FieldType;
+                    if (ft == typeof(GameObject)) {
+                        f.SetValue(c, Child(c, f.Name).gameObject);
+                    } else if (typeof(Component).IsAssignableFrom(ft) && !ft.IsAbstract) {
+                        Component existing = ft.Assembly == game ? Existing(ft) : null;
+                        if (existing == null) {
+                            existing = Child(c, f.Name).gameObject.AddComponent(ft);
+                            Fill(existing, depth + 1);
+                        }
+                        f.SetValue(c, existing);
+                    }
+                }
+            }
+        }
+
+        private static Transform Child(Component parent, string name)
+        {
+            GameObject child = new GameObject(name);
+            child.transform.SetParent(parent.transform, false);
+            return child.transform;
+        }
+
+        private static Component Existing(Type type)
+        {
+            foreach (GameObject go in EngineLoop.AllObjects()) {
+                Component c = go.GetComponent(type);
+                if (c != null) return c;
+            }
+            return null;
+        }
+    }
+}
