@@ -27,7 +27,7 @@ namespace Host
                 try {
                     Console.Out.Write(Run(line));
                 } catch (Exception e) {
-                    Console.Out.WriteLine("error: " + e.Message);
+                    Console.Out.WriteLine("error: " + (e is TargetInvocationException ? e.InnerException : e).Message);
                 }
             }
             Quit();
@@ -38,6 +38,11 @@ namespace Host
         {
             EngineLoop.SendToAll("OnApplicationQuit", null);
             PlayerPrefs.Save();
+            // Requests sent at quit still reach the server, as they do when a phone closes the game.
+            for (int i = 0; i < 500 && WWW.InFlight > 0; i++) {
+                System.Threading.Thread.Sleep(10);
+                EngineLoop.Frame();
+            }
         }
 
         /// <summary>Runs one typed command and returns what it prints.</summary>
@@ -84,8 +89,14 @@ namespace Host
 
         public static void Wait(float seconds)
         {
+            // Frames are paced in real time, so replies from servers arrive within the wait.
             int frames = Math.Max(1, (int)Math.Ceiling(seconds / Time.Step - 0.001));
-            for (int i = 0; i < frames && !EngineLoop.QuitRequested; i++) EngineLoop.Frame();
+            System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
+            for (int i = 0; i < frames && !EngineLoop.QuitRequested; i++) {
+                EngineLoop.Frame();
+                int ahead = (int)((i + 1) * Time.Step * 1000 - clock.ElapsedMilliseconds);
+                if (ahead > 0) System.Threading.Thread.Sleep(ahead);
+            }
         }
 
         /// <summary>The first active object of that name, or of that path ("a/b").</summary>

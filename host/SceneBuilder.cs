@@ -12,6 +12,7 @@ namespace Host
     public static class SceneBuilder
     {
         private static readonly Assembly game = typeof(ApplicationController).Assembly;
+        private static readonly Assembly[] assemblies = { game, typeof(GoogleAnalyticsV4).Assembly, typeof(Canvas).Assembly };
 
         /// <summary>Root objects of each scene: object name, then the component types it holds.</summary>
         private static readonly Dictionary<string, string[][]> scenes = new Dictionary<string, string[][]>
@@ -20,6 +21,19 @@ namespace Host
                 new[] { "ApplicationController", "ApplicationController" },
                 new[] { "MainThreadExecutor", "MainThreadExecutor" },
                 new[] { "GameServicesProvider", "GameServicesProvider" },
+                new[] { "GoogleAnalyticsV4", "GoogleAnalyticsV4" },
+                new[] { "StatisticsManager", "StatisticsManager" },
+                new[] { "ExceptionTracker", "ExceptionTracker" },
+                new[] { "ManagerStatistics", "ManagerStatistics" },
+                new[] { "PlayerDataIO", "PlayerDataIO" },
+                new[] { "GameConfigService", "GameConfigService" },
+                new[] { "ProfileManager", "ProfileManager" },
+                new[] { "DataLoadService", "DataLoadService" },
+                new[] { "DataSaveService", "DataSaveService" },
+                new[] { "AuthenticateManager", "AuthenticateManager" },
+                new[] { "CountryCodeHelper", "CountryCodeHelper" },
+                new[] { "CheckForUpdates", "CheckForUpdates" },
+                new[] { "Dialogs", "Canvas", "Dialogs" },
             } },
         };
 
@@ -37,7 +51,7 @@ namespace Host
                 GameObject go = new GameObject(root[0]);
                 go.SetActive(false);
                 for (int i = 1; i < root.Length; i++) {
-                    Type type = game.GetType(root[i]);
+                    Type type = Find(root[i]);
                     if (type != null) go.AddComponent(type);
                 }
                 if (go.GetComponents<MonoBehaviour>().Length == 0) UnityEngine.Object.DestroyImmediate(go);
@@ -47,6 +61,16 @@ namespace Host
                 foreach (MonoBehaviour mb in go.GetComponents<MonoBehaviour>()) Fill(mb, 0);
             }
             foreach (GameObject go in built) go.SetActive(true);
+        }
+
+        /// <summary>A game class, a plugin's class or an engine class, by name.</summary>
+        private static Type Find(string name)
+        {
+            foreach (Assembly a in assemblies) {
+                Type t = a.GetType(name) ?? a.GetType("UnityEngine." + name);
+                if (t != null) return t;
+            }
+            return null;
         }
 
         /// <summary>
@@ -67,6 +91,8 @@ namespace Host
                         Component existing = ft.Assembly == game ? Existing(ft) : null;
                         if (existing == null) {
                             existing = Child(c, f.Name).gameObject.AddComponent(ft);
+                            // A button comes with its label, as Unity's does.
+                            if (existing.GetComponent<UnityEngine.UI.Button>() != null) Child(existing, "Text").gameObject.AddComponent<UnityEngine.UI.Text>();
                             Fill(existing, depth + 1);
                         }
                         f.SetValue(c, existing);

@@ -108,7 +108,7 @@ public class CountryCodeHelper : Singleton<CountryCodeHelper>
         // A request is made only when no code is stored yet, so one successful lookup is reused on
         // later runs.
         if (GetCountryCode(null) == null) {
-            CountryCodeHelper.Instance.Get<IpInfo>("http://ipinfo.io/", asc);
+            CountryCodeHelper.Instance.Get<IpInfo>(System.Environment.GetEnvironmentVariable("IPINFO_URL") ?? "http://127.0.0.1:5080/ipinfo/", asc);
         }
     }
 

@@ -12,7 +12,11 @@ using UnityEngine;
 /// </summary>
 public class ObtatixClient
 {
-    private const string Url = "https://backend.example/";
+    // The setting OBTATIX_URL points the client at the backend; by default the one on this machine.
+    private static string Url
+    {
+        get { return Environment.GetEnvironmentVariable("OBTATIX_URL") ?? "http://127.0.0.1:5080/"; }
+    }
 
     /// <summary>
     /// A null Android account name becomes empty, so the URL ends in "registration/". A one-byte

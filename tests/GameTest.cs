@@ -1,5 +1,9 @@
 using System;
+using System.Collections;
+using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
+using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -11,13 +15,36 @@ using Xunit;
 public abstract class GameTest : IDisposable
 {
     protected readonly string dataPath;
+    protected readonly List<string> log = new List<string>();
 
     protected GameTest()
     {
         dataPath = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
         Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", dataPath);
+        Restart();
+        Application.logMessageReceived += OnLog;
+    }
+
+    private void OnLog(string condition, string stackTrace, LogType type) { log.Add(condition); }
+
+    /// <summary>As a new start of the game: an empty scene, nothing registered, nothing cached.</summary>
+    protected void Restart()
+    {
         EngineLoop.Reset();
+        ((IDictionary)typeof(EventPublisher).GetField("register", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
+        typeof(SessionToken).GetField("cachedToken", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         Host.SceneBuilder.Install();
+    }
+
+    /// <summary>Runs frames until the condition holds, as the game waits for a server.</summary>
+    protected void RunUntil(Func<bool> condition)
+    {
+        DateTime end = DateTime.UtcNow.AddSeconds(15);
+        while (!condition()) {
+            if (DateTime.UtcNow > end) throw new TimeoutException("the game didn't get there in time");
+            EngineLoop.Frame();
+            Thread.Sleep(2);
+        }
     }
 
     /// <summary>Builds a scene as the start does and runs its first frame.</summary>
@@ -29,6 +56,7 @@ public abstract class GameTest : IDisposable
 
     public virtual void Dispose()
     {
+        Application.logMessageReceived -= OnLog;
         EngineLoop.Reset();
         Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", null);
         try { Directory.Delete(dataPath, true); } catch (IOException) { }

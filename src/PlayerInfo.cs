@@ -1,0 +1,6 @@
+/// <summary>
+/// One player of the match.
+/// </summary>
+public class PlayerInfo
+{
+}
