@@ -43,6 +43,7 @@ namespace Host
                 System.Threading.Thread.Sleep(10);
                 EngineLoop.Frame();
             }
+            EngineLoop.Frame();
         }
 
         /// <summary>Runs one typed command and returns what it prints.</summary>

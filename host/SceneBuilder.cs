@@ -33,7 +33,21 @@ namespace Host
                 new[] { "AuthenticateManager", "AuthenticateManager" },
                 new[] { "CountryCodeHelper", "CountryCodeHelper" },
                 new[] { "CheckForUpdates", "CheckForUpdates" },
+                new[] { "LinkAccountToGameServices", "LinkAccountToGameServices" },
+                new[] { "TestClearSessionToken", "TestClearSessionToken" },
+                new[] { "ObbDownloader", "ObbDownloader" },
+                new[] { "SharePanel", "SocialController" },
                 new[] { "Dialogs", "Canvas", "Dialogs" },
+            } },
+        };
+
+        /// <summary>Buttons of each scene wired to a handler, as a scene file wires onClick: button path, Component.Method.</summary>
+        private static readonly Dictionary<string, string[][]> wiring = new Dictionary<string, string[][]>
+        {
+            { "Armory", new[] {
+                new[] { "LinkAccountToGameServices/signInButton", "LinkAccountToGameServices.GameServicesSignIn" },
+                new[] { "SharePanel/btnShareFB", "SocialController.OnBtnShareFBClick" },
+                new[] { "SharePanel/btnShareVK", "SocialController.OnBtnShareVKClick" },
             } },
         };
 
@@ -60,7 +74,26 @@ namespace Host
             foreach (GameObject go in built) {
                 foreach (MonoBehaviour mb in go.GetComponents<MonoBehaviour>()) Fill(mb, 0);
             }
+            string[][] wires;
+            if (wiring.TryGetValue(scene, out wires)) {
+                foreach (string[] wire in wires) Wire(wire[0], wire[1]);
+            }
             foreach (GameObject go in built) go.SetActive(true);
+        }
+
+        private static void Wire(string path, string handler)
+        {
+            string[] names = path.Split('/');
+            GameObject root = null;
+            foreach (GameObject go in EngineLoop.Roots()) if (go.name == names[0]) root = go;
+            if (root == null) return;
+            Transform t = root.transform.Find(string.Join("/", names, 1, names.Length - 1));
+            string[] target = handler.Split('.');
+            Component component = t == null ? null : Existing(Find(target[0]));
+            if (component == null) return;
+            UnityEngine.UI.Button button = t.GetComponent<UnityEngine.UI.Button>() ?? t.gameObject.AddComponent<UnityEngine.UI.Button>();
+            MethodInfo method = component.GetType().GetMethod(target[1], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
+            button.onClick.AddListener(() => method.Invoke(component, null));
         }
 
         /// <summary>A game class, a plugin's class or an engine class, by name.</summary>
@@ -110,6 +143,7 @@ namespace Host
 
         private static Component Existing(Type type)
         {
+            if (type == null) return null;
             foreach (GameObject go in EngineLoop.AllObjects()) {
                 Component c = go.GetComponent(type);
                 if (c != null) return c;

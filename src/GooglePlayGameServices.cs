@@ -89,7 +89,7 @@ public class GooglePlayGameServices : IGameServices
                         if (status == SavedGameRequestStatus.Success)
                         {
                             SavedGameMetadataUpdate meta = new SavedGameMetadataUpdate.Builder()
-                                .WithUpdatedPlayedTime(TimeSpan.FromMinutes(game.TotalTimePlayed.Minutes + 1))
+                                .WithUpdatedPlayedTime(TimeSpan.FromMinutes(game.TotalTimePlayed.TotalMinutes + 1))
                                 .WithUpdatedDescription("Saved at: " + System.DateTime.Now)
                                 .Build();
                             var str = HashtableToString(hashtable);

@@ -115,7 +115,7 @@ public class SocialController : MonoBehaviour
 
     public void showSocialButtons()
     {
-        btnShareVK.gameObject.SetActive(true);
+        btnShareVK.gameObject.SetActive("RU".Equals(country));
 
         btnShareFB.gameObject.SetActive(true);
     }
@@ -176,7 +176,8 @@ public class SocialController : MonoBehaviour
 
     private IEnumerator FBUploadPhotoToAlbum(string albumId)
     {
-        // The buttons are hidden while capturing so they do not appear in the image.
+        // The screen is read at the end of the frame, once it is drawn.
+        yield return new WaitForEndOfFrame();
         screenshot = SaveScreenshot();
         if (screenshot != null) {
             byte[] dataToSave = screenshot.EncodeToJPG();

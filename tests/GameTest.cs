@@ -30,9 +30,12 @@ public abstract class GameTest : IDisposable
     /// <summary>As a new start of the game: an empty scene, nothing registered, nothing cached.</summary>
     protected void Restart()
     {
+        // Replies still on their way belong to the last run; they must not reach the next one.
+        RunUntil(() => WWW.InFlight == 0);
         EngineLoop.Reset();
         ((IDictionary)typeof(EventPublisher).GetField("register", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
         typeof(SessionToken).GetField("cachedToken", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        typeof(Social).GetField("user", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, new UnityEngine.SocialPlatforms.Impl.LocalUser());
         Host.SceneBuilder.Install();
     }
 
@@ -59,6 +62,8 @@ public abstract class GameTest : IDisposable
         Application.logMessageReceived -= OnLog;
         EngineLoop.Reset();
         Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", null);
+        Environment.SetEnvironmentVariable("UNITY_PLATFORM", null);
+        UnityEngine.SocialPlatforms.Impl.LocalUser.RefuseSignInForTest = false;
         try { Directory.Delete(dataPath, true); } catch (IOException) { }
     }
 }

@@ -7,7 +7,7 @@ namespace UnityEngine
 {
     public static class Social
     {
-        private static readonly LocalUser user = new LocalUser();
+        private static LocalUser user = new LocalUser();
         public static ILocalUser localUser { get { return user; } }
     }
 }
@@ -27,14 +27,17 @@ namespace UnityEngine.SocialPlatforms.Impl
 {
     public class LocalUser : ILocalUser
     {
+        /// <summary>For tests only: the next sign-ins fail.</summary>
+        public static bool RefuseSignInForTest;
+
         public bool authenticated { get; private set; }
         public string userName { get { return Environment.UserName; } }
         public string id { get { return "local-" + Environment.UserName; } }
 
         public void Authenticate(Action<bool> callback)
         {
-            authenticated = true;
-            callback(true);
+            authenticated = !RefuseSignInForTest;
+            callback(authenticated);
         }
     }
 }

@@ -16,7 +16,7 @@ namespace UnityEngine
         private static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
         private static int inFlight;
 
-        /// <summary>Requests not yet completed; the host lets them finish before it ends.</summary>
+        /// <summary>Requests not yet answered; the host lets them finish before it ends.</summary>
         public static int InFlight { get { return inFlight; } }
 
         private byte[] body = new byte[0];
@@ -68,6 +68,7 @@ namespace UnityEngine
                     foreach (KeyValuePair<string, IEnumerable<string>> h in response.Headers) responseHeaders[h.Key.ToUpperInvariant()] = string.Join(",", h.Value);
                     if (!response.IsSuccessStatusCode) err = (int)response.StatusCode + " " + response.ReasonPhrase;
                 }
+                Interlocked.Decrement(ref inFlight);
                 EngineLoop.Post(() => Complete(data, err));
             });
         }
@@ -77,7 +78,6 @@ namespace UnityEngine
             body = data;
             error = err;
             isDone = true;
-            Interlocked.Decrement(ref inFlight);
             if (onDone != null) onDone(this);
         }
 
