@@ -13,6 +13,15 @@ public class ApplicationController : Singleton<ApplicationController>
         ShootingRange = SHR
     }
 
+    public enum RunningPlatform
+    {
+        Desktop,
+        Mobile
+    }
+
+    public static UI_PlayMenuController UI_playMenu;
+    public static bool isTestMode;
+
     public string applicationVersion = "1.0.0";
     public bool logEnable = true;
     public GameMode gameMode = GameMode.OnStartMenu;
@@ -23,5 +32,28 @@ public class ApplicationController : Singleton<ApplicationController>
     public static string appVersion
     {
         get { return Instance.applicationVersion; }
+    }
+
+    /// <summary>
+    /// The match controller of the current match, if any.
+    /// </summary>
+    public static GameController GC
+    {
+        get { return GameController.instance; }
+    }
+
+    public static PlayerController playerController
+    {
+        get { return GC == null ? null : GC.pController; }
+    }
+
+    public static PrefabContainer prefabContainer
+    {
+        get { return PrefabContainer.instance; }
+    }
+
+    public static RunningPlatform runningPlatform
+    {
+        get { return MobileUtils.IsMobile() ? RunningPlatform.Mobile : RunningPlatform.Desktop; }
     }
 }

@@ -121,7 +121,7 @@ public class SHRManager : MonoBehaviour
         EventPublisher.Publish(new ShootingRangeShootEvent(lType,baseCost*koef));
 
 
-        ManagerInventory.Instance.AddCoins(baseCost*koef);
+        Singleton<ProfileManager>.Instance.AddCoins(baseCost*koef);
         SHRMenuController.Instance.coinDropPanel.Show(baseCost*koef, koef);
 
     }

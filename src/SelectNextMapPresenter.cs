@@ -1,6 +1,5 @@
 using I2.Loc;
 using System;
-using UI;
 using UnityEngine;
 using UnityEngine.UI;
 

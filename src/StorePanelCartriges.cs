@@ -66,7 +66,7 @@ public class StorePanelCartriges : StorePanelController
 						// falls in [average - spread, average + spread - 1]; e.g. average 20,
 						// spread 5 gives 15..24. A spread of 0 adds nothing.
 						num += UnityEngine.Random.Range(-intConfig, intConfig);
-						ManagerInventory.Instance.AddCartriges(num);
+						Singleton<ProfileManager>.Instance.AddBullets(num);
 						inventoryDialog.SetType(InventoryDialog.Type.ItemSell);
 						inventoryDialog.SetText("+" + num);
 						inventoryDialog.SetTitle("Thanks for watching");
@@ -106,7 +106,7 @@ public class StorePanelCartriges : StorePanelController
 			{
 				if (success)
 				{
-					ManagerInventory.Instance.AddPack(InAppProductId.BULLETS_PACK1);
+					Singleton<ProfileManager>.Instance.AddPack(InAppProductId.BULLETS_PACK1);
 					// Sync runs only after a successful purchase and after the pack is added
 					// locally; both outcomes are ignored, so a failed sync leaves the local
 					// inventory as it is.
@@ -125,7 +125,7 @@ public class StorePanelCartriges : StorePanelController
 			{
 				if (success)
 				{
-					ManagerInventory.Instance.AddPack(InAppProductId.BULLETS_PACK2);
+					Singleton<ProfileManager>.Instance.AddPack(InAppProductId.BULLETS_PACK2);
 					ObtatixClientUtils.ObtatixComplete<string>(ObtatixClient.Sync(), delegate
 					{
 					}, delegate

@@ -42,7 +42,7 @@ public class StorePanelCoins : StorePanelController
         {
           // Coins are credited only on a successful purchase; the sync result is ignored whether
           // it succeeds or fails.
-          ManagerInventory.Instance.AddPack(InAppProductId.COINS_PACK1);
+          Singleton<ProfileManager>.Instance.AddPack(InAppProductId.COINS_PACK1);
           ObtatixClientUtils.ObtatixComplete<string>(ObtatixClient.Sync(), (_) => { }, (_) => { });
         }
       });
@@ -54,7 +54,7 @@ public class StorePanelCoins : StorePanelController
       {
         if (success)
         {
-          ManagerInventory.Instance.AddPack(InAppProductId.COINS_PACK2);
+          Singleton<ProfileManager>.Instance.AddPack(InAppProductId.COINS_PACK2);
           ObtatixClientUtils.ObtatixComplete<string>(ObtatixClient.Sync(), (_) => { }, (_) => { });
         }
       });
@@ -66,7 +66,7 @@ public class StorePanelCoins : StorePanelController
       {
         if (success)
         {
-          ManagerInventory.Instance.AddPack(InAppProductId.COINS_PACK3);
+          Singleton<ProfileManager>.Instance.AddPack(InAppProductId.COINS_PACK3);
           ObtatixClientUtils.ObtatixComplete<string>(ObtatixClient.Sync(), (_) => { }, (_) => { });
         }
       });

@@ -23,7 +23,7 @@ public class UI_ChatMessageItem : MonoBehaviour
         textMessage.text = message.message;
 
         // Any side other than CounterTerrorist gets the terrorist colour.
-        if (info.side == TypeTeamSide.CounterTerrorist)
+        if (info.side == PlayerSide.CT)
         {
             textNamePlayer.color = colorCT;
         }

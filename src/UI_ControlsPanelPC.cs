@@ -58,9 +58,9 @@ public class UI_ControlsPanelPC : MonoBehaviour {
     /// </summary>
     public void SetWeapon(Weapon weapon)
     {
-        if (weapon.type == Weapon.WeaponType.Gun)
+        if (weapon.type == Weapon.Type.Gun)
         {
-            if (weapon.weaponType != Weapon.GunType.Secondary)
+            if (weapon.weaponType != Gun.WeaponType.Secondary)
             {
                 panelWeapon1.SetWeapon(weapon);
                 DisableAll();

@@ -36,6 +36,7 @@ public class UI_PlayMenuController : Singleton<UI_PlayMenuController> {
 	public GameController GC;
 	public InfoPanel infoPanel;
 	public InventoryDialog adsDialog;
+	public UI_ShortNotification UI_shortNotification;
 	public StorePanelController storePanelCartrige;
 	public UI_GiftDropPanel giftDropPanel;
 

@@ -52,7 +52,7 @@ public class UI_WindowPlayerKilled : UI_Window
 		textPlayerName.color = (pInfo.side == PlayerSide.CT) ? colorCT : colorTR;
 		
 		// The rank icon is newly attached on every Show and destroyed only in Hide.
-		iconGO = Rank.GetRankIconAttached(iconPlaceHolder, RankInfo.instance.GetRankByNO(pInfo.rank));
+		iconGO = Rank.GetRankIconAttached(iconPlaceHolder, ManagerProfile.instance.GetRankByNo(pInfo.rank));
 
 		// compute weapon name
 		if (skinNO != -1) {

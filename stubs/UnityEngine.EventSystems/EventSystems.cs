@@ -11,6 +11,7 @@ namespace UnityEngine.EventSystems
     public class PointerEventData : BaseEventData
     {
         public Vector2 position;
+        public Vector2 pressPosition;
         public Vector2 delta;
         public int pointerId;
         public GameObject pointerPress;

@@ -18,6 +18,7 @@ namespace UnityEngine.UI
     {
         public string text = "";
         public int fontSize = 14;
+        public FontStyle fontStyle = FontStyle.Normal;
     }
 
     public class Image : MaskableGraphic

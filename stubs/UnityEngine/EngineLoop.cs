@@ -21,6 +21,9 @@ namespace UnityEngine
         public static bool QuitRequested;
         private static Thread mainThread = Thread.CurrentThread;
 
+        /// <summary>Engine parts that advance with the frame (Animator and the like), run after Update.</summary>
+        internal static event Action Updated;
+
         /// <summary>The host's scene builder: called with a scene name to create its root objects.</summary>
         public static Action<string> SceneBuilder;
 
@@ -160,6 +163,7 @@ namespace UnityEngine
                     Messages.Send(mb, "Start");
                 }
             SendToLive(snapshot, "Update");
+            if (Updated != null) Updated();
             snapshot = live.ToArray();
             foreach (MonoBehaviour mb in snapshot) if (!mb.destroyed) RunInvokes(mb);
             StepCoroutines(snapshot, false);

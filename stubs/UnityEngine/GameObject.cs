@@ -49,6 +49,10 @@ namespace UnityEngine
 
         public bool CompareTag(string t) { return tag == t; }
 
+        public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
+
+        public static GameObject CreatePrimitive(PrimitiveType type) { return Primitives.Create(type); }
+
         internal void SetActiveSilently(bool value) { activeSelfValue = value; }
 
         public void SetActive(bool value)

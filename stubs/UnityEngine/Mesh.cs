@@ -62,6 +62,8 @@ namespace UnityEngine
 
         public void UploadMeshData(bool markNoLongerReadable) { if (markNoLongerReadable) readable = false; }
 
+        public void CombineMeshes(CombineInstance[] combine) { CombineMeshes(combine, true, true); }
+
         /// <summary>Merges the meshes into one submesh, each moved by its matrix.</summary>
         public void CombineMeshes(CombineInstance[] combine, bool mergeSubMeshes, bool useMatrices)
         {

@@ -12,6 +12,20 @@ namespace UnityEngine
         public Vector2 anchorMin;
         public Vector2 anchorMax;
         public Vector2 pivot = new Vector2(0.5f, 0.5f);
+
+        /// <summary>Local rectangle around the pivot: sizeDelta plus the anchors' share of the parent's size; a root Canvas spans the screen.</summary>
+        public Rect rect
+        {
+            get
+            {
+                float pw = 0f, ph = 0f;
+                RectTransform p = parent as RectTransform;
+                if (p != null) { Rect pr = p.rect; pw = pr.width; ph = pr.height; }
+                else if (GetComponent<Canvas>() != null) return new Rect(-pivot.x * Screen.width, -pivot.y * Screen.height, Screen.width, Screen.height);
+                float w = sizeDelta.x + (anchorMax.x - anchorMin.x) * pw, h = sizeDelta.y + (anchorMax.y - anchorMin.y) * ph;
+                return new Rect(-pivot.x * w, -pivot.y * h, w, h);
+            }
+        }
     }
 
     public sealed class Canvas : Behaviour

@@ -1,0 +1,40 @@
+using UnityEngine;
+
+/// <summary>
+/// The gameplay camera: it follows the player it is given.
+/// </summary>
+public class CameraController : MonoBehaviour
+{
+    public static CameraController instance;
+
+    public PlayerController pC;
+
+    void Awake()
+    {
+        instance = this;
+    }
+
+    public void SetActive(bool active)
+    {
+        gameObject.SetActive(active);
+    }
+
+    public void OnPlayerRespawn()
+    {
+        if (pC != null) {
+            transform.position = pC.transform.position;
+            transform.rotation = pC.transform.rotation;
+        }
+    }
+
+    /// <summary>
+    /// A ray over every layer but the excluded ones, the included ones always taken.
+    /// </summary>
+    public static bool PhysRaycast(Vector3 origin, Vector3 direction, float distance, out RaycastHit hit, string[] excludeLayers, string[] includeLayers, bool exclude, bool include)
+    {
+        int mask = ~0;
+        if (exclude) mask &= ~LayerMask.GetMask(excludeLayers);
+        if (include) mask |= LayerMask.GetMask(includeLayers);
+        return Physics.Raycast(origin, direction, out hit, distance, mask);
+    }
+}

@@ -1,0 +1,31 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// The arms race: which weapon a player holds after a number of kills.
+/// </summary>
+public class ControllerPlayerMatchInfo : Singleton<ControllerPlayerMatchInfo>
+{
+    public class ARMWeaponInfo
+    {
+        public int weaponNO;
+        public float progress;
+    }
+
+    public int killsPerWeapon = 2;
+    public List<int> weaponChain = new List<int>();
+
+    /// <summary>
+    /// The weapon after that many kills and the progress towards the next; null past the chain.
+    /// </summary>
+    public ARMWeaponInfo GetWeaponByKills(int kills, PlayerSide side)
+    {
+        int index = kills / killsPerWeapon;
+        if (index >= weaponChain.Count) {
+            return null;
+        }
+        ARMWeaponInfo info = new ARMWeaponInfo();
+        info.weaponNO = weaponChain[index];
+        info.progress = (kills % killsPerWeapon) / (float)killsPerWeapon;
+        return info;
+    }
+}

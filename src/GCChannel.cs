@@ -1,0 +1,48 @@
+using ExitGames.Client.Photon;
+
+/// <summary>
+/// The GameController's network channel: chat and flag messages go out as RPCs and come back to
+/// ManagerChat and ControllerFlag.
+/// </summary>
+public class GCChannel : Photon.MonoBehaviour
+{
+    /// <summary>
+    /// A null target means every player, the sender included.
+    /// </summary>
+    public void SendChatMessage(ChatMessage msg, PhotonPlayer target)
+    {
+        if (target == null) {
+            photonView.RPC("RecieveChatMessage", PhotonTargets.All, msg.GetInfoHashed());
+        } else {
+            photonView.RPC("RecieveChatMessage", target, msg.GetInfoHashed());
+        }
+    }
+
+    [PunRPC]
+    void RecieveChatMessage(Hashtable hashtable)
+    {
+        ManagerChat.instance.RecieveMessage(ChatMessage.GetInfoUnhashed(hashtable));
+    }
+
+    public void RetrieveChatInfoFinished(PhotonPlayer target)
+    {
+        photonView.RPC("ChatInfoFinished", target);
+    }
+
+    [PunRPC]
+    void ChatInfoFinished()
+    {
+        ManagerChat.instance.OnRetriveFinished();
+    }
+
+    public void SendFlagInfo(FlagInfo flagInfo)
+    {
+        photonView.RPC("RecieveFlagInfo", PhotonTargets.All, flagInfo.GetInfoHashed());
+    }
+
+    [PunRPC]
+    void RecieveFlagInfo(Hashtable hashtable)
+    {
+        ControllerFlag.instance.OnFlagInfoRecived(FlagInfo.GetUnhashedInfo(hashtable));
+    }
+}

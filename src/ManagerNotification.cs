@@ -1,0 +1,16 @@
+using UnityEngine;
+
+/// <summary>
+/// Where match notices go: the play menu's short notification.
+/// </summary>
+public class ManagerNotification : MonoBehaviour
+{
+    public static ManagerNotification instance;
+
+    public UI_PlayMenuController playMenu;
+
+    void Awake()
+    {
+        instance = this;
+    }
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// The kind of a short notification.
+/// </summary>
+public enum NotificationType
+{
+    Info,
+    Warning
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// How a video ad ended.
+/// </summary>
+public enum VideoAdsShowResult
+{
+    Success,
+    Failed
+}

@@ -1,0 +1,12 @@
+/// <summary>
+/// Where a weapon sits in the player's loadout.
+/// </summary>
+public class WeaponController
+{
+    public enum WeaponPosition
+    {
+        Primary,
+        Secondary,
+        Grenade
+    }
+}
