@@ -103,15 +103,33 @@ namespace Host
         /// <summary>The first active object of that name, or of that path ("a/b").</summary>
         public static GameObject Find(string name)
         {
+            return Find(name, false);
+        }
+
+        /// <summary>With includeInactive, an inactive object is found when no active one is.</summary>
+        public static GameObject Find(string name, bool includeInactive)
+        {
             string[] path = name.Split('/');
+            GameObject inactive = null;
             foreach (GameObject go in EngineLoop.AllObjects()) {
-                if (!go.activeInHierarchy) continue;
+                if (!go.activeInHierarchy) {
+                    if (includeInactive && inactive == null && Matches(go, path)) inactive = go;
+                    continue;
+                }
+                if (Matches(go, path)) return go;
+            }
+            if (inactive != null) return inactive;
+            throw new ArgumentException("no active object named " + name);
+        }
+
+        private static bool Matches(GameObject go, string[] path)
+        {
+            {
                 Transform t = go.transform;
                 int i = path.Length - 1;
                 while (i >= 0 && t != null && t.name == path[i]) { t = t.parent; i--; }
-                if (i < 0) return go;
+                return i < 0;
             }
-            throw new ArgumentException("no active object named " + name);
         }
 
         private static void Show(GameObject go, int depth, StringBuilder output)
@@ -132,28 +150,45 @@ namespace Host
         /// <summary>Presses the object as a finger would: down, up and click to the nearest handler.</summary>
         public static void Click(GameObject go)
         {
-            PointerEventData data = new PointerEventData { pointerPress = go, pointerEnter = go };
-            Send<IPointerDownHandler>(go, h => h.OnPointerDown(data));
-            Send<IPointerUpHandler>(go, h => h.OnPointerUp(data));
-            Send<IPointerClickHandler>(go, h => h.OnPointerClick(data));
+            PointerEventData data = new PointerEventData { pointerPress = go, pointerEnter = go, pressPosition = new Vector2(Screen.width / 2, Screen.height / 2) };
+            data.position = data.pressPosition;
+            Input.SetTouches(new Touch { fingerId = data.pointerId, position = data.position, phase = TouchPhase.Began });
+            Send<IPointerDownHandler>(go, "OnPointerDown", h => h.OnPointerDown(data), data);
+            EngineLoop.Frame();
+            Input.SetTouches();
+            Send<IPointerUpHandler>(go, "OnPointerUp", h => h.OnPointerUp(data), data);
+            Send<IPointerClickHandler>(go, "OnPointerClick", h => h.OnPointerClick(data), data);
         }
 
-        private static void Send<T>(GameObject go, Action<T> action) where T : class
+        /// <summary>
+        /// To the nearest object up the hierarchy that handles the event: by its handler interface,
+        /// or by a method of that name that the scene wires to the event (an EventTrigger).
+        /// </summary>
+        private static void Send<T>(GameObject go, string wired, Action<T> action, PointerEventData data) where T : class
         {
             for (Transform t = go.transform; t != null; t = t.parent) {
-                T[] handlers = t.GetComponents<T>();
-                if (handlers.Length == 0) continue;
-                foreach (T h in handlers) {
-                    if ((h as Behaviour) == null || ((Behaviour)(object)h).isActiveAndEnabled) action(h);
+                bool handled = false;
+                foreach (MonoBehaviour mb in t.GetComponents<MonoBehaviour>()) {
+                    if (!mb.isActiveAndEnabled) continue;
+                    if (mb is T) {
+                        action(mb as T);
+                        handled = true;
+                        continue;
+                    }
+                    MethodInfo m = mb.GetType().GetMethod(wired, new[] { typeof(PointerEventData) });
+                    if (m != null) {
+                        m.Invoke(mb, new object[] { data });
+                        handled = true;
+                    }
                 }
-                return;
+                if (handled) return;
             }
         }
 
         /// <summary>call name Component.Method args: runs a handler that a scene would wire to a UI event.</summary>
         private static void Call(string[] words)
         {
-            GameObject go = Find(words[0]);
+            GameObject go = Find(words[0], true);
             string[] target = words[1].Split('.');
             Component component = null;
             foreach (Component c in go.GetComponents<Component>()) {

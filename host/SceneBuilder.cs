@@ -38,6 +38,10 @@ namespace Host
                 new[] { "ObbDownloader", "ObbDownloader" },
                 new[] { "SharePanel", "SocialController" },
                 new[] { "Dialogs", "Canvas", "Dialogs" },
+                new[] { "PlayMenu" },
+                new[] { "ManagerNotification", "ManagerNotification" },
+                new[] { "PrefabContainer", "PrefabContainer" },
+                new[] { "ManagerProfile", "ManagerProfile" },
             } },
         };
 
@@ -62,6 +66,10 @@ namespace Host
             }
             List<GameObject> built = new List<GameObject>();
             foreach (string[] root in roots) {
+                if (root[0] == "PlayMenu") {
+                    built.AddRange(PlayMenuBuilder.Build());
+                    continue;
+                }
                 GameObject go = new GameObject(root[0]);
                 go.SetActive(false);
                 for (int i = 1; i < root.Length; i++) {
@@ -121,7 +129,8 @@ namespace Host
                     if (ft == typeof(GameObject)) {
                         f.SetValue(c, Child(c, f.Name).gameObject);
                     } else if (typeof(Component).IsAssignableFrom(ft) && !ft.IsAbstract) {
-                        Component existing = ft.Assembly == game ? Existing(ft) : null;
+                        Component existing = c.GetComponent(ft);
+                        if (existing == null && ft.Assembly == game) existing = Existing(ft);
                         if (existing == null) {
                             existing = Child(c, f.Name).gameObject.AddComponent(ft);
                             // A button comes with its label, as Unity's does.
