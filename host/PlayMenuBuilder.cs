@@ -45,6 +45,11 @@ namespace Host
             root.AddComponent<Canvas>();
             UI_CanvasGroupController layersController = root.AddComponent<UI_CanvasGroupController>();
             UI_PlayMenuController menu = root.AddComponent<UI_PlayMenuController>();
+            GameObject store = new GameObject("storePanelCartrige");
+            store.transform.SetParent(root.transform, false);
+            menu.storePanelCartrige = store.AddComponent<StorePanelCartriges>();
+            SceneBuilder.Fill(menu.storePanelCartrige, 1);
+            store.GetComponent<StorePanelCartriges>().videoPanelCartrige.gameObject.AddComponent<UI_TimerlItem>();
             SceneBuilder.Fill(menu, 0);
             menu.UI_aim.aimT = new GameObject[4];
             for (int i = 0; i < 4; i++) {
@@ -103,7 +108,9 @@ namespace Host
             foreach (UI_ButtonController button in root.GetComponentsInChildren<UI_ButtonController>(true)) {
                 if (button.GetComponent<Animator>() == null) button.gameObject.AddComponent<Animator>();
             }
-            return new[] { root, managerObject };
+            List<GameObject> roots = new List<GameObject> { root, managerObject };
+            roots.AddRange(StartMenuBuilder.Build(menu));
+            return roots.ToArray();
         }
 
         private static UI_ButtonController DialogButton(UI_Dialog dialog, string name, UI_ButtonController.ButtonType type)

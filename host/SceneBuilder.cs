@@ -42,6 +42,8 @@ namespace Host
                 new[] { "ManagerNotification", "ManagerNotification" },
                 new[] { "PrefabContainer", "PrefabContainer" },
                 new[] { "ManagerProfile", "ManagerProfile" },
+                new[] { "ShootingRangeController", "ShootingRangeController" },
+                new[] { "SHRManager", "SHRManager" },
             } },
         };
 
@@ -116,7 +118,9 @@ namespace Host
 
         /// <summary>
         /// A GameObject field gets a new child named after the field; a component field gets the
-        /// game class the scene already holds, or a new child with that component, recursively.
+        /// component on the same object, or the game class the scene already holds (a singleton
+        /// anywhere, another class in the same tree, unless the object has several fields of that
+        /// type), or a new child with that component, recursively.
         /// </summary>
         public static void Fill(Component c, int depth)
         {
@@ -130,7 +134,7 @@ namespace Host
                         f.SetValue(c, Child(c, f.Name).gameObject);
                     } else if (typeof(Component).IsAssignableFrom(ft) && !ft.IsAbstract) {
                         Component existing = c.GetComponent(ft);
-                        if (existing == null && ft.Assembly == game) existing = Existing(ft);
+                        if (existing == null && ft.Assembly == game && !Several(c.GetType(), ft)) existing = Existing(ft, c.transform.root);
                         if (existing == null) {
                             existing = Child(c, f.Name).gameObject.AddComponent(ft);
                             // A button comes with its label, as Unity's does.
@@ -150,12 +154,35 @@ namespace Host
             return child.transform;
         }
 
+        /// <summary>Several fields of one type (pack1, pack2...) point at distinct objects.</summary>
+        private static bool Several(Type owner, Type fieldType)
+        {
+            int count = 0;
+            for (Type t = owner; t != null && t.Assembly == game; t = t.BaseType) {
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
+                    if (f.FieldType == fieldType) count++;
+                }
+            }
+            return count > 1;
+        }
+
         private static Component Existing(Type type)
         {
+            return Existing(type, null);
+        }
+
+        /// <summary>
+        /// The scene's one instance of a singleton class; of another class, the one in the same
+        /// tree (the root given), as a panel's widgets share their parts.
+        /// </summary>
+        private static Component Existing(Type type, Transform root)
+        {
             if (type == null) return null;
+            bool singleton = root == null || type.GetField("instance", BindingFlags.Static | BindingFlags.Public) != null
+                || type.GetField("Instance", BindingFlags.Static | BindingFlags.Public) != null || type.GetProperty("Instance", BindingFlags.Static | BindingFlags.Public | BindingFlags.FlattenHierarchy) != null;
             foreach (GameObject go in EngineLoop.AllObjects()) {
                 Component c = go.GetComponent(type);
-                if (c != null) return c;
+                if (c != null && (singleton || go.transform.root == root)) return c;
             }
             return null;
         }

@@ -113,7 +113,15 @@ public class GameController : MonoBehaviour
     {
     }
 
+    /// <summary>
+    /// The player accepted the video between matches.
+    /// </summary>
     public void VideoAdsShowClicked()
     {
+        if (Singleton<VideoAdsManagerController>.Instance.IsReady()) {
+            Singleton<VideoAdsManagerController>.Instance.ShowVideoAds("BetweenMatch", result => { });
+        } else {
+            Singleton<VideoAdsManagerController>.Instance.LogUnavailable("BetweenMatch");
+        }
     }
 }

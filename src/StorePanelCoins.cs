@@ -101,14 +101,14 @@ public class StorePanelCoins : StorePanelController
 
   public override void OnVideoAdsAvailable()
   {
-    videoPanelCoin.SetState(StorePanelItem.States.Waiting);
-    videoPanelCoin.imgIcon.color = videoPanelCoin.colorDisabled;
-
+    videoPanelCoin.SetState(StorePanelItem.States.Enabled);
   }
 
   public override void OnVideoAdsUnavailable()
   {
-    videoPanelCoin.SetState(StorePanelItem.States.Enabled);
+    videoPanelCoin.SetState(StorePanelItem.States.Waiting);
+    videoPanelCoin.imgIcon.color = videoPanelCoin.colorDisabled;
+
   }
 
   // Update is called once per frame

@@ -24,6 +24,7 @@ public class StorePanelController : MonoBehaviour
   {
     gameObject.SetActive(true);
     panelBackGround.SetActive(true);
+    Singleton<TimerManager>.Instance.OnClickShowStore();
     OnShow();
   }
 
