@@ -168,8 +168,9 @@ namespace UnityEngine
             foreach (MonoBehaviour mb in snapshot) if (!mb.destroyed) RunInvokes(mb);
             StepCoroutines(snapshot, false);
             SendToLive(snapshot, "LateUpdate");
+            // What these actions post in turn waits for the next frame.
             Action action;
-            while (posted.TryDequeue(out action))
+            for (int pending = posted.Count; pending > 0 && posted.TryDequeue(out action); pending--)
             {
                 try { action(); }
                 catch (Exception e) { Debug.LogException(e); }
