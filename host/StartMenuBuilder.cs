@@ -1,6 +1,7 @@
-// The host's build of the start menu's store, ads and sound objects, as the scene holds them: the
-// inventory screen with its store panels (hidden until shown) and info panel, the timer manager
-// that links both info panels and both cartridge panels, and the managers. Plain values.
+// The host's build of the start menu's store, ads, sound and language objects, as the scene holds
+// them: the inventory screen with its store panels (hidden until shown) and info panel, the timer
+// manager that links both info panels and both cartridge panels, the managers, and the language
+// buttons. Plain values.
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
@@ -41,6 +42,15 @@ namespace Host
             SoundManager soundManager = sound.AddComponent<SoundManager>();
             SceneBuilder.Fill(soundManager, 0);
             soundManager.audioListeners = new[] { new SoundManager.AudioListenerObject { obj = soundManager.currentListenerObj, sourceCount = 2 } };
+
+            GameObject languages = Root("Languages", roots);
+            foreach (string language in new[] { "English", "Russian" }) {
+                GameObject go = new GameObject(language);
+                go.transform.SetParent(languages.transform, false);
+                I2.Loc.SetLanguage setLanguage = go.AddComponent<I2.Loc.SetLanguage>();
+                setLanguage._Language = language;
+                go.AddComponent<Button>().onClick.AddListener(setLanguage.ApplyLanguage);
+            }
 
             foreach (GameObject root in roots) {
                 foreach (StorePanelItem item in root.GetComponentsInChildren<StorePanelItem>(true)) Wire(item);

@@ -210,19 +210,16 @@ public class AnalyticsTests : BackendTest
 public class LanguageTests : GameTest
 {
     [Fact]
-    public void SetLanguageSwitchesTheTermsAndTheLanguageCode()
+    public void TheLanguageButtonsSwitchTheTermsAndTheLanguageCode()
     {
-        SetLanguage english = new GameObject("en").AddComponent<SetLanguage>();
-        english._Language = "English";
-        english.ApplyLanguage();
+        Load("Armory");
+        Host.Program.Run("click English");
         Assert.Equal("Try again", ScriptLocalization.Dialog.TryAgain);
 
-        SetLanguage russian = new GameObject("ru").AddComponent<SetLanguage>();
-        russian._Language = "Russian";
-        russian.ApplyLanguage();
+        Host.Program.Run("click Russian");
 
         Assert.Equal("ru", LocalizationManager.CurrentLanguageCode);
         Assert.NotEqual("Try again", ScriptLocalization.Dialog.TryAgain);
-        english.ApplyLanguage();
+        Host.Program.Run("click English");
     }
 }
