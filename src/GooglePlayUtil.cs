@@ -5,11 +5,8 @@ using UnityEngine;
 /// </summary>
 public static class GooglePlayUtil
 {
-    // The package id of the store links in SocialController.
-    private const string PACKAGE_ID = "com.obnenia.standoff";
-
     public static void OpenGooglePlayForUpdate()
     {
-        Application.OpenURL("market://details?id=" + PACKAGE_ID);
+        Application.OpenURL("market://details?id=" + Application.identifier);
     }
 }

@@ -72,7 +72,7 @@ public class GameServicesTests : BackendTest
 
         log.Clear();
         Directory.CreateDirectory(GooglePlayDownloader.GetExpansionFilePath());
-        File.WriteAllText(Path.Combine(GooglePlayDownloader.GetExpansionFilePath(), "main.1.com.obnenia.standoff.obb"), "");
+        File.WriteAllText(Path.Combine(GooglePlayDownloader.GetExpansionFilePath(), "main.1.game.obb"), "");
         Restart();
         Load("Armory");
         Assert.DoesNotContain(log, line => line.StartsWith("[OBB] FetchOBB"));
@@ -97,7 +97,7 @@ public class ShareTests : BackendTest
         Assert.Contains(log, line => line == "[FB] GET me/albums");
         Assert.DoesNotContain(log, line => line.StartsWith("[FB] POST me/albums"));
         Assert.Contains(log, line => line.StartsWith("[FB] POST ") && line.Contains("/photos source="));
-        Assert.Contains(log, line => line.StartsWith("[FB] POST me/feed message=Look at what I've got! #standoff_multiplayer") && line.Contains("object_attachment="));
+        Assert.Contains(log, line => line.StartsWith("[FB] POST me/feed message=Look at what I've got! " + SocialController.HASHTAG) && line.Contains("object_attachment="));
         Assert.Equal("RU".Equals(CountryCodeHelper.Instance.GetCountryCode()), Host.Program.Run("show SharePanel").Contains("btnShareVK"));
     }
 }

@@ -1,6 +1,7 @@
 // Stand-in for UnityEngine.Application (Unity engine). Settings: UNITY_PLATFORM (a RuntimePlatform
-// name such as Android or IPhonePlayer; desktop by default) and PERSISTENT_DATA_PATH (a folder;
-// this machine's user data folder by default).
+// name such as Android or IPhonePlayer; desktop by default), PERSISTENT_DATA_PATH (a folder;
+// this machine's user data folder by default) and APP_IDENTIFIER (the package id of the project's
+// player settings, which aren't here).
 using System;
 using System.IO;
 
@@ -41,6 +42,8 @@ namespace UnityEngine
         public static bool isMobilePlatform { get { return platform == RuntimePlatform.Android || platform == RuntimePlatform.IPhonePlayer; } }
 
         public static bool isPlaying { get { return true; } }
+
+        public static string identifier { get { return Environment.GetEnvironmentVariable("APP_IDENTIFIER") ?? "com.company.game"; } }
 
         public static string persistentDataPath
         {
