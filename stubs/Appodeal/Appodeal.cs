@@ -1,12 +1,11 @@
 // Stand-in for the Appodeal 2.x Unity SDK (AppodealAds.Unity.Api.Appodeal): ads load, play and finish on later frames.
 using System;
-using System.Collections.Generic;
 using AppodealAds.Unity.Common;
 using UnityEngine;
 
 namespace AppodealAds.Unity.Api
 {
-    /// <summary>After initialize, each initialised ad type loads on a later frame; show plays a loaded ad
+    /// <summary>After initialize, each initialised ad type loads once the frame's updates are done; show plays a loaded ad
     /// (shown, finished, closed, each a frame apart) and the ad is then cached again. Nothing ever fails to load.</summary>
     public class Appodeal
     {
@@ -16,10 +15,7 @@ namespace AppodealAds.Unity.Api
 
         private static IRewardedVideoAdListener rewardedVideoListener;
         private static int loading, loaded; // bit sets of ad types
-        private static readonly List<KeyValuePair<int, Action>> later = new List<KeyValuePair<int, Action>>();
         private static int seenFrame;
-
-        static Appodeal() { EngineLoop.Updated += Flush; }
 
         public static void initialize(string appKey, int adTypes)
         {
@@ -79,21 +75,13 @@ namespace AppodealAds.Unity.Api
             }
         }
 
-        /// <summary>Runs the action on a later frame than this one (EngineLoop.Post drains what is posted
-        /// during its drain in the same frame, so steps wait here for the next frame's update first).</summary>
-        private static void Later(Action action) { later.Add(new KeyValuePair<int, Action>(Time.frameCount, action)); }
+        /// <summary>Runs the action later in the frame, or on the next frame when posted by a posted action.</summary>
+        private static void Later(Action action) { EngineLoop.Post(action); }
 
-        private static void Flush()
-        {
-            CheckReset();
-            for (int i = 0; i < later.Count; i++)
-                if (later[i].Key < Time.frameCount) { EngineLoop.Post(later[i].Value); later.RemoveAt(i--); }
-        }
-
-        /// <summary>The engine's clock going back means EngineLoop.Reset ran (tests): pending ads are dropped.</summary>
+        /// <summary>The engine's clock going back means EngineLoop.Reset ran (tests): the loaded ads are dropped.</summary>
         private static void CheckReset()
         {
-            if (Time.frameCount < seenFrame) { later.Clear(); loading = loaded = 0; }
+            if (Time.frameCount < seenFrame) loading = loaded = 0;
             seenFrame = Time.frameCount;
         }
 
