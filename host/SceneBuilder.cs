@@ -76,7 +76,7 @@ namespace Host
                 go.SetActive(false);
                 for (int i = 1; i < root.Length; i++) {
                     Type type = Find(root[i]);
-                    if (type != null) go.AddComponent(type);
+                    if (type != null) LoadData(go.AddComponent(type));
                 }
                 if (go.GetComponents<MonoBehaviour>().Length == 0) UnityEngine.Object.DestroyImmediate(go);
                 else built.Add(go);
@@ -89,6 +89,28 @@ namespace Host
                 foreach (string[] wire in wires) Wire(wire[0], wire[1]);
             }
             foreach (GameObject go in built) go.SetActive(true);
+        }
+
+        /// <summary>
+        /// The values a scene file gives a component (a catalogue, ranks), kept in Data/ of the
+        /// game as Type.json; the prefabs they name are blank placeholders.
+        /// </summary>
+        public static void LoadData(Component c)
+        {
+            string path = System.IO.Path.Combine(AppContext.BaseDirectory, "Data", c.GetType().Name + ".json");
+            if (System.IO.File.Exists(path)) JsonUtility.FromJsonOverwrite(System.IO.File.ReadAllText(path), c);
+            PrefabContainer container = c as PrefabContainer;
+            if (container == null) return;
+            foreach (PrefabContainer.WeaponContainer weapon in container.weapons) weapon.prefab = Prefab(weapon.name);
+        }
+
+        /// <summary>A prefab: an object off the scene that Instantiate copies, with the components given.</summary>
+        public static GameObject Prefab(string name, params Type[] components)
+        {
+            GameObject go = new GameObject(name);
+            go.SetActive(false);
+            foreach (Type t in components) go.AddComponent(t);
+            return EngineLoop.Prefab(go);
         }
 
         private static void Wire(string path, string handler)

@@ -2,7 +2,8 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// The registry of weapon, skin and mask assets, looked up by number.
+/// The registry of weapon, skin and mask assets, looked up by number; skins and masks are numbered
+/// as the backend's inventories.
 /// </summary>
 public class PrefabContainer : MonoBehaviour
 {
@@ -20,6 +21,7 @@ public class PrefabContainer : MonoBehaviour
     [System.Serializable]
     public class MaskItem
     {
+        public int maskNO;
         public string name;
         public Sprite icon;
     }
@@ -53,6 +55,6 @@ public class PrefabContainer : MonoBehaviour
 
     public MaskItem GetMaskItem(int maskNo)
     {
-        return masks[maskNo];
+        return masks.Find(m => m.maskNO == maskNo);
     }
 }

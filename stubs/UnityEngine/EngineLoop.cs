@@ -37,6 +37,17 @@ namespace UnityEngine
 
         public static GameObject[] Roots() { return roots.ToArray(); }
 
+        /// <summary>
+        /// Host: makes an object built inactive a prefab: taken off the scene, active, never run;
+        /// Instantiate gives a running copy.
+        /// </summary>
+        public static GameObject Prefab(GameObject go)
+        {
+            RemoveRoot(go);
+            go.SetActiveSilently(true);
+            return go;
+        }
+
         /// <summary>Every object of the scene, depth first, inactive ones included.</summary>
         public static IEnumerable<GameObject> AllObjects()
         {
