@@ -68,7 +68,13 @@ namespace Host
                     break;
                 case "type":
                     string[] typed = rest.Split(new[] { ' ' }, 2);
-                    InputField field = Find(typed[0]).GetComponent<InputField>();
+                    GameObject typedInto = Find(typed[0]);
+                    InputField field = typedInto.GetComponent<InputField>();
+                    if (field == null) {
+                        // A slider is moved to the value, as a finger drags it.
+                        typedInto.GetComponent<Slider>().value = float.Parse(typed[1], CultureInfo.InvariantCulture);
+                        break;
+                    }
                     field.text = typed.Length > 1 ? typed[1] : "";
                     field.onEndEdit.Invoke(field.text);
                     break;
@@ -119,6 +125,11 @@ namespace Host
                 if (Matches(go, path)) return go;
             }
             if (inactive != null) return inactive;
+            // A button may also be named by its label.
+            foreach (Button button in UnityEngine.Object.FindObjectsOfType<Button>()) {
+                Text label = button.GetComponentInChildren<Text>();
+                if (label != null && label.text == name) return button.gameObject;
+            }
             throw new ArgumentException("no active object named " + name);
         }
 

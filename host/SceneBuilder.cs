@@ -44,6 +44,8 @@ namespace Host
                 new[] { "ManagerProfile", "ManagerProfile" },
                 new[] { "ShootingRangeController", "ShootingRangeController" },
                 new[] { "SHRManager", "SHRManager" },
+                new[] { "QualityManager", "QualityManager" },
+                new[] { "Armory" },
             } },
         };
 
@@ -70,6 +72,10 @@ namespace Host
             foreach (string[] root in roots) {
                 if (root[0] == "PlayMenu") {
                     built.AddRange(PlayMenuBuilder.Build());
+                    continue;
+                }
+                if (root[0] == "Armory") {
+                    built.AddRange(ArmoryBuilder.Build());
                     continue;
                 }
                 GameObject go = new GameObject(root[0]);

@@ -26,6 +26,12 @@ public class ApplicationController : Singleton<ApplicationController>
     public bool logEnable = true;
     public GameMode gameMode = GameMode.OnStartMenu;
 
+    void Awake()
+    {
+        // The options saved last time.
+        GameOptions.Initialize();
+    }
+
     /// <summary>
     /// The same version that is sent to the backend.
     /// </summary>

@@ -25,6 +25,17 @@ public class ManagerProfile : MonoBehaviour
         instance = this;
     }
 
+    void Start()
+    {
+        EventPublisher.Register(this);
+    }
+
+    [EventListener]
+    public void OnProfileReady(ProfileManagerReadyEvent e)
+    {
+        name = Singleton<ProfileManager>.Instance.GetUsername();
+    }
+
     public Rank GetRankByNo(int rankNo)
     {
         return ranks.Find(r => r.rankNo == rankNo);

@@ -216,7 +216,7 @@ public class ProfileManager : Singleton<ProfileManager>
     {
         if (!CanBuyInventory(inventoryCode))
         {
-            Log.Error(TAG, "Can't buy case, not enough money");
+            Log.Error(TAG, "Can't buy inventory, not enough money");
             return;
         }
 

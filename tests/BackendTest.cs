@@ -11,6 +11,8 @@ public abstract class BackendTest : GameTest
     protected BackendTest()
     {
         StartServer("http://127.0.0.1:0", null);
+        // The prize of the day is given already, so a test starts with the backend's new profile.
+        SafePlayerPrefs.Set("LAST_PRIZE_TIME", (DateTime.UtcNow - new DateTime(1970, 1, 1)).TotalSeconds, "LAST_PRIZE_TIME");
     }
 
     protected void StartServer(string url, string dataFile)

@@ -118,6 +118,7 @@ public class PrizeTests : BackendTest
     [Fact]
     public void PrizesAreAvailableUntilAllAreShownThenWaitForTheInterval()
     {
+        PlayerPrefs.DeleteKey("LAST_PRIZE_TIME");
         StartAndLoad();
         ProfileManager profile = ProfileManager.Instance;
         Assert.True(profile.IsPrizeAvailable());

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Base of the inventory's item types.
+/// </summary>
+public class InventoryItem : MonoBehaviour
+{
+}
