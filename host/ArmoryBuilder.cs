@@ -42,6 +42,10 @@ namespace Host
 
             UI_GiftDropPanel gift = controller.giftDropPanel;
             gift.timeDuration = 3f;
+            foreach (GameObject logo in new[] { gift.caseProLogo, gift.caseArmyLogo, gift.caseRebelsLogo, gift.caseMercLogo }) logo.transform.SetParent(gift.panelCase.transform, false);
+            gift.titleCase.transform.SetParent(gift.panelTextCase.transform, false);
+            gift.titleCoin.transform.SetParent(gift.panelTextCoin.transform, false);
+            gift.titleCartrige.transform.SetParent(gift.panelTextCartrige.transform, false);
             gift.panelText.AddComponent<CanvasGroup>();
             gift.panelImage.AddComponent<CanvasGroup>();
             Animator drop = gift.gameObject.AddComponent<Animator>();
