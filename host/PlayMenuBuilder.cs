@@ -37,9 +37,13 @@ namespace Host
             new object[] { "textWarning", UI_Window.SlotType.Upper, 2 },
         };
 
-        /// <summary>The play menu and the window manager, as two roots, in that order.</summary>
-        public static GameObject[] Build()
+        /// <summary>
+        /// The play menu and the window manager, as two roots, in that order, then the start menu's
+        /// objects if asked. A play menu kept from the last scene gives way to this one.
+        /// </summary>
+        public static GameObject[] Build(bool startMenu = true)
         {
+            if (UI_PlayMenuController.instance != null) Object.DestroyImmediate(UI_PlayMenuController.instance.gameObject);
             GameObject root = new GameObject("PlayMenu");
             root.SetActive(false);
             root.AddComponent<Canvas>();
@@ -109,7 +113,7 @@ namespace Host
                 if (button.GetComponent<Animator>() == null) button.gameObject.AddComponent<Animator>();
             }
             List<GameObject> roots = new List<GameObject> { root, managerObject };
-            roots.AddRange(StartMenuBuilder.Build(menu));
+            if (startMenu) roots.AddRange(StartMenuBuilder.Build(menu));
             return roots.ToArray();
         }
 

@@ -47,6 +47,16 @@ namespace Host
                 new[] { "QualityManager", "QualityManager" },
                 new[] { "Armory" },
             } },
+            // A match map: the match, its camera, then the play menu, spawn points and player (MatchBuilder).
+            { "Harbor", new[] {
+                new[] { "ApplicationController", "ApplicationController" },
+                new[] { "ManagerStatistics", "ManagerStatistics" },
+                new[] { "PrefabContainer", "PrefabContainer" },
+                new[] { "ManagerProfile", "ManagerProfile" },
+                new[] { "GameController", "GameController", "GCChannel", "PhotonView" },
+                new[] { "Camera", "Camera", "Blur", "CameraController" },
+                new[] { "Match" },
+            } },
         };
 
         /// <summary>Buttons of each scene wired to a handler, as a scene file wires onClick: button path, Component.Method.</summary>
@@ -78,6 +88,10 @@ namespace Host
                     built.AddRange(ArmoryBuilder.Build());
                     continue;
                 }
+                if (root[0] == "Match") {
+                    built.AddRange(MatchBuilder.Build());
+                    continue;
+                }
                 GameObject go = new GameObject(root[0]);
                 go.SetActive(false);
                 for (int i = 1; i < root.Length; i++) {
@@ -107,7 +121,10 @@ namespace Host
             if (System.IO.File.Exists(path)) JsonUtility.FromJsonOverwrite(System.IO.File.ReadAllText(path), c);
             PrefabContainer container = c as PrefabContainer;
             if (container == null) return;
-            foreach (PrefabContainer.WeaponContainer weapon in container.weapons) weapon.prefab = Prefab(weapon.name);
+            // A gun's prefab carries its Gun.
+            foreach (PrefabContainer.WeaponContainer weapon in container.weapons) {
+                weapon.prefab = weapon.weaponData.weaponType == WeaponController.WeaponPosition.Grenade ? Prefab(weapon.name) : Prefab(weapon.name, typeof(Gun));
+            }
         }
 
         /// <summary>A prefab: an object off the scene that Instantiate copies, with the components given.</summary>

@@ -1,12 +1,16 @@
 using UnityEngine;
 
 /// <summary>
-/// The gameplay camera: it follows the player it is given.
+/// The gameplay camera: it follows the head of the player it is given.
 /// </summary>
 public class CameraController : MonoBehaviour
 {
     public static CameraController instance;
 
+    /// <summary>
+    /// Given at run time, when the player is spawned.
+    /// </summary>
+    [System.NonSerialized]
     public PlayerController pC;
 
     void Awake()
@@ -19,12 +23,20 @@ public class CameraController : MonoBehaviour
         gameObject.SetActive(active);
     }
 
+    /// <summary>
+    /// Puts the camera at the player's head, as every frame does.
+    /// </summary>
     public void OnPlayerRespawn()
     {
         if (pC != null) {
-            transform.position = pC.transform.position;
-            transform.rotation = pC.transform.rotation;
+            transform.position = pC.head.position;
+            transform.rotation = pC.head.rotation;
         }
+    }
+
+    void LateUpdate()
+    {
+        OnPlayerRespawn();
     }
 
     /// <summary>

@@ -3,7 +3,9 @@ using ExitGames.Client.Photon;
 using UnityEngine;
 
 /// <summary>
-/// The match: its type, its players and their state, and the match-wide parameters.
+/// The match: its type, its players and their state, and the match-wide parameters. On start it
+/// connects and joins the room of its match type, shows the team choice, and spawns the local
+/// player on the chosen side; a dead player respawns when the respawn menu says so.
 /// </summary>
 public class GameController : MonoBehaviour
 {
@@ -32,6 +34,7 @@ public class GameController : MonoBehaviour
     /// <summary>
     /// The loadout the local player chose: weapon numbers of the two slots, 0 or less for none.
     /// </summary>
+    [System.Serializable]
     public class PlayerInfoSettable
     {
         public int weaponNo1;
@@ -50,6 +53,12 @@ public class GameController : MonoBehaviour
     public RespawnInfo respawnInfo = new RespawnInfo();
     public PlayerInfoSettable playerInfoSettable = new PlayerInfoSettable();
     public GCChannel gChannel;
+    /// <summary>
+    /// The player as PhotonNetwork.Instantiate finds it by name, and where each team spawns.
+    /// </summary>
+    public GameObject playerPrefab;
+    public List<Transform> spawnPointsCT = new List<Transform>();
+    public List<Transform> spawnPointsTR = new List<Transform>();
 
     private PlayerController playerController;
 
@@ -62,6 +71,77 @@ public class GameController : MonoBehaviour
     void Awake()
     {
         instance = this;
+    }
+
+    void Start()
+    {
+        ApplicationController.Instance.gameMode = ApplicationController.GameMode.RealtimeMatch;
+        SetPlayerInfo();
+        PhotonNetwork.ConnectUsingSettings(ApplicationController.appVersion);
+    }
+
+    void OnConnectedToMaster()
+    {
+        PhotonNetwork.JoinOrCreateRoom(matchType.ToString(), new RoomOptions(), TypedLobby.Default);
+    }
+
+    void OnJoinedRoom()
+    {
+        playerInfoLocal.playerID = PhotonNetwork.player.ID;
+        playerInfo.Add(playerInfoLocal);
+        ApplicationController.UI_playMenu.gameObject.SetActive(true);
+        OnSelectTeam();
+    }
+
+    /// <summary>
+    /// A team card was picked: the player joins its side there and the HUD starts.
+    /// </summary>
+    public void OnTeamSelected()
+    {
+        playerInfoLocal.side = playerInfoLocal.sidePrefered;
+        Spawn();
+        ApplicationController.UI_playMenu.Initialize();
+    }
+
+    /// <summary>
+    /// The first time the local player is instantiated and handed to the camera and the play menu;
+    /// each time it is put at a spawn point of its side, enabled and given its loadout.
+    /// </summary>
+    void Spawn()
+    {
+        List<Transform> points = playerInfoLocal.side == PlayerSide.CT ? spawnPointsCT : spawnPointsTR;
+        Transform point = points[Random.Range(0, points.Count)];
+        if (pController == null) {
+            pController = PhotonNetwork.Instantiate(playerPrefab.name, point.position, point.rotation, 0).GetComponent<PlayerController>();
+            pController.playerInfo = playerInfoLocal;
+            pController.camController = CameraController.instance;
+            pController.inputTouchScreen = ApplicationController.UI_playMenu.UI_controls.inputTouchScreen;
+            CameraController.instance.pC = pController;
+            ApplicationController.UI_playMenu.pController = pController;
+        }
+        pController.transform.position = point.position;
+        pController.transform.rotation = point.rotation;
+        pController.Enable();
+        if (playerInfoSettable.weaponNo2 > 0) pController.SetWeapon(playerInfoSettable.weaponNo2);
+        if (playerInfoSettable.weaponNo1 > 0) pController.SetWeapon(playerInfoSettable.weaponNo1);
+        CameraController.instance.OnPlayerRespawn();
+        currentState = GCState.GameMode;
+    }
+
+    /// <summary>
+    /// A local player with no health left is out until respawned, after the lock time of the match.
+    /// </summary>
+    void Update()
+    {
+        if (currentState == GCState.GameMode && pController.playerInfo.hp == 0) {
+            currentState = GCState.Menu;
+            pController.Disable();
+            ApplicationController.UI_playMenu.UI_respawnMenu.Show((int)curMatchParam.timeLockPlayer, true);
+        }
+        if (respawnInfo.isToRespawn) {
+            respawnInfo.isToRespawn = false;
+            Spawn();
+        }
     }
 
     public PlayerInfo GetPlayerInfo(int playerID)

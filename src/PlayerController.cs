@@ -1,8 +1,9 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
 /// The player character: its inputs for this frame, its gun, health and armor, its camera, and
-/// the flag it may carry.
+/// the flag it may carry. The local player acts on its inputs every frame.
 /// </summary>
 public class PlayerController : MonoBehaviour
 {
@@ -51,14 +52,66 @@ public class PlayerController : MonoBehaviour
     public bool canTakeFlag = true;
     public CameraController camController;
     public InputTouchScreen inputTouchScreen;
+    /// <summary>
+    /// The head: the camera follows it, the guns are held by it and it pitches to aim.
+    /// </summary>
+    public Transform head;
+    public float moveSpeed = 4f;
+    public float touchTurnCoeff = 0.2f;
+    public float shotDistance = 500f;
 
     private FlagController flag;
     private NetworkData_Player networkData = new NetworkData_Player();
+    private List<Weapon> guns = new List<Weapon>();
+    private List<Weapon> grenades = new List<Weapon>();
+    private float pitch;
 
+    /// <summary>
+    /// Equips the gun of that number, taken from the PrefabContainer the first time, and shows it
+    /// in the controls.
+    /// </summary>
     public void SetWeapon(int weaponNo)
     {
-        inputs.selectedGun = new Weapon();
-        inputs.selectedGun.weaponNO = weaponNo;
+        Weapon weapon = guns.Find(w => w.weaponNO == weaponNo);
+        if (weapon == null) {
+            PrefabContainer.WeaponContainer item = PrefabContainer.instance.GetWeaponItem(weaponNo);
+            weapon = new Weapon();
+            weapon.weaponNO = weaponNo;
+            weapon.gunController = Instantiate(item.prefab, head).GetComponent<Gun>();
+            weapon.gunController.SetData(item);
+            weapon.weaponType = weapon.gunController.weaponType;
+            guns.Add(weapon);
+        }
+        if (gun != null) {
+            gun.gameObject.SetActive(false);
+        }
+        gun = weapon.gunController;
+        gun.gameObject.SetActive(true);
+        if (ApplicationController.runningPlatform == ApplicationController.RunningPlatform.Desktop) {
+            UI_ControlsPanelPC.instance.SetWeapon(weapon);
+        }
+        UI_Controls.instance.UpdateGunList(guns, weaponNo);
+    }
+
+    /// <summary>
+    /// Back in the match at full health and armor, the grenades in stock in the controls.
+    /// </summary>
+    public void Enable()
+    {
+        playerInfo.hp = 100;
+        armor = 100;
+        playerInfo.isPlaying = true;
+        gameObject.SetActive(true);
+        UI_Controls.instance.UpdateGrenadeList(grenades, 0, false);
+    }
+
+    /// <summary>
+    /// Out of the match until enabled again.
+    /// </summary>
+    public void Disable()
+    {
+        playerInfo.isPlaying = false;
+        gameObject.SetActive(false);
     }
 
     public void TakeFlag(FlagController flagController)
@@ -71,8 +124,13 @@ public class PlayerController : MonoBehaviour
         flag = null;
     }
 
+    /// <summary>
+    /// A hit on one of the bones: health and armor go down by the hit's damage, not below zero.
+    /// </summary>
     public void OnInjure(BonesController bone)
     {
+        playerInfo.hp = Mathf.Max(0, playerInfo.hp - (int)bone.hp_damage);
+        armor = Mathf.Max(0, armor - (int)bone.armor_damage);
     }
 
     public NetworkData_Player GetNetworkData()
@@ -83,5 +141,49 @@ public class PlayerController : MonoBehaviour
     public void SetNetworkData(NetworkData_Player cur, NetworkData_Player prev)
     {
         networkData = cur;
+    }
+
+    /// <summary>
+    /// The controls fill the inputs; the desktop keys and the mouse count as well: the left button
+    /// fires, the right one aims, R reloads, left Ctrl crouches.
+    /// </summary>
+    void Update()
+    {
+        if (isNetworkControlled) return;
+        if (inputs.selectedGun != null) {
+            if (inputs.selectedGun.weaponNO != gun.weaponNO) SetWeapon(inputs.selectedGun.weaponNO);
+            inputs.selectedGun = null;
+        }
+        if (inputs.isReloading || Input.GetKeyDown("r")) gun.Reload();
+        if ((inputs.isFiring || Input.GetMouseButton(0)) && gun.Shoot()) Shoot();
+        inputs.isFiring = false;
+        gun.Aim(inputs.isAiming || Input.GetMouseButton(1));
+
+        bool isCrouching = inputs.isCrouching || Input.GetKey(KeyCode.LeftControl);
+        Vector2 move = new Vector2(Input.GetAxis("Horizontal"), Input.GetAxis("Vertical"));
+        Vector2 turn = new Vector2(Input.GetAxis("Mouse X"), Input.GetAxis("Mouse Y"));
+        if (inputTouchScreen != null) {
+            move += inputTouchScreen.stick;
+            turn += inputTouchScreen.delta * touchTurnCoeff;
+        }
+        transform.Translate(new Vector3(move.x, 0f, move.y) * moveSpeed * (isCrouching ? 0.5f : 1f) * Time.deltaTime);
+        transform.Rotate(new Vector3(0f, turn.x * GameOptions.sensivity, 0f));
+        pitch = Mathf.Clamp(pitch - turn.y * GameOptions.sensivity, -80f, 80f);
+        head.localRotation = Quaternion.Euler(pitch, 0f, 0f);
+    }
+
+    /// <summary>
+    /// A ray from the camera: a bone of another player it meets takes the gun's damage.
+    /// </summary>
+    void Shoot()
+    {
+        RaycastHit hit;
+        Transform cam = camController.transform;
+        if (CameraController.PhysRaycast(cam.position, cam.forward, shotDistance, out hit, new string[0], new string[0], false, false)) {
+            BonesController bone = hit.collider.GetComponent<BonesController>();
+            if (bone != null && bone.parent != this) {
+                bone.OnBulletHit(new BulletHitData(), playerInfo.playerID, cam.forward, gun.damage, gun.damage, gun.damage, 0f, gun.weaponNO, -1);
+            }
+        }
     }
 }

@@ -13,5 +13,6 @@ public class UI_MenuTeamSelect : MonoBehaviour
         if (item.itemOpps != null) {
             item.itemOpps.SetSelected(false);
         }
+        GameController.instance.OnTeamSelected();
     }
 }

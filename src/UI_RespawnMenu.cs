@@ -63,7 +63,7 @@ public class UI_RespawnMenu : MonoBehaviour, IUI_Button
         GameController.instance.respawnInfo.isToRespawn = true;
         curState = State.notStated;
 
-        ApplicationController.UI_playMenu.DisableCanvasGroup(CanvasGroupType.WeaponSelectMenu);
+        ApplicationController.UI_playMenu.UI_weaponBuy.SetActive(false);
         ApplicationController.UI_playMenu.DisableCanvasGroup(CanvasGroupType.RespawnMenu);
         isActive = false;
     }

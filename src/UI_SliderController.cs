@@ -223,7 +223,7 @@ public class UI_SliderController : MonoBehaviour {
             UI_GrenadeSelectItem item = UI_grenadeSelectController.GetDefaultItem();
             if (item.isCancelItem) {
                 OnClick();
-            } else if (item != null && item.weapon.quant > 0) {
+            } else if (item.weapon != null && item.weapon.quant > 0) {
                 OnWeaponSelected(item.weapon);
             }
         }

@@ -1,5 +1,5 @@
 /// <summary>
-/// What a weapon is: its name and its position in the loadout.
+/// What a weapon is: its name, its position in the loadout, and how a gun of it shoots.
 /// </summary>
 [System.Serializable]
 public class WeaponData
@@ -23,6 +23,14 @@ public class WeaponData
 
     public Name name;
     public WeaponController.WeaponPosition weaponType;
+
+    /// <summary>
+    /// Health a hit takes, seconds between shots, cartridges a magazine holds and those in reserve.
+    /// </summary>
+    public float damage;
+    public float fireRate;
+    public int magazine;
+    public int reserve;
 
     public static int GetWeaponNo(Name name)
     {

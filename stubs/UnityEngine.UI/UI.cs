@@ -16,7 +16,10 @@ namespace UnityEngine.UI
 
     public class Text : MaskableGraphic
     {
-        public string text = "";
+        [SerializeField] private string m_Text = "";
+
+        /// <summary>As Unity's, a null text is kept as "".</summary>
+        public string text { get { return m_Text; } set { m_Text = value ?? ""; } }
         public int fontSize = 14;
         public FontStyle fontStyle = FontStyle.Normal;
     }

@@ -61,7 +61,8 @@ namespace UnityEngine
         public static void Press(string name, bool once)
         {
             KeyCode code;
-            if (Enum.TryParse(name, true, out code)) name = KeyName(code);
+            // A key code by its name; a digit is the key of that name, not the code of that number.
+            if (!char.IsDigit(name[0]) && Enum.TryParse(name, true, out code)) name = KeyName(code);
             name = name.ToLowerInvariant();
             if (held.Add(name)) down.Add(name);
             if (once) releaseAfterFrame.Add(name);
@@ -71,7 +72,7 @@ namespace UnityEngine
         public static void Release(string name)
         {
             KeyCode code;
-            if (Enum.TryParse(name, true, out code)) name = KeyName(code);
+            if (!char.IsDigit(name[0]) && Enum.TryParse(name, true, out code)) name = KeyName(code);
             name = name.ToLowerInvariant();
             if (held.Remove(name)) up.Add(name);
         }
