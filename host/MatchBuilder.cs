@@ -23,6 +23,7 @@ namespace Host
             UI_PlayMenuController menu = roots[0].GetComponent<UI_PlayMenuController>();
             // The player is given at run time; the scene holds none.
             UnityEngine.Object.DestroyImmediate(menu.UI_controls.pController.gameObject);
+            // The menus' layers start hidden; the code enables them.
             foreach (UI_CanvasGroup layer in menu.GetComponent<UI_CanvasGroupController>().listCanvasGroup) {
                 if (layer.canvasType == CanvasGroupType.Window) continue;
                 layer.canvasGroup = layer.GetComponent<CanvasGroup>();

@@ -13,7 +13,10 @@ public class Gun : MonoBehaviour
     }
 
     public WeaponType weaponType;
-    public int weaponNO;
+    /// <summary>
+    /// Which weapon this is: its number and name in the catalogue.
+    /// </summary>
+    public WeaponInfo weaponInfo = new WeaponInfo();
     public float damage;
     public float fireRate;
     public int magazine;
@@ -37,7 +40,8 @@ public class Gun : MonoBehaviour
     /// </summary>
     public void SetData(PrefabContainer.WeaponContainer item)
     {
-        weaponNO = item.weaponNO;
+        weaponInfo.weaponNO = item.weaponNO;
+        weaponInfo.name = item.name;
         weaponType = (WeaponType)item.weaponData.weaponType;
         damage = item.weaponData.damage;
         fireRate = item.weaponData.fireRate;

@@ -151,7 +151,7 @@ public class PlayerController : MonoBehaviour
     {
         if (isNetworkControlled) return;
         if (inputs.selectedGun != null) {
-            if (inputs.selectedGun.weaponNO != gun.weaponNO) SetWeapon(inputs.selectedGun.weaponNO);
+            if (inputs.selectedGun.weaponNO != gun.weaponInfo.weaponNO) SetWeapon(inputs.selectedGun.weaponNO);
             inputs.selectedGun = null;
         }
         if (inputs.isReloading || Input.GetKeyDown("r")) gun.Reload();
@@ -182,7 +182,7 @@ public class PlayerController : MonoBehaviour
         if (CameraController.PhysRaycast(cam.position, cam.forward, shotDistance, out hit, new string[0], new string[0], false, false)) {
             BonesController bone = hit.collider.GetComponent<BonesController>();
             if (bone != null && bone.parent != this) {
-                bone.OnBulletHit(new BulletHitData(), playerInfo.playerID, cam.forward, gun.damage, gun.damage, gun.damage, 0f, gun.weaponNO, -1);
+                bone.OnBulletHit(new BulletHitData(), playerInfo.playerID, cam.forward, gun.damage, gun.damage, gun.damage, 0f, gun.weaponInfo.weaponNO, -1);
             }
         }
     }

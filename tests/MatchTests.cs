@@ -47,7 +47,7 @@ public class MatchTests : GameTest
         Assert.Equal(PlayerSide.TR, match.playerInfoLocal.side);
         Assert.Equal(match.spawnPointsTR[0].position, match.pController.transform.position);
         Assert.True(match.pController.GetComponent<PhotonView>().isMine);
-        Assert.Equal(21, match.pController.gun.weaponNO);
+        Assert.Equal(21, match.pController.gun.weaponInfo.weaponNO);
         Assert.False(LayerShown(CanvasGroupType.TeamSelectMenu));
         // The HUD has the player, and Initialize laid it out for a team deathmatch.
         Assert.Contains("textHP \"100\"", Run("show UI_indHP"));
@@ -148,7 +148,7 @@ public class MatchTests : GameTest
         Input.SetTouches();
         Frames(0.1f);
 
-        Assert.Equal(1, player.gun.weaponNO);
+        Assert.Equal(1, player.gun.weaponInfo.weaponNO);
         Assert.False(player.head.Find("Rifle(Clone)").gameObject.activeSelf);
     }
 
@@ -160,11 +160,11 @@ public class MatchTests : GameTest
         Run("key 2");
         Run("key mouse0");
         EngineLoop.Frame();
-        Assert.Equal(1, player.gun.weaponNO);
+        Assert.Equal(1, player.gun.weaponInfo.weaponNO);
         Assert.Contains("textCartrige \"11\"", Run("show panelWeapon2"));
 
         Run("key 1");
-        Assert.Equal(21, player.gun.weaponNO);
+        Assert.Equal(21, player.gun.weaponInfo.weaponNO);
         Assert.Equal(11, player.head.Find("Pistol(Clone)").GetComponent<Gun>().curCartrigeCount);
     }
 }
