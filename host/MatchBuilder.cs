@@ -20,7 +20,23 @@ namespace Host
             match.playerPrefab = Player();
 
             List<GameObject> roots = new List<GameObject>(PlayMenuBuilder.Build(false));
-            UI_PlayMenuController menu = roots[0].GetComponent<UI_PlayMenuController>();
+            Menu(roots[0].GetComponent<UI_PlayMenuController>());
+            foreach (PlayerSide side in new[] { PlayerSide.CT, PlayerSide.TR }) {
+                GameObject point = new GameObject("spawn" + side);
+                point.SetActive(false);
+                point.transform.position = new Vector3(0f, 0f, side == PlayerSide.CT ? -10f : 10f);
+                point.transform.rotation = Quaternion.Euler(0f, side == PlayerSide.CT ? 0f : 180f, 0f);
+                (side == PlayerSide.CT ? match.spawnPointsCT : match.spawnPointsTR).Add(point.transform);
+                roots.Add(point);
+            }
+            return roots.ToArray();
+        }
+
+        /// <summary>
+        /// The play menu as a match shows it; the start menu's is the same, as the range shows it.
+        /// </summary>
+        public static void Menu(UI_PlayMenuController menu)
+        {
             // The player is given at run time; the scene holds none.
             UnityEngine.Object.DestroyImmediate(menu.UI_controls.pController.gameObject);
             // The menus' layers start hidden; the code enables them.
@@ -45,16 +61,6 @@ namespace Host
                 button.moveSpeed_relative = 0.2f;
                 button.gameObject.AddComponent<UI_ButtonTrigger>().buttonController = button;
             }
-
-            foreach (PlayerSide side in new[] { PlayerSide.CT, PlayerSide.TR }) {
-                GameObject point = new GameObject("spawn" + side);
-                point.SetActive(false);
-                point.transform.position = new Vector3(0f, 0f, side == PlayerSide.CT ? -10f : 10f);
-                point.transform.rotation = Quaternion.Euler(0f, side == PlayerSide.CT ? 0f : 180f, 0f);
-                (side == PlayerSide.CT ? match.spawnPointsCT : match.spawnPointsTR).Add(point.transform);
-                roots.Add(point);
-            }
-            return roots.ToArray();
         }
 
         /// <summary>The player: a head and a body that bullets hit, registered by name.</summary>

@@ -113,7 +113,13 @@ namespace Host
                 if (button.GetComponent<Animator>() == null) button.gameObject.AddComponent<Animator>();
             }
             List<GameObject> roots = new List<GameObject> { root, managerObject };
-            if (startMenu) roots.AddRange(StartMenuBuilder.Build(menu));
+            if (startMenu) {
+                // The match's play menu, which the range shows; the start menu holds no match: its
+                // match controller is off, so the range starts none.
+                MatchBuilder.Menu(menu);
+                menu.GC.enabled = false;
+                roots.AddRange(StartMenuBuilder.Build(menu));
+            }
             return roots.ToArray();
         }
 

@@ -38,9 +38,10 @@ namespace Host
                 new[] { "ObbDownloader", "ObbDownloader" },
                 new[] { "SharePanel", "SocialController" },
                 new[] { "Dialogs", "Canvas", "Dialogs" },
+                new[] { "Camera", "Camera", "Blur", "CameraController" },
+                new[] { "PrefabContainer", "PrefabContainer" },
                 new[] { "PlayMenu" },
                 new[] { "ManagerNotification", "ManagerNotification" },
-                new[] { "PrefabContainer", "PrefabContainer" },
                 new[] { "ManagerProfile", "ManagerProfile" },
                 new[] { "ShootingRangeController", "ShootingRangeController" },
                 new[] { "SHRManager", "SHRManager" },
@@ -57,7 +58,19 @@ namespace Host
                 new[] { "Camera", "Camera", "Blur", "CameraController" },
                 new[] { "Match" },
             } },
+            // The shooting range: its modules with the lines, players and triggers, and its menu (RangeBuilder).
+            { "ShootingRange", new[] {
+                new[] { "Range" },
+            } },
         };
+
+        /// <summary>
+        /// Roots of the start menu that the shooting range runs on, the play menu's camera among
+        /// them: they outlive the load into the range, as the game keeps them; any other scene is
+        /// built without them.
+        /// </summary>
+        private static readonly string[] kept = { "ApplicationController", "PlayerDataIO", "GameConfigService", "ProfileManager", "Dialogs", "Camera",
+            "ShootingRangeController", "SHRManager", "StartMenuNavigation", "AppoDealVideoAdsManager", "VideoAdsManagerController" };
 
         /// <summary>Buttons of each scene wired to a handler, as a scene file wires onClick: button path, Component.Method.</summary>
         private static readonly Dictionary<string, string[][]> wiring = new Dictionary<string, string[][]>
@@ -78,6 +91,9 @@ namespace Host
                 Debug.LogError("Scene '" + scene + "' couldn't be loaded: the host doesn't build it.");
                 return;
             }
+            foreach (GameObject go in EngineLoop.Roots()) {
+                if (scene != "ShootingRange" && Array.IndexOf(kept, go.name) >= 0) UnityEngine.Object.DestroyImmediate(go);
+            }
             List<GameObject> built = new List<GameObject>();
             foreach (string[] root in roots) {
                 if (root[0] == "PlayMenu") {
@@ -90,6 +106,10 @@ namespace Host
                 }
                 if (root[0] == "Match") {
                     built.AddRange(MatchBuilder.Build());
+                    continue;
+                }
+                if (root[0] == "Range") {
+                    built.AddRange(RangeBuilder.Build());
                     continue;
                 }
                 GameObject go = new GameObject(root[0]);
@@ -108,7 +128,10 @@ namespace Host
             if (wiring.TryGetValue(scene, out wires)) {
                 foreach (string[] wire in wires) Wire(wire[0], wire[1]);
             }
-            foreach (GameObject go in built) go.SetActive(true);
+            foreach (GameObject go in built) {
+                if (Array.IndexOf(kept, go.name) >= 0) UnityEngine.Object.DontDestroyOnLoad(go);
+                go.SetActive(true);
+            }
         }
 
         /// <summary>

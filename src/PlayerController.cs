@@ -173,10 +173,16 @@ public class PlayerController : MonoBehaviour
     }
 
     /// <summary>
-    /// A ray from the camera: a bone of another player it meets takes the gun's damage.
+    /// A ray from the camera: a bone of another player it meets takes the gun's damage. In the
+    /// shooting range a shot spends a cartridge of the profile (none left: no shot), and the ray
+    /// hits a target or, past the targets, the trigger of a line.
     /// </summary>
     void Shoot()
     {
+        if (ApplicationController.Instance.gameMode == ApplicationController.GameMode.SHR) {
+            if (SHRManager.Instance.cartrigeCount == 0) return;
+            SHRManager.Instance.OnShoot();
+        }
         RaycastHit hit;
         Transform cam = camController.transform;
         if (CameraController.PhysRaycast(cam.position, cam.forward, shotDistance, out hit, new string[0], new string[0], false, false)) {
@@ -184,6 +190,10 @@ public class PlayerController : MonoBehaviour
             if (bone != null && bone.parent != this) {
                 bone.OnBulletHit(new BulletHitData(), playerInfo.playerID, cam.forward, gun.damage, gun.damage, gun.damage, 0f, gun.weaponInfo.weaponNO, -1);
             }
+            SHRTarget target = hit.collider.GetComponent<SHRTarget>();
+            if (target != null) target.OnHit(hit.point);
+            SHRTrigger trigger = hit.collider.GetComponent<SHRTrigger>();
+            if (trigger != null) trigger.OnHit();
         }
     }
 }

@@ -49,14 +49,14 @@ public class SHRGenerator : MonoBehaviour
 
 	void Start()
 	{
-		// Start sets the state to Running, while Initialize sets it back to NotStarted; the last
-		// one called wins.
-		state = State.Running;
 	}
 
+	/// <summary>
+	/// Starts the line; called once its speedCoeff is set, so its first target runs at that speed.
+	/// </summary>
 	public void Initialize()
 	{
-		state = State.NotStarted;
+		state = State.Running;
 		curTargetsList = new List<SHRTarget>();
 		timeLastTargetAppear = Time.time;
 	}

@@ -96,6 +96,9 @@ public class ShootingRangeController : MonoBehaviour {
         generatorsList[0].speedCoeff = Singleton<GameConfigService>.Instance.GetFloatConfig("SH_EASY_LINE_SPEED"); 
         generatorsList[1].speedCoeff = Singleton<GameConfigService>.Instance.GetFloatConfig("SH_MIDDLE_LINE_SPEED");
         generatorsList[2].speedCoeff = Singleton<GameConfigService>.Instance.GetFloatConfig("SH_HARD_LINE_SPEED");
+        foreach (SHRGenerator generator in generatorsList){
+            generator.Initialize();
+        }
 
         // One player is picked at random from the list each time the range starts.
         pController = modules.playersList[Random.Range(0,modules.playersList.Count)];
