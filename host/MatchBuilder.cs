@@ -49,6 +49,7 @@ namespace Host
             foreach (Component c in new Component[] { menu.storePanelCartrige, menu.infoPanel, menu.adsDialog, menu.UI_shortNotification }) c.gameObject.SetActive(false);
             Controls(menu.UI_controls);
             Teams(menu.UI_menuTeamSelect);
+            HudBuilder.Build(menu);
             // The HUD's ammo counter and its slots of each team's players.
             SceneBuilder.Fill(Child(menu.UI_indicators.gameObject, "UI_indWeapon").AddComponent<UI_IndicatorWeapon>(), 3);
             UI_IndicatorPlayerActivityController activity = menu.UI_indicators.UI_IndicatorPlayerActivity;
@@ -99,11 +100,12 @@ namespace Host
             controls.buttonFire.buttonType = controls.buttonFireLeft.buttonType = controls.buttonFireRight.buttonType = UI_ButtonController.ButtonType.fire;
             controls.buttonAim.buttonType = UI_ButtonController.ButtonType.aim;
             controls.buttonCrouch.buttonType = UI_ButtonController.ButtonType.crouch;
-            controls.buttonStats.buttonType = UI_ButtonController.ButtonType.stats;
+            // The stats button opens the buy menu, on a desktop too.
+            controls.buttonStats.buttonType = UI_ButtonController.ButtonType.buy;
             // The left and right fire buttons show with the sniper scope only.
             controls.buttonFireLeft.gameObject.SetActive(false);
             controls.buttonFireRight.gameObject.SetActive(false);
-            foreach (Component c in new Component[] { controls.buttonFire, controls.buttonAim, controls.buttonCrouch, controls.buttonStats,
+            foreach (Component c in new Component[] { controls.buttonFire, controls.buttonAim, controls.buttonCrouch,
                 controls.sliderChangeWeapon, controls.sliderSelectGrenade, controls.inputTouchScreen }) {
                 controls.mobilePanels.Add(c.gameObject);
             }

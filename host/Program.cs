@@ -153,6 +153,12 @@ namespace Host
                 else if (c is Button) output.Append(((Button)c).interactable ? " [button]" : " [button, disabled]");
                 else if (c is Toggle) output.Append(((Toggle)c).isOn ? " [toggle on]" : " [toggle off]");
                 else if (c is Slider) output.Append(" [slider ").Append(((Slider)c).value.ToString(CultureInfo.InvariantCulture)).Append(']');
+                // An image by its sprite, its fill where it isn't full, its alpha while it fades;
+                // a text or image switched off.
+                if (c is Graphic && !((Graphic)c).enabled) output.Append(" [off]");
+                if (c is Image && ((Image)c).sprite != null) output.Append(" [sprite ").Append(((Image)c).sprite.name).Append(']');
+                if (c is Image && ((Image)c).fillAmount < 1f) output.Append(" [fill ").Append(((Image)c).fillAmount.ToString("0.##", CultureInfo.InvariantCulture)).Append(']');
+                if (c is Graphic && !(c is Text) && ((Graphic)c).color.a > 0f && ((Graphic)c).color.a < 1f) output.Append(" [alpha ").Append(((Graphic)c).color.a.ToString("0.##", CultureInfo.InvariantCulture)).Append(']');
             }
             output.Append('\n');
             foreach (Transform child in go.transform) Show(child.gameObject, depth + 1, output);
@@ -213,7 +219,10 @@ namespace Host
                 object[] values = new object[count];
                 for (int i = 0; i < count; i++) {
                     Type pt = ps[i].ParameterType;
-                    values[i] = pt.IsEnum ? Enum.Parse(pt, words[i + 2], true) : Convert.ChangeType(words[i + 2], pt, CultureInfo.InvariantCulture);
+                    string[] xyz = words[i + 2].Split(',');
+                    values[i] = pt.IsEnum ? Enum.Parse(pt, words[i + 2], true)
+                        : pt == typeof(Vector3) ? new Vector3(float.Parse(xyz[0], CultureInfo.InvariantCulture), float.Parse(xyz[1], CultureInfo.InvariantCulture), float.Parse(xyz[2], CultureInfo.InvariantCulture))
+                        : Convert.ChangeType(words[i + 2], pt, CultureInfo.InvariantCulture);
                 }
                 m.Invoke(component, values);
                 return;

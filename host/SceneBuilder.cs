@@ -51,6 +51,18 @@ namespace Host
             // A match map: the match, its camera, then the play menu, spawn points and player (MatchBuilder).
             { "Harbor", new[] {
                 new[] { "ApplicationController", "ApplicationController" },
+                // The profile, as the start menu loads it: the player's name, rank and skins.
+                new[] { "MainThreadExecutor", "MainThreadExecutor" },
+                new[] { "GameServicesProvider", "GameServicesProvider" },
+                new[] { "GoogleAnalyticsV4", "GoogleAnalyticsV4" },
+                new[] { "StatisticsManager", "StatisticsManager" },
+                new[] { "PlayerDataIO", "PlayerDataIO" },
+                new[] { "GameConfigService", "GameConfigService" },
+                new[] { "ProfileManager", "ProfileManager" },
+                new[] { "DataLoadService", "DataLoadService" },
+                new[] { "AuthenticateManager", "AuthenticateManager" },
+                new[] { "Dialogs", "Canvas", "Dialogs" },
+                new[] { "ManagerNotification", "ManagerNotification" },
                 new[] { "ManagerStatistics", "ManagerStatistics" },
                 new[] { "PrefabContainer", "PrefabContainer" },
                 new[] { "ManagerProfile", "ManagerProfile" },
@@ -144,10 +156,12 @@ namespace Host
             if (System.IO.File.Exists(path)) JsonUtility.FromJsonOverwrite(System.IO.File.ReadAllText(path), c);
             PrefabContainer container = c as PrefabContainer;
             if (container == null) return;
-            // A gun's prefab carries its Gun.
+            // A gun's prefab carries its Gun; the icons are blank sprites named after what they show.
             foreach (PrefabContainer.WeaponContainer weapon in container.weapons) {
                 weapon.prefab = weapon.weaponData.weaponType == WeaponController.WeaponPosition.Grenade ? Prefab(weapon.name) : Prefab(weapon.name, typeof(Gun));
+                weapon.imageIcon = weapon.imageIconColored = new Sprite { name = weapon.name };
             }
+            foreach (InventoryStoreData skin in container.inventories) skin.image = new Sprite { name = skin.name };
         }
 
         /// <summary>A prefab: an object off the scene that Instantiate copies, with the components given.</summary>

@@ -21,6 +21,10 @@ public class GameController : MonoBehaviour
     {
         public float timeLockPlayer;
         public int roundPoints;
+        /// <summary>
+        /// Seconds a round lasts.
+        /// </summary>
+        public float roundTime;
     }
 
     /// <summary>
@@ -76,7 +80,6 @@ public class GameController : MonoBehaviour
     void Start()
     {
         ApplicationController.Instance.gameMode = ApplicationController.GameMode.RealtimeMatch;
-        SetPlayerInfo();
         PhotonNetwork.ConnectUsingSettings(ApplicationController.appVersion);
     }
 
@@ -94,18 +97,29 @@ public class GameController : MonoBehaviour
     }
 
     /// <summary>
-    /// A team card was picked: the player joins its side there and the HUD starts.
+    /// A team card was picked: the HUD starts, the round starts with its first player, and the
+    /// player, named as its profile by now, joins its side there; a banner names the match and side.
     /// </summary>
     public void OnTeamSelected()
     {
         playerInfoLocal.side = playerInfoLocal.sidePrefered;
-        Spawn();
+        SetPlayerInfo();
         ApplicationController.UI_playMenu.Initialize();
+        if (matchInfo.roundState == RoundState.Waiting) {
+            matchInfo.roundState = RoundState.Running;
+            matchInfo.timeRoundStarted = PhotonNetwork.time;
+        }
+        Spawn();
+        UI_InfoPanel banner = UI_WindwosManager.instance.infoPanel;
+        banner.text1.text = matchType.ToString();
+        banner.text2.text = playerInfoLocal.side.ToString();
+        banner.Show();
     }
 
     /// <summary>
     /// The first time the local player is instantiated and handed to the camera and the play menu;
-    /// each time it is put at a spawn point of its side, enabled and given its loadout.
+    /// each time it is put at a spawn point of its side, enabled and given its loadout, and the
+    /// spawn protection counts down the lock time.
     /// </summary>
     void Spawn()
     {
@@ -125,22 +139,53 @@ public class GameController : MonoBehaviour
         if (playerInfoSettable.weaponNo2 > 0) pController.SetWeapon(playerInfoSettable.weaponNo2);
         if (playerInfoSettable.weaponNo1 > 0) pController.SetWeapon(playerInfoSettable.weaponNo1);
         CameraController.instance.OnPlayerRespawn();
+        UI_WindwosManager.instance.panelUntouch.Show(curMatchParam.timeLockPlayer);
         currentState = GCState.GameMode;
     }
 
     /// <summary>
-    /// A local player with no health left is out until respawned, after the lock time of the match.
+    /// A local player with no health left is out until respawned, after the lock time of the match;
+    /// the other side scores the kill.
     /// </summary>
     void Update()
     {
         if (currentState == GCState.GameMode && pController.playerInfo.hp == 0) {
             currentState = GCState.Menu;
             pController.Disable();
+            PlayerSide scorer = playerInfoLocal.side == PlayerSide.CT ? PlayerSide.TR : PlayerSide.CT;
+            if (scorer == PlayerSide.CT) matchInfo.roundPointsCT++; else matchInfo.roundPointsTR++;
+            ManagerNotification.instance.ShowShortNotification(scorer + " +1", 2f);
             ApplicationController.UI_playMenu.UI_respawnMenu.Show((int)curMatchParam.timeLockPlayer, true);
         }
         if (respawnInfo.isToRespawn) {
             respawnInfo.isToRespawn = false;
             Spawn();
+        }
+        if (matchInfo.roundState == RoundState.Running) UpdateRound();
+    }
+
+    /// <summary>
+    /// The running round: its time left, each side's players and those alive, the time and scores
+    /// of the play menu, a warning each frame of its last ten seconds. It ends when the time is up
+    /// or a side has the round's points, with the winner in the middle of the screen.
+    /// </summary>
+    void UpdateRound()
+    {
+        matchInfo.leftTime = Mathf.Max(0f, curMatchParam.roundTime - (float)(PhotonNetwork.time - matchInfo.timeRoundStarted));
+        matchInfo.CT = playerInfo.FindAll(p => p.side == PlayerSide.CT).Count;
+        matchInfo.TR = playerInfo.Count - matchInfo.CT;
+        matchInfo.curCT = playerInfo.FindAll(p => p.side == PlayerSide.CT && p.isPlaying).Count;
+        matchInfo.curTR = playerInfo.FindAll(p => p.side == PlayerSide.TR && p.isPlaying).Count;
+        PlayMenu playMenu = ApplicationController.UI_playMenu.GetComponent<PlayMenu>();
+        playMenu.SetTimeLeft(matchInfo.leftTime);
+        playMenu.SetCTScore(matchInfo.roundPointsCT);
+        playMenu.SetTScore(matchInfo.roundPointsTR);
+        if (matchInfo.leftTime < 10f) {
+            UI_WindwosManager.instance.textWarning.SetText("Round ends", (int)matchInfo.leftTime + "", "");
+        }
+        if (matchInfo.leftTime == 0f || Mathf.Max(matchInfo.roundPointsCT, matchInfo.roundPointsTR) >= curMatchParam.roundPoints) {
+            matchInfo.roundState = RoundState.Finished;
+            playMenu.ShowMessage(matchInfo.roundPointsCT == matchInfo.roundPointsTR ? "Draw" : (matchInfo.roundPointsCT > matchInfo.roundPointsTR ? "CT" : "TR") + " wins");
         }
     }
 

@@ -46,9 +46,12 @@ public class HintDefault : Hint{
         }
     }
 
+    /// <summary>
+    /// The hint shows until it has been shown once.
+    /// </summary>
     private void Start()
     {
-        OnShow();
+        if (IsToShow()) OnShow(); else gameObject.SetActive(false);
     }
 
     public override bool IsToShow()

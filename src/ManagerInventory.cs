@@ -1,5 +1,3 @@
-using System.Collections.Generic;
-
 /// <summary>
 /// What the player wears in a match: the selected mask and the selected skin of each weapon.
 /// </summary>
@@ -8,7 +6,6 @@ public class ManagerInventory
     public class Inventory
     {
         public int mask = -1;
-        public Dictionary<int, int> weaponSkins = new Dictionary<int, int>();
     }
 
     public static ManagerInventory Instance = new ManagerInventory();
@@ -16,11 +13,12 @@ public class ManagerInventory
     public Inventory inventory = new Inventory();
 
     /// <summary>
-    /// The skin number selected for the weapon, -1 for none.
+    /// The number of the skin the profile has selected for the weapon, -1 for none.
     /// </summary>
     public int GetCurrentWeaponSkinNO(int weaponNo)
     {
-        int skin;
-        return inventory.weaponSkins.TryGetValue(weaponNo, out skin) ? skin : -1;
+        PlayerData player = Singleton<ProfileManager>.Instance.PlayerData;
+        PlayerInventoryData skin = player == null ? null : player.Inventories.Find(i => i.Selected && PrefabContainer.instance.GetInventoryData(i.Inventory.NumberCode).weaponNO == weaponNo);
+        return skin == null ? -1 : skin.Inventory.NumberCode;
     }
 }

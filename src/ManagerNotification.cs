@@ -13,4 +13,12 @@ public class ManagerNotification : MonoBehaviour
     {
         instance = this;
     }
+
+    /// <summary>
+    /// A short notice that hides after lifeTime seconds.
+    /// </summary>
+    public void ShowShortNotification(string text, float lifeTime)
+    {
+        playMenu.UI_shortNotification.SetText(text, NotificationLifeTime.LifeTime, lifeTime);
+    }
 }

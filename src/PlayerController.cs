@@ -65,6 +65,7 @@ public class PlayerController : MonoBehaviour
     private List<Weapon> guns = new List<Weapon>();
     private List<Weapon> grenades = new List<Weapon>();
     private float pitch;
+    private bool isScoped;
 
     /// <summary>
     /// Equips the gun of that number, taken from the PrefabContainer the first time, and shows it
@@ -125,12 +126,17 @@ public class PlayerController : MonoBehaviour
     }
 
     /// <summary>
-    /// A hit on one of the bones: health and armor go down by the hit's damage, not below zero.
+    /// A hit on one of the bones: health and armor go down by the hit's damage, not below zero;
+    /// the local player's HUD shows the side it came from.
     /// </summary>
     public void OnInjure(BonesController bone)
     {
         playerInfo.hp = Mathf.Max(0, playerInfo.hp - (int)bone.hp_damage);
         armor = Mathf.Max(0, armor - (int)bone.armor_damage);
+        if (!isNetworkControlled) {
+            ApplicationController.UI_playMenu.UI_indicators.SetDamage(bone.hitDir, transform.forward);
+            ApplicationController.UI_playMenu.GetComponent<PlayMenu>().Damage(bone.hitDir, transform.forward);
+        }
     }
 
     public NetworkData_Player GetNetworkData()
@@ -157,7 +163,16 @@ public class PlayerController : MonoBehaviour
         if (inputs.isReloading || Input.GetKeyDown("r")) gun.Reload();
         if ((inputs.isFiring || Input.GetMouseButton(0)) && gun.Shoot()) Shoot();
         inputs.isFiring = false;
-        gun.Aim(inputs.isAiming || Input.GetMouseButton(1));
+        bool isAiming = inputs.isAiming || Input.GetMouseButton(1);
+        gun.Aim(isAiming);
+        // A sniper rifle aims through its scope.
+        bool scoped = isAiming && gun.weaponInfo.weaponNO == WeaponData.GetWeaponNo(WeaponData.Name.SniperRifle);
+        if (scoped != isScoped) {
+            isScoped = scoped;
+            UI_AimController aim = ApplicationController.UI_playMenu.UI_aim;
+            aim.SetSightMode(scoped ? UI_AimController.SightMode.Sniper : UI_AimController.SightMode.Default);
+            aim.SetSightActive_sniper(scoped);
+        }
 
         bool isCrouching = inputs.isCrouching || Input.GetKey(KeyCode.LeftControl);
         Vector2 move = new Vector2(Input.GetAxis("Horizontal"), Input.GetAxis("Vertical"));

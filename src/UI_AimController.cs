@@ -53,6 +53,7 @@ public class UI_AimController : MonoBehaviour {
     /// </summary>
     public void SetSightMode(SightMode mode)
     {
+        curMode = mode;
         if (mode == SightMode.Default)
         {
             if (sightImage_default != null)

@@ -86,14 +86,5 @@ public class UI_PauseMenu : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-        // Escape only closes the overlay here; opening it is handled elsewhere.
-        if (isActive)
-        {
-            if (Input.GetKeyDown(KeyCode.Escape))
-            {
-                OnResumeClicked();
-            }
-        }
-
 	}
 }

@@ -100,7 +100,7 @@ public class UI_PlayMenuController : Singleton<UI_PlayMenuController> {
 		DisableCanvasGroup(CanvasGroupType.MatchLog);
 		DisableCanvasGroup(CanvasGroupType.RespawnMenu);
 		DisableCanvasGroup(CanvasGroupType.TeamSelectMenu);
-		DisableCanvasGroup(CanvasGroupType.WeaponSelectMenu);
+		UI_weaponBuy.SetActive(false);
 		DisableCanvasGroup(CanvasGroupType.Window);
 		DisableCanvasGroup(CanvasGroupType.PlayerStats);
 	}
@@ -126,10 +126,15 @@ public class UI_PlayMenuController : Singleton<UI_PlayMenuController> {
 
 	// Update is called once per frame
 	void Update () {
-		// Checking isActive keeps Escape from reopening an already shown pause menu.
+		// Escape opens the pause menu, or closes it when shown: this check alone reads the key,
+		// so the pause menu can't close and reopen in one frame.
 		if(!pauseMenu.isActive && Input.GetKeyDown(KeyCode.Escape))
 		{
 			pauseMenu.Show();
+		}
+		else if(Input.GetKeyDown(KeyCode.Escape))
+		{
+			pauseMenu.OnResumeClicked();
 		}
 
 		// Scoreboard stays visible only while Tab is held.

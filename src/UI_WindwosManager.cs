@@ -117,11 +117,12 @@ public class UI_WindwosManager : MonoBehaviour
     	// active together. An active higher rank leaves this window queued, but windows queued
     	// before that return stay queued. For example, with active ranks 1 then 3 in list order,
     	// showing 2 queues both 1 and 2.
+    	// A window whose isOverlayEqual is false queues the equal ranks as well.
     	for(int i=0;i<slot.Count;i++)
         {
         	if (slot[i] != window && slot[i].isActive)
         	{
-        		if (slot[i].rank < window.rank || (slot[i].rank < window.rank && !window.isOverlayEqual))
+        		if (slot[i].rank < window.rank || (slot[i].rank == window.rank && !window.isOverlayEqual))
         		{
 	                slot[i].isQueued = true;
         			slot[i].SetActive(false);
@@ -162,7 +163,9 @@ public class UI_WindwosManager : MonoBehaviour
         if(!greaterFound)
         {
             AppLogger.Log("greater not found");
-            UI_PlayMenuController.instance.DisableCanvasGroup(CanvasGroupType.Window);
+            // The layer stays on while a window of another slot is still shown.
+            if (!slotUpper.Exists(w => w.isActive) && !slotMiddle.Exists(w => w.isActive) && !slotBottom.Exists(w => w.isActive))
+                UI_PlayMenuController.instance.DisableCanvasGroup(CanvasGroupType.Window);
             canvasGroup.priority = DEFAULT_PRIORITY;
 
             UI_Window w = null;

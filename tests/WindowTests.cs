@@ -60,6 +60,24 @@ public class WindowTests : GameTest
     }
 
     [Fact]
+    public void AWindowNotOverlayingEqualsQueuesThemAndTheLayerStaysWhileAWindowOfAnySlotShows()
+    {
+        windows.dialogDefault1.Show();
+        windows.dialogDefault2.isOverlayEqual = false;
+        windows.dialogDefault2.Show();
+        Assert.True(windows.dialogDefault1.isQueued);
+        Assert.False(windows.dialogDefault1.isActive);
+
+        windows.dialogDefault2.Hide();
+        Assert.True(windows.dialogDefault1.isActive);
+        windows.textWarning.SetText("Round ends");
+        EngineLoop.Frame();
+        EngineLoop.Frame();
+        Assert.False(windows.textWarning.isActive);
+        Assert.True(LayerShown(CanvasGroupType.Window));
+    }
+
+    [Fact]
     public void APerFrameWindowHidesUnlessItIsSetAgainEachFrame()
     {
         windows.textNotification.SetText("hello");
