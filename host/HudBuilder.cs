@@ -3,7 +3,8 @@
 // damage flashes, the legacy HUD (PlayMenu) with its time and scores, the sniper sight hidden, a
 // pause button; the buy menu with a tab per loadout slot, a button and an info panel per weapon
 // of the catalogue, and the two loadout slots; the pause menu's buttons and options; the controls
-// hint. Plain values; art is blank.
+// hint; the scene's empty components (bar panels, last-weapon panel, rank window, buy menu's
+// parts) in their places. Plain values; art is blank.
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
