@@ -1,5 +1,6 @@
 // Stand-in for Photon PUN (this machine the only client): connect, lobby and room calls succeed and their callbacks
-// are sent by name on a later frame; the local player (ID 1) is master; the room lives in memory.
+// are sent by name on a later frame; the local player (ID 1) is master; the room lives in memory; a test may have
+// other clients join and leave it.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -15,7 +16,8 @@ public static class PhotonNetwork
     private static State state;
     private static Room currentRoom;
     private static PhotonPlayer localPlayer = new PhotonPlayer(true, 1, "");
-    private static int lastSceneViewId, lastPlayerViewId, lastInstantiationId;
+    private static readonly List<PhotonPlayer> others = new List<PhotonPlayer>();
+    private static int lastSceneViewId, lastPlayerViewId, lastInstantiationId, lastActorId = 1;
     private static readonly Dictionary<int, object[]> instantiationData = new Dictionary<int, object[]>();
     private static readonly List<GameObject> instantiated = new List<GameObject>();
 
@@ -31,8 +33,8 @@ public static class PhotonNetwork
     public static PhotonPlayer masterClient { get { return localPlayer; } }
     public static bool isMasterClient { get { return true; } }
     public static string playerName { get { return localPlayer.name; } set { localPlayer.name = value; } }
-    public static PhotonPlayer[] playerList { get { return inRoom ? new PhotonPlayer[] { localPlayer } : new PhotonPlayer[0]; } }
-    public static PhotonPlayer[] otherPlayers { get { return new PhotonPlayer[0]; } }
+    public static PhotonPlayer[] playerList { get { List<PhotonPlayer> all = new List<PhotonPlayer>(others); if (inRoom) all.Insert(0, localPlayer); return all.ToArray(); } }
+    public static PhotonPlayer[] otherPlayers { get { return others.ToArray(); } }
     /// <summary>The shared clock: UnityEngine.Time.time.</summary>
     public static double time { get { return (double)Time.time; } }
 
@@ -202,6 +204,22 @@ public static class PhotonNetwork
         UnityEngine.Object.Destroy(targetGo);
     }
 
+    /// <summary>Stand-in only: another client joins the room; it is in the player list, OnPhotonPlayerConnected(player) comes on a later frame, and RPCs to it still go nowhere.</summary>
+    public static PhotonPlayer ConnectOther(string name)
+    {
+        PhotonPlayer other = new PhotonPlayer(false, ++lastActorId, name);
+        others.Add(other);
+        PunMessages.Post("OnPhotonPlayerConnected", other);
+        return other;
+    }
+
+    /// <summary>Stand-in only: that client leaves the room; OnPhotonPlayerDisconnected(player) comes on a later frame.</summary>
+    public static void DisconnectOther(PhotonPlayer other)
+    {
+        others.Remove(other);
+        PunMessages.Post("OnPhotonPlayerDisconnected", other);
+    }
+
     public static void LoadLevel(string levelName) { Application.LoadLevel(levelName); }
 
     /// <summary>Stand-in only: back to disconnected with a fresh local player; tests call it between cases.</summary>
@@ -212,6 +230,8 @@ public static class PhotonNetwork
         currentRoom = null;
         localPlayer = new PhotonPlayer(true, 1, "");
         lastSceneViewId = lastPlayerViewId = lastInstantiationId = 0;
+        lastActorId = 1;
+        others.Clear();
         instantiationData.Clear();
         instantiated.Clear();
         SendMonoMessageTargets = null;
@@ -282,6 +302,7 @@ public static class PhotonNetwork
     {
         foreach (GameObject go in instantiated) if (go != null) UnityEngine.Object.Destroy(go);
         instantiated.Clear();
+        others.Clear();
         currentRoom = null;
     }
 }

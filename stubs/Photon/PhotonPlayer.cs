@@ -29,7 +29,7 @@ public class PhotonPlayer
         PunMessages.Post("OnPhotonPlayerPropertiesChanged", new object[] { this, changed });
     }
 
-    public static PhotonPlayer Find(int ID) { return ID == PhotonNetwork.player.ID ? PhotonNetwork.player : null; }
+    public static PhotonPlayer Find(int ID) { return ID == PhotonNetwork.player.ID ? PhotonNetwork.player : System.Array.Find(PhotonNetwork.otherPlayers, p => p.ID == ID); }
 
     public override bool Equals(object p)
     {

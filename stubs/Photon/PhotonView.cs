@@ -1,5 +1,6 @@
 // Stand-in for Photon PUN (this machine the only client): PhotonView (ids, owner, RPCs run locally, observed components
-// serialized for writing), Photon.MonoBehaviour, [PunRPC] and PhotonTargets.
+// serialized for writing; a test hands what they wrote to a copy's, which read it), Photon.MonoBehaviour, [PunRPC] and
+// PhotonTargets.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -38,6 +39,9 @@ public class PhotonView : Photon.MonoBehaviour
     public List<Component> ObservedComponents = new List<Component>();
     private float nextSerialize;
 
+    /// <summary>Stand-in only: what the observed components last wrote, the packet the other clients would get.</summary>
+    public object[] sentData { get; private set; }
+
     /// <summary>ownerId * 1000 + a number; setting it sets ownerId. A view without one gets a scene id (owner 0) in Awake.</summary>
     public int viewID
     {
@@ -63,6 +67,19 @@ public class PhotonView : Photon.MonoBehaviour
         nextSerialize = Time.time + 1f / PhotonNetwork.SerializeRate;
         PhotonStream stream = new PhotonStream(true, null);
         PhotonMessageInfo info = new PhotonMessageInfo(PhotonNetwork.player, PhotonNetwork.time, this);
+        foreach (Component c in ObservedComponents.ToArray())
+        {
+            UnityEngine.MonoBehaviour mb = c as UnityEngine.MonoBehaviour;
+            if (mb != null) PunMessages.Call(mb, "OnPhotonSerializeView", new object[] { stream, info });
+        }
+        sentData = stream.ToArray();
+    }
+
+    /// <summary>Stand-in only: a packet from this view's owner on another client; the observed components read it in order.</summary>
+    public void ReceiveData(object[] data, PhotonPlayer sender)
+    {
+        PhotonStream stream = new PhotonStream(false, data);
+        PhotonMessageInfo info = new PhotonMessageInfo(sender, PhotonNetwork.time, this);
         foreach (Component c in ObservedComponents.ToArray())
         {
             UnityEngine.MonoBehaviour mb = c as UnityEngine.MonoBehaviour;

@@ -11,7 +11,7 @@ public class RoomInfo
     protected Hashtable customPropertiesField = new Hashtable();
 
     public string name { get { return nameField; } }
-    public int playerCount { get { return ReferenceEquals(PhotonNetwork.room, this) ? 1 : 0; } }
+    public int playerCount { get { return ReferenceEquals(PhotonNetwork.room, this) ? PhotonNetwork.playerList.Length : 0; } }
     public int maxPlayers { get { return maxPlayersField; } }
     public bool open { get { return openField; } }
     public bool visible { get { return visibleField; } }
