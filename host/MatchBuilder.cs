@@ -20,6 +20,7 @@ namespace Host
             match.playerPrefab = Player();
 
             List<GameObject> roots = new List<GameObject>(PlayMenuBuilder.Build(false));
+            ChatBuilder.Build(roots[0].GetComponent<UI_PlayMenuController>());
             Menu(roots[0].GetComponent<UI_PlayMenuController>());
             foreach (PlayerSide side in new[] { PlayerSide.CT, PlayerSide.TR }) {
                 GameObject point = new GameObject("spawn" + side);
@@ -64,13 +65,17 @@ namespace Host
             }
         }
 
-        /// <summary>The player: a head and a body that bullets hit, registered by name.</summary>
+        /// <summary>
+        /// The player: a head and a body that bullets hit, its state sent with its view, registered
+        /// by name.
+        /// </summary>
         private static GameObject Player()
         {
             GameObject player = new GameObject("Player");
             player.SetActive(false);
-            player.AddComponent<PhotonView>();
+            PhotonView view = player.AddComponent<PhotonView>();
             PlayerController controller = player.AddComponent<PlayerController>();
+            view.ObservedComponents.Add(player.AddComponent<PersonNetworkController>());
             GameObject head = Bone(controller, "head", BonesController.BoneType.HeadNeck, 1.6f);
             head.AddComponent<SphereCollider>().radius = 0.15f;
             controller.head = head.transform;

@@ -154,11 +154,12 @@ namespace Host
                 else if (c is Toggle) output.Append(((Toggle)c).isOn ? " [toggle on]" : " [toggle off]");
                 else if (c is Slider) output.Append(" [slider ").Append(((Slider)c).value.ToString(CultureInfo.InvariantCulture)).Append(']');
                 // An image by its sprite, its fill where it isn't full, its alpha while it fades;
-                // a text or image switched off.
+                // a text or image switched off; a canvas group's alpha below 1.
                 if (c is Graphic && !((Graphic)c).enabled) output.Append(" [off]");
                 if (c is Image && ((Image)c).sprite != null) output.Append(" [sprite ").Append(((Image)c).sprite.name).Append(']');
                 if (c is Image && ((Image)c).fillAmount < 1f) output.Append(" [fill ").Append(((Image)c).fillAmount.ToString("0.##", CultureInfo.InvariantCulture)).Append(']');
                 if (c is Graphic && !(c is Text) && ((Graphic)c).color.a > 0f && ((Graphic)c).color.a < 1f) output.Append(" [alpha ").Append(((Graphic)c).color.a.ToString("0.##", CultureInfo.InvariantCulture)).Append(']');
+                if (c is CanvasGroup && ((CanvasGroup)c).alpha < 1f) output.Append(" [alpha ").Append(((CanvasGroup)c).alpha.ToString("0.##", CultureInfo.InvariantCulture)).Append(']');
             }
             output.Append('\n');
             foreach (Transform child in go.transform) Show(child.gameObject, depth + 1, output);

@@ -67,6 +67,8 @@ namespace Host
                 new[] { "PrefabContainer", "PrefabContainer" },
                 new[] { "ManagerProfile", "ManagerProfile" },
                 new[] { "GameController", "GameController", "GCChannel", "PhotonView" },
+                new[] { "ManagerChat", "ManagerChat" },
+                new[] { "GeneratorController", "GeneratorController" },
                 new[] { "Camera", "Camera", "Blur", "CameraController" },
                 new[] { "Match" },
             } },

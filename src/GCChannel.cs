@@ -24,6 +24,20 @@ public class GCChannel : Photon.MonoBehaviour
         ManagerChat.instance.RecieveMessage(ChatMessage.GetInfoUnhashed(hashtable));
     }
 
+    /// <summary>
+    /// A player who joins late asks the master for the chat lines sent after that time.
+    /// </summary>
+    public void RetrieveChatInfo(double time)
+    {
+        photonView.RPC("SendChatInfo", PhotonTargets.MasterClient, time);
+    }
+
+    [PunRPC]
+    void SendChatInfo(double time, PhotonMessageInfo info)
+    {
+        ManagerChat.instance.SendMessages(info.sender, time);
+    }
+
     public void RetrieveChatInfoFinished(PhotonPlayer target)
     {
         photonView.RPC("ChatInfoFinished", target);

@@ -92,6 +92,8 @@ public class GameController : MonoBehaviour
     {
         playerInfoLocal.playerID = PhotonNetwork.player.ID;
         playerInfo.Add(playerInfoLocal);
+        ManagerChat.instance.Initialize();
+        ManagerChat.instance.RetrieveMessages();
         ApplicationController.UI_playMenu.gameObject.SetActive(true);
         OnSelectTeam();
     }

@@ -31,6 +31,7 @@ public class ManagerChat:MonoBehaviour {
     public void RetrieveMessages ()
 	{
 		isRetriveFinished = false;
+		channel.RetrieveChatInfo(timePaused);
 	}
 	
 	

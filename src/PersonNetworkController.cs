@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 using Photon;
 
@@ -69,7 +70,7 @@ public class PersonNetworkController : Photon.MonoBehaviour {
                 stream.SendNext(shotInfo.time);
                 stream.SendNext(shotInfo.weaponNo);
             }
-            networkData.shotsQueue.Clear();
+            networkData.shotQueue.Clear();
         }
         else
         {
@@ -94,7 +95,7 @@ public class PersonNetworkController : Photon.MonoBehaviour {
             networkData.isMaster = (bool)stream.ReceiveNext();
             networkData.curUpperBodyAction = (int)stream.ReceiveNext();
             networkData.isCrouching = (bool)stream.ReceiveNext();
-            networkData.shotQueue.Clear();
+            networkData.shotQueue = new Queue<NetworkData_Player.ShotInfo>();
             for (int i = 0; i < networkData.shotCount; i++)
             {
                 NetworkData_Player.ShotInfo shotInfo = new NetworkData_Player.ShotInfo();

@@ -139,14 +139,35 @@ public class PlayerController : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// The local player's state for the other clients: health, armor, where it is and looks, its
+    /// gun, and the shots fired since the last send; another client's player's as last received.
+    /// </summary>
     public NetworkData_Player GetNetworkData()
     {
+        if (isNetworkControlled) return networkData;
+        networkData.hp = playerInfo.hp;
+        networkData.armor = armor;
+        networkData.sendTime = Time.time;
+        networkData.playerPos = transform.position;
+        networkData.playerRot = transform.rotation;
+        networkData.cameraEulerAngles = head.localEulerAngles;
+        networkData.selectedWeaponNo = gun.weaponInfo.weaponNO;
+        networkData.isMaster = PhotonNetwork.isMasterClient;
         return networkData;
     }
 
+    /// <summary>
+    /// Another client's player as it sent itself: health, armor, place and look.
+    /// </summary>
     public void SetNetworkData(NetworkData_Player cur, NetworkData_Player prev)
     {
         networkData = cur;
+        playerInfo.hp = cur.hp;
+        armor = cur.armor;
+        transform.position = cur.playerPos;
+        transform.rotation = cur.playerRot;
+        head.localEulerAngles = cur.cameraEulerAngles;
     }
 
     /// <summary>
@@ -200,6 +221,7 @@ public class PlayerController : MonoBehaviour
         }
         RaycastHit hit;
         Transform cam = camController.transform;
+        networkData.shotQueue.Enqueue(new NetworkData_Player.ShotInfo { direction = cam.forward, time = PhotonNetwork.time, weaponNo = gun.weaponInfo.weaponNO });
         if (CameraController.PhysRaycast(cam.position, cam.forward, shotDistance, out hit, new string[0], new string[0], false, false)) {
             BonesController bone = hit.collider.GetComponent<BonesController>();
             if (bone != null && bone.parent != this) {

@@ -59,7 +59,7 @@ public class MatchTests : GameTest
     {
         PlayerController player = Spawn("Android");
         PlayerController other = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Player"), player.transform.position + player.transform.forward * 5f, Quaternion.Euler(0f, 180f, 0f)).GetComponent<PlayerController>();
-        other.isNetworkControlled = true;
+        other.GetComponent<PhotonView>().ownerId = 2;
 
         Run("click buttonFire");
         Run("click sliderSelectGrenade");
