@@ -22,6 +22,7 @@ namespace Host
             List<GameObject> roots = new List<GameObject>(PlayMenuBuilder.Build(false));
             ChatBuilder.Build(roots[0].GetComponent<UI_PlayMenuController>());
             Menu(roots[0].GetComponent<UI_PlayMenuController>());
+            StandingsBuilder.Build(match, roots[0].GetComponent<UI_PlayMenuController>(), roots[1].GetComponent<UI_WindwosManager>());
             foreach (PlayerSide side in new[] { PlayerSide.CT, PlayerSide.TR }) {
                 GameObject point = new GameObject("spawn" + side);
                 point.SetActive(false);

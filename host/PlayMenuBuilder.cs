@@ -115,9 +115,10 @@ namespace Host
             List<GameObject> roots = new List<GameObject> { root, managerObject };
             if (startMenu) {
                 // The match's play menu, which the range shows; the start menu holds no match: its
-                // match controller is off, so the range starts none.
+                // match controller is off, so the range starts none, and has no vote for a next map.
                 MatchBuilder.Menu(menu);
                 menu.GC.enabled = false;
+                Object.DestroyImmediate(menu.GC.selectNextMap.gameObject);
                 roots.AddRange(StartMenuBuilder.Build(menu));
             }
             return roots.ToArray();

@@ -70,6 +70,7 @@ namespace Host
                 new[] { "ManagerChat", "ManagerChat" },
                 new[] { "GeneratorController", "GeneratorController" },
                 new[] { "Camera", "Camera", "Blur", "CameraController" },
+                new[] { "ControllerPlayerMatchInfo", "ControllerPlayerMatchInfo" },
                 new[] { "Match" },
             } },
             // The shooting range: its modules with the lines, players and triggers, and its menu (RangeBuilder).
@@ -96,7 +97,12 @@ namespace Host
             } },
         };
 
-        public static void Install() { EngineLoop.SceneBuilder = Build; }
+        public static void Install()
+        {
+            EngineLoop.SceneBuilder = Build;
+            // A second match map, laid out as the first, for the vote of the next map.
+            scenes["Depot"] = scenes["Harbor"];
+        }
 
         public static void Build(string scene)
         {

@@ -49,6 +49,21 @@ public class GCChannel : Photon.MonoBehaviour
         ManagerChat.instance.OnRetriveFinished();
     }
 
+    /// <summary>
+    /// A player's owner tells every client of its death: who killed it, with which weapon and skin,
+    /// and whether by the head.
+    /// </summary>
+    public void SendKill(int killerID, int victimID, int weaponNo, int skinNO, bool isHeadShot)
+    {
+        photonView.RPC("RecieveKill", PhotonTargets.All, killerID, victimID, weaponNo, skinNO, isHeadShot);
+    }
+
+    [PunRPC]
+    void RecieveKill(int killerID, int victimID, int weaponNo, int skinNO, bool isHeadShot)
+    {
+        GameController.instance.OnPlayerKilled(killerID, victimID, weaponNo, skinNO, isHeadShot);
+    }
+
     public void SendFlagInfo(FlagInfo flagInfo)
     {
         photonView.RPC("RecieveFlagInfo", PhotonTargets.All, flagInfo.GetInfoHashed());

@@ -22,9 +22,10 @@ public class GameController : MonoBehaviour
         public float timeLockPlayer;
         public int roundPoints;
         /// <summary>
-        /// Seconds a round lasts.
+        /// Seconds a round lasts, and the vote for the next map after it.
         /// </summary>
         public float roundTime;
+        public float voteTime;
     }
 
     /// <summary>
@@ -63,8 +64,15 @@ public class GameController : MonoBehaviour
     public GameObject playerPrefab;
     public List<Transform> spawnPointsCT = new List<Transform>();
     public List<Transform> spawnPointsTR = new List<Transform>();
+    /// <summary>
+    /// A friends' match waits for the master to start it; the maps of the vote that ends a match.
+    /// </summary>
+    public bool isFriendsMatch;
+    public SelectNextMapPresenter selectNextMap;
+    public List<MapInfo> maps = new List<MapInfo>();
 
     private PlayerController playerController;
+    private double voteEndTime;
 
     public PlayerController pController
     {
@@ -81,6 +89,7 @@ public class GameController : MonoBehaviour
     {
         ApplicationController.Instance.gameMode = ApplicationController.GameMode.RealtimeMatch;
         PhotonNetwork.ConnectUsingSettings(ApplicationController.appVersion);
+        selectNextMap.OnPlayerSelectEvent += slot => PhotonNetwork.SetPlayerCustomProperties(new Hashtable { { "V", slot } });
     }
 
     void OnConnectedToMaster()
@@ -92,6 +101,7 @@ public class GameController : MonoBehaviour
     {
         playerInfoLocal.playerID = PhotonNetwork.player.ID;
         playerInfo.Add(playerInfoLocal);
+        foreach (PhotonPlayer other in PhotonNetwork.otherPlayers) OnPhotonPlayerConnected(other);
         ManagerChat.instance.Initialize();
         ManagerChat.instance.RetrieveMessages();
         ApplicationController.UI_playMenu.gameObject.SetActive(true);
@@ -99,17 +109,23 @@ public class GameController : MonoBehaviour
     }
 
     /// <summary>
-    /// A team card was picked: the HUD starts, the round starts with its first player, and the
-    /// player, named as its profile by now, joins its side there; a banner names the match and side.
+    /// A team card was picked: the HUD and the kill feed start, the round starts with its first
+    /// player (a friends' match waits for the master's start), and the player, named as its profile
+    /// by now, joins its side there and tells the others; a banner names the match and side.
     /// </summary>
     public void OnTeamSelected()
     {
         playerInfoLocal.side = playerInfoLocal.sidePrefered;
         SetPlayerInfo();
+        PhotonNetwork.SetPlayerCustomProperties(new Hashtable { { "S", (int)playerInfoLocal.side } });
         ApplicationController.UI_playMenu.Initialize();
+        ApplicationController.UI_playMenu.EnableCanvasGroup(CanvasGroupType.MatchLog);
         if (matchInfo.roundState == RoundState.Waiting) {
-            matchInfo.roundState = RoundState.Running;
-            matchInfo.timeRoundStarted = PhotonNetwork.time;
+            if (isFriendsMatch) {
+                ApplicationController.UI_playMenu.panelFrindsWait.Show();
+            } else if (PhotonNetwork.isMasterClient) {
+                StartRound();
+            }
         }
         Spawn();
         UI_InfoPanel banner = UI_WindwosManager.instance.infoPanel;
@@ -138,41 +154,107 @@ public class GameController : MonoBehaviour
         pController.transform.position = point.position;
         pController.transform.rotation = point.rotation;
         pController.Enable();
-        if (playerInfoSettable.weaponNo2 > 0) pController.SetWeapon(playerInfoSettable.weaponNo2);
-        if (playerInfoSettable.weaponNo1 > 0) pController.SetWeapon(playerInfoSettable.weaponNo1);
+        if (matchType == MatchType.ARM) {
+            SetARMWeapon(false);
+        } else {
+            if (playerInfoSettable.weaponNo2 > 0) pController.SetWeapon(playerInfoSettable.weaponNo2);
+            if (playerInfoSettable.weaponNo1 > 0) pController.SetWeapon(playerInfoSettable.weaponNo1);
+        }
         CameraController.instance.OnPlayerRespawn();
         UI_WindwosManager.instance.panelUntouch.Show(curMatchParam.timeLockPlayer);
         currentState = GCState.GameMode;
     }
 
     /// <summary>
-    /// A local player with no health left is out until respawned, after the lock time of the match;
-    /// the other side scores the kill.
+    /// The respawn menu's request respawns the player; the round runs, then the vote.
     /// </summary>
     void Update()
     {
-        if (currentState == GCState.GameMode && pController.playerInfo.hp == 0) {
-            currentState = GCState.Menu;
-            pController.Disable();
-            PlayerSide scorer = playerInfoLocal.side == PlayerSide.CT ? PlayerSide.TR : PlayerSide.CT;
-            if (scorer == PlayerSide.CT) matchInfo.roundPointsCT++; else matchInfo.roundPointsTR++;
-            ManagerNotification.instance.ShowShortNotification(scorer + " +1", 2f);
-            ApplicationController.UI_playMenu.UI_respawnMenu.Show((int)curMatchParam.timeLockPlayer, true);
-        }
         if (respawnInfo.isToRespawn) {
             respawnInfo.isToRespawn = false;
             Spawn();
         }
         if (matchInfo.roundState == RoundState.Running) UpdateRound();
+        if (voteEndTime > 0) UpdateVote();
+    }
+
+    /// <summary>
+    /// A kill, as the victim's owner tells every client: the killer's kills and points (a headshot
+    /// 3 more), the victim out, a point for the killer's side, the kill feed. The local killer sees
+    /// the headshot bonus and in an arms race moves on; the local victim is out until respawned,
+    /// after the lock time of the match, and sees who killed it meanwhile.
+    /// </summary>
+    public void OnPlayerKilled(int killerID, int victimID, int weaponNo, int skinNO, bool isHeadShot)
+    {
+        PlayerInfo killer = GetPlayerInfo(killerID);
+        PlayerInfo victim = GetPlayerInfo(victimID);
+        killer.kills++;
+        killer.points += isHeadShot ? 4 : 1;
+        victim.deaths++;
+        victim.isPlaying = false;
+        if (PhotonNetwork.isMasterClient) {
+            if (killer.side == PlayerSide.CT) matchInfo.roundPointsCT++; else matchInfo.roundPointsTR++;
+            PhotonNetwork.room.SetCustomProperties(matchInfo.GetInfoHashed());
+        }
+        ManagerNotification.instance.ShowShortNotification(killer.side + " +1", 2f);
+        ApplicationController.UI_playMenu.UI_matchLog.SetLog(killer, victim, weaponNo, isHeadShot);
+        if (killer == playerInfoLocal) {
+            if (isHeadShot) UI_WindwosManager.instance.panelHeadshoot.Show();
+            if (matchType == MatchType.ARM) SetARMWeapon(true);
+        }
+        if (victim == playerInfoLocal) {
+            currentState = GCState.Menu;
+            pController.Disable();
+            ApplicationController.UI_playMenu.UI_respawnMenu.Show((int)curMatchParam.timeLockPlayer, true);
+            UI_WindwosManager.instance.panelPlayerKilled.SetWindowLifetime(curMatchParam.timeLockPlayer);
+            UI_WindwosManager.instance.panelPlayerKilled.Show(killer, weaponNo, skinNO);
+        }
+    }
+
+    /// <summary>
+    /// Arms race: the local player holds the weapon its kills have reached, with the progress to the
+    /// next. A kill that reaches the next one shows the old and the new; the last one shows its
+    /// panels, and each kill with it counts towards the win.
+    /// </summary>
+    void SetARMWeapon(bool isKill)
+    {
+        ControllerPlayerMatchInfo chain = ControllerPlayerMatchInfo.Instance;
+        ControllerPlayerMatchInfo.ARMWeaponInfo info = chain.GetWeaponByKills(playerInfoLocal.kills, playerInfoLocal.side);
+        if (info == null) return;
+        bool isLast = info.weaponNO == chain.weaponChain[chain.weaponChain.Count - 1];
+        if (!isKill || info.progress == 0f) {
+            if (isKill) UI_WindwosManager.instance.panelNextWeapon.OnNextWeaponGot(pController.gun.weaponInfo.weaponNO, info.weaponNO);
+            pController.SetWeapon(info.weaponNO);
+            UI_NextWeaponPanel.instance.SetWeapon(info.weaponNO);
+            if (isLast) {
+                UI_NextWeaponPanel.instance.OnLastWeaponGot();
+                ApplicationController.UI_playMenu.UI_indicatorsMatchInfo.OnGetLastWeapon();
+            }
+        } else if (isLast) {
+            UI_NextWeaponPanel.instance.OnKilledWithLastWeapon(playerInfoLocal.kills % chain.killsPerWeapon, chain.killsPerWeapon);
+        }
+        UI_NextWeaponPanel.instance.SetFillAmount(info.progress);
+    }
+
+    /// <summary>
+    /// The master starts the round for every client.
+    /// </summary>
+    void StartRound()
+    {
+        matchInfo.roundState = RoundState.Running;
+        matchInfo.timeRoundStarted = PhotonNetwork.time;
+        PhotonNetwork.room.SetCustomProperties(matchInfo.GetInfoHashed());
     }
 
     /// <summary>
     /// The running round: its time left, each side's players and those alive, the time and scores
-    /// of the play menu, a warning each frame of its last ten seconds. It ends when the time is up
-    /// or a side has the round's points, with the winner in the middle of the screen.
+    /// of the play menu, a warning each frame of its last ten seconds. The master ends it when the
+    /// time is up or a side has the round's points (in an arms race, a player is past the last
+    /// weapon: the three with most kills win), and shares it each second and at its end.
     /// </summary>
     void UpdateRound()
     {
+        int seconds = (int)matchInfo.leftTime;
         matchInfo.leftTime = Mathf.Max(0f, curMatchParam.roundTime - (float)(PhotonNetwork.time - matchInfo.timeRoundStarted));
         matchInfo.CT = playerInfo.FindAll(p => p.side == PlayerSide.CT).Count;
         matchInfo.TR = playerInfo.Count - matchInfo.CT;
@@ -185,10 +267,121 @@ public class GameController : MonoBehaviour
         if (matchInfo.leftTime < 10f) {
             UI_WindwosManager.instance.textWarning.SetText("Round ends", (int)matchInfo.leftTime + "", "");
         }
-        if (matchInfo.leftTime == 0f || Mathf.Max(matchInfo.roundPointsCT, matchInfo.roundPointsTR) >= curMatchParam.roundPoints) {
+        if (!PhotonNetwork.isMasterClient) return;
+        bool isWon = matchType == MatchType.ARM
+            ? playerInfo.Exists(p => ControllerPlayerMatchInfo.Instance.GetWeaponByKills(p.kills, p.side) == null)
+            : Mathf.Max(matchInfo.roundPointsCT, matchInfo.roundPointsTR) >= curMatchParam.roundPoints;
+        if (matchInfo.leftTime == 0f || isWon) {
             matchInfo.roundState = RoundState.Finished;
-            playMenu.ShowMessage(matchInfo.roundPointsCT == matchInfo.roundPointsTR ? "Draw" : (matchInfo.roundPointsCT > matchInfo.roundPointsTR ? "CT" : "TR") + " wins");
+            if (matchType == MatchType.ARM) {
+                List<PlayerInfo> ranking = new List<PlayerInfo>(playerInfo);
+                ranking.Sort(UI_LeaderBoard.CompareByKills);
+                Hashtable winners = new Hashtable();
+                for (int i = 0; i < Mathf.Min(3, ranking.Count); i++) winners.Add(i + 1, ranking[i].playerID);
+                matchInfo.addDataARM["WINLIST"] = winners;
+            }
         }
+        if (matchInfo.roundState == RoundState.Finished || (int)matchInfo.leftTime != seconds) {
+            PhotonNetwork.room.SetCustomProperties(matchInfo.GetInfoHashed());
+        }
+    }
+
+    /// <summary>
+    /// The master's match info read back on every client: a friends' match started hides the wait
+    /// list, and a finished round ends the match once.
+    /// </summary>
+    void OnPhotonCustomRoomPropertiesChanged(Hashtable changed)
+    {
+        matchInfo.SetInfo(PhotonNetwork.room.customProperties);
+        if (matchInfo.roundState == RoundState.Running && ApplicationController.UI_playMenu.panelFrindsWait.gameObject.activeSelf) {
+            ApplicationController.UI_playMenu.panelFrindsWait.Hide();
+        }
+        if (matchInfo.roundState == RoundState.Finished && voteEndTime == 0) EndMatch();
+    }
+
+    /// <summary>
+    /// The match is over: the winners (an arms race's podium), the points the player earned added
+    /// to the profile, with the rank they reach and then the weapons it opens, and the vote for the
+    /// next map.
+    /// </summary>
+    void EndMatch()
+    {
+        if (matchType == MatchType.ARM) {
+            UI_WindwosManager.instance.winnersPanel.Show();
+        } else {
+            ApplicationController.UI_playMenu.GetComponent<PlayMenu>().ShowMessage(matchInfo.roundPointsCT == matchInfo.roundPointsTR ? "Draw" : (matchInfo.roundPointsCT > matchInfo.roundPointsTR ? "CT" : "TR") + " wins");
+        }
+        PlayerData profile = Singleton<ProfileManager>.Instance.PlayerData;
+        int oldRank = profile.Rank;
+        int points = profile.Points + playerInfoLocal.points;
+        Rank rank = ManagerProfile.instance.ranks.FindLast(r => r.points <= points);
+        Singleton<ProfileManager>.Instance.SetPointsAndRank(points, Mathf.Max(oldRank, rank.rankNo));
+        if (rank.rankNo > oldRank) {
+            List<WeaponData.Name> opened = ManagerProfile.instance.weaponRanks.FindAll(w => w.rankRequired > oldRank && w.rankRequired <= rank.rankNo).ConvertAll(w => w.weapon);
+            UI_WindwosManager windows = UI_WindwosManager.instance;
+            windows.panelRank.SetEventOnHide(() => {
+                if (opened.Count == 0) return;
+                windows.weaponUnlockPanel.SetWindowLifetime(3f);
+                windows.weaponUnlockPanel.SetWeaponList(opened);
+            });
+            windows.panelRank.Show(rank);
+        }
+        int[] ids = new int[maps.Count];
+        string[] names = new string[maps.Count];
+        for (int i = 0; i < maps.Count; i++) {
+            ids[i] = i;
+            names[i] = maps[i].presentName;
+        }
+        selectNextMap.gameObject.SetActive(true);
+        selectNextMap.SetMapNames(ids, names);
+        voteEndTime = PhotonNetwork.time + curMatchParam.voteTime;
+    }
+
+    /// <summary>
+    /// The vote counts down; at its end the map with most votes wins, and a moment later the next
+    /// match starts there.
+    /// </summary>
+    void UpdateVote()
+    {
+        float left = (float)(voteEndTime - PhotonNetwork.time);
+        if (!selectNextMap.IsFinished()) {
+            selectNextMap.SetTimeLeft(left);
+            if (left <= 0f) {
+                selectNextMap.Finished();
+                selectNextMap.FinallyDetectWinMap();
+            }
+        } else if (left <= -3f) {
+            PhotonNetwork.Disconnect();
+            Application.LoadLevel(maps[selectNextMap.GetWinMapId()].name);
+        }
+    }
+
+    /// <summary>
+    /// Another player joins the match under its name; its side comes with its properties.
+    /// </summary>
+    void OnPhotonPlayerConnected(PhotonPlayer player)
+    {
+        playerInfo.Add(new PlayerInfo { playerID = player.ID, name = player.name });
+    }
+
+    void OnPhotonPlayerDisconnected(PhotonPlayer player)
+    {
+        GetPlayerInfo(player.ID).isOnline = false;
+    }
+
+    /// <summary>
+    /// A player's side, and its vote for the next map: the votes of all players are counted again.
+    /// </summary>
+    void OnPhotonPlayerPropertiesChanged(object[] playerAndUpdatedProps)
+    {
+        PhotonPlayer player = (PhotonPlayer)playerAndUpdatedProps[0];
+        if (player.customProperties["S"] != null) GetPlayerInfo(player.ID).side = (PlayerSide)(int)player.customProperties["S"];
+        if (player.customProperties["V"] == null) return;
+        int[] votes = new int[maps.Count];
+        foreach (PhotonPlayer p in PhotonNetwork.playerList) {
+            if (p.customProperties["V"] != null) votes[(int)p.customProperties["V"]]++;
+        }
+        selectNextMap.SetVoices(votes, (int)(PhotonNetwork.player.customProperties["V"] ?? -1));
     }
 
     public PlayerInfo GetPlayerInfo(int playerID)
@@ -209,6 +402,7 @@ public class GameController : MonoBehaviour
     public void SetPlayerInfo()
     {
         playerInfoLocal.name = ManagerProfile.instance.name;
+        PhotonNetwork.playerName = playerInfoLocal.name;
     }
 
     public void OnSelectTeam()
@@ -223,9 +417,14 @@ public class GameController : MonoBehaviour
         Application.LoadLevel("Armory");
     }
 
+    /// <summary>
+    /// The master starts a friends' match once its players are in.
+    /// </summary>
     public bool StartMatchFriends()
     {
-        return PhotonNetwork.isMasterClient && playerInfo.Count >= 2;
+        if (!PhotonNetwork.isMasterClient || playerInfo.Count < playerCount) return false;
+        StartRound();
+        return true;
     }
 
     /// <summary>

@@ -127,15 +127,20 @@ public class PlayerController : MonoBehaviour
 
     /// <summary>
     /// A hit on one of the bones: health and armor go down by the hit's damage, not below zero;
-    /// the local player's HUD shows the side it came from.
+    /// the local player's HUD shows the side it came from. The player's owner tells every client
+    /// of its death.
     /// </summary>
     public void OnInjure(BonesController bone)
     {
+        bool wasAlive = playerInfo.hp > 0;
         playerInfo.hp = Mathf.Max(0, playerInfo.hp - (int)bone.hp_damage);
         armor = Mathf.Max(0, armor - (int)bone.armor_damage);
         if (!isNetworkControlled) {
             ApplicationController.UI_playMenu.UI_indicators.SetDamage(bone.hitDir, transform.forward);
             ApplicationController.UI_playMenu.GetComponent<PlayMenu>().Damage(bone.hitDir, transform.forward);
+        }
+        if (wasAlive && playerInfo.hp == 0 && GetComponent<PhotonView>().isMine) {
+            GameController.instance.gChannel.SendKill(bone.killerID, playerInfo.playerID, bone.weaponNo, bone.weaponSkinNO, bone.boneType == BonesController.BoneType.HeadNeck);
         }
     }
 

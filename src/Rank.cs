@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// A player rank: its number, its name and its icon.
+/// A player rank: its number, its name, its icon and the profile points it needs.
 /// </summary>
 [System.Serializable]
 public class Rank
@@ -9,6 +9,7 @@ public class Rank
     public int rankNo;
     public string nameRank;
     public GameObject icon;
+    public int points;
 
     /// <summary>
     /// Puts a copy of the rank's icon under the placeholder and returns it; the caller destroys it.

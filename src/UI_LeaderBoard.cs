@@ -104,6 +104,7 @@ public class UI_LeaderBoard : MonoBehaviour {
 		for (i = 0; i < 4; i ++) {
 			if (i < curInfo.Count) {
 				PlayerInfo info = curInfo[i];
+				info.placeOnLiderboard = i + 1;
 				if (!listItems [i].gameObject.activeSelf) {
 					listItems [i].gameObject.SetActive (true);
 				}

@@ -77,6 +77,7 @@ public class UI_LeaderBoardItem : MonoBehaviour {
 		}
 
 		borderGO.SetActive (isMine);
+		textPlace.text = string.Empty + place;
 	}
 
 	public void SetPlayerPoints(int points)

@@ -5,7 +5,7 @@
 public class WeaponData
 {
     /// <summary>
-    /// The weapons by name; the value is the weapon number (grenades from 51).
+    /// The weapons by name; the value is the weapon number (grenades from 51; 47 ends an arms race).
     /// </summary>
     public enum Name
     {
@@ -16,6 +16,7 @@ public class WeaponData
         Rifle = 21,
         AssaultRifle = 22,
         SniperRifle = 31,
+        GoldenPistol = 47,
         HEGrenade = 51,
         FlashGrenade = 52,
         SmokeGrenade = 53

@@ -32,7 +32,8 @@ public class HudTests : BackendTest
 
     private static void Hit(PlayerController player, Vector3 direction, float damage)
     {
-        player.head.GetComponent<BonesController>().OnBulletHit(new BulletHitData(), 2, direction, damage, damage, damage, 0f, 31, -1);
+        // The map's dummy (player 0) shoots.
+        player.head.GetComponent<BonesController>().OnBulletHit(new BulletHitData(), 0, direction, damage, damage, damage, 0f, 31, -1);
     }
 
     [Fact]
@@ -62,7 +63,7 @@ public class HudTests : BackendTest
         Assert.Contains("textT \"1\"", Run("show scoreTimeIndicator"));
         Assert.Contains("text1 \"TR +1\"", Run("show UI_shortNotification"));
         EngineLoop.Frame();
-        Assert.DoesNotContain("label", Run("show UI_IndicatorPlayerActivity"));
+        Assert.DoesNotContain("CT1\n    label", Run("show UI_IndicatorPlayerActivity"));
         Frames(2f);
         Assert.DoesNotContain("timerPanel", Run("show UI_TimerLock"));
     }

@@ -119,7 +119,7 @@ public class MatchTests : GameTest
         player.transform.position += Vector3.forward;
         BonesController head = player.head.GetComponent<BonesController>();
 
-        head.OnBulletHit(new BulletHitData(), 2, -Vector3.forward, 100f, 100f, 100f, 0f, 31, -1);
+        head.OnBulletHit(new BulletHitData(), 0, -Vector3.forward, 100f, 100f, 100f, 0f, 31, -1);
         Frames(0.5f);
 
         Assert.False(player.gameObject.activeSelf);
