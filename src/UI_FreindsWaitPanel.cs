@@ -31,7 +31,7 @@ public class UI_FreindsWaitPanel : MonoBehaviour
     {
         if (GameController.instance.StartMatchFriends())
         {
-            gameObject.SetActive(false);
+            Hide();
         }
     }
 

@@ -115,6 +115,25 @@ public class StandingsTests : BackendTest
     }
 
     [Fact]
+    public void TheVoteCountsEveryPlayersVoteAndATieGoesToTheFirstMap()
+    {
+        Spawn("TDM");
+        PhotonPlayer eve = PhotonNetwork.ConnectOther("Eve");
+        GameController.instance.curMatchParam.roundPoints = 1;
+        Kill(1, 0, 21, false);
+        eve.SetCustomProperties(new ExitGames.Client.Photon.Hashtable { { "V", 0 } });
+        Run("click Depot");
+        string vote = Run("show selectNextMap");
+        Assert.Contains("Harbor [button]\n    mapName \"Harbor\"\n    voice1 [toggle on]\n    voice2 [toggle off]", vote);
+        Assert.Contains("Depot [button]\n    mapName \"Depot\"\n    voice1 [toggle on]\n    voice2 [toggle off]", vote);
+
+        Frames(10f);
+        SelectNextMapPresenter presenter = GameController.instance.selectNextMap;
+        Assert.Equal(0, presenter.GetWinMapId());
+        Assert.Equal(presenter.maps[0].winColor, presenter.maps[0].GetComponent<UnityEngine.UI.Image>().color);
+    }
+
+    [Fact]
     public void TheLeaderboardRanksByPointsInADeathmatchAndByKillsInAnArmsRace()
     {
         foreach (string type in new[] { "TDM", "ARM" }) {
