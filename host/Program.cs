@@ -160,6 +160,7 @@ namespace Host
                 if (c is Image && ((Image)c).fillAmount < 1f) output.Append(" [fill ").Append(((Image)c).fillAmount.ToString("0.##", CultureInfo.InvariantCulture)).Append(']');
                 if (c is Graphic && !(c is Text) && ((Graphic)c).color.a > 0f && ((Graphic)c).color.a < 1f) output.Append(" [alpha ").Append(((Graphic)c).color.a.ToString("0.##", CultureInfo.InvariantCulture)).Append(']');
                 if (c is CanvasGroup && ((CanvasGroup)c).alpha < 1f) output.Append(" [alpha ").Append(((CanvasGroup)c).alpha.ToString("0.##", CultureInfo.InvariantCulture)).Append(']');
+                if (c is AudioSource && ((AudioSource)c).isPlaying) output.Append(" [playing]");
             }
             output.Append('\n');
             foreach (Transform child in go.transform) Show(child.gameObject, depth + 1, output);

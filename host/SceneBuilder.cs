@@ -77,6 +77,10 @@ namespace Host
             { "ShootingRange", new[] {
                 new[] { "Range" },
             } },
+            // The network test: it connects, joins testRoom and spawns the player rig (RigBuilder).
+            { "NetworkControl_test", new[] {
+                new[] { "Rig" },
+            } },
         };
 
         /// <summary>
@@ -130,6 +134,10 @@ namespace Host
                 }
                 if (root[0] == "Range") {
                     built.AddRange(RangeBuilder.Build());
+                    continue;
+                }
+                if (root[0] == "Rig") {
+                    built.AddRange(RigBuilder.Build());
                     continue;
                 }
                 GameObject go = new GameObject(root[0]);

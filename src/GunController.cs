@@ -138,7 +138,7 @@ public class GunController : Weaponry
     void Update()
     {
         // Only the active weapon reads input.
-        if (isActive)
+        if (isActive && playerControl.isLocal)
             InputTrace();
     }
 

@@ -79,6 +79,8 @@ namespace PlayerControl
 
             // Slot 0 is the starting weapon, so weaponSlot needs at least one entry.
             weapon = weaponSlot[0];
+            weapon.SetAsDefault();
+            curWeaponSlot = 0;
 
             // Listeners are gathered once, from this GameObject only. Components added later get
             // no events.

@@ -118,6 +118,9 @@ namespace PlayerControl
             {
                 WeaponNetworkInfo wInfo = new WeaponNetworkInfo();
                 curWeapon.OnNetworkDataSend(ref wInfo);
+                networkData.datalist.Add(wInfo.weaponData);
+                networkData.datalist.Add(wInfo.objList.Count);
+                networkData.datalist.AddRange(wInfo.objList);
             }
 
         }
