@@ -67,8 +67,8 @@ namespace Host
         }
 
         /// <summary>
-        /// The player: a head and a body that bullets hit, its state sent with its view, registered
-        /// by name.
+        /// The player: a head and a body that bullets hit, its state sent with its view, its effects,
+        /// registered by name.
         /// </summary>
         private static GameObject Player()
         {
@@ -81,6 +81,7 @@ namespace Host
             head.AddComponent<SphereCollider>().radius = 0.15f;
             controller.head = head.transform;
             Bone(controller, "body", BonesController.BoneType.ArmChest, 1f).AddComponent<BoxCollider>().size = new Vector3(0.5f, 1f, 0.3f);
+            EffectsBuilder.Player(player);
             EngineLoop.Prefab(player);
             Resources.Register(player.name, player);
             return player;

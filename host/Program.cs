@@ -81,6 +81,11 @@ namespace Host
                 case "key":
                     Input.Press(rest, true);
                     break;
+                case "mouse":
+                    // The mouse's place on the screen, in pixels from the bottom left.
+                    string[] xy = rest.Split(' ');
+                    Input.mousePosition = new Vector3(float.Parse(xy[0], CultureInfo.InvariantCulture), float.Parse(xy[1], CultureInfo.InvariantCulture), 0f);
+                    break;
                 case "wait":
                     Wait(float.Parse(rest, CultureInfo.InvariantCulture));
                     return "";
@@ -160,6 +165,11 @@ namespace Host
                 if (c is Image && ((Image)c).fillAmount < 1f) output.Append(" [fill ").Append(((Image)c).fillAmount.ToString("0.##", CultureInfo.InvariantCulture)).Append(']');
                 if (c is Graphic && !(c is Text) && ((Graphic)c).color.a > 0f && ((Graphic)c).color.a < 1f) output.Append(" [alpha ").Append(((Graphic)c).color.a.ToString("0.##", CultureInfo.InvariantCulture)).Append(']');
                 if (c is CanvasGroup && ((CanvasGroup)c).alpha < 1f) output.Append(" [alpha ").Append(((CanvasGroup)c).alpha.ToString("0.##", CultureInfo.InvariantCulture)).Append(']');
+                // An effect's state: the decals drawn (their atlas rects), a colour fade's blend, the blur, a pushed bone.
+                if (c is FastDecalsAtlasRenderer && ((FastDecalsAtlasRenderer)c).Decals.Count > 0) output.Append(" [decals ").Append(string.Join(",", ((FastDecalsAtlasRenderer)c).Decals.ConvertAll(d => d.rectIndex))).Append(']');
+                if (c is AmplifyColorEffect && ((AmplifyColorEffect)c).enabled) output.Append(" [blend ").Append(((AmplifyColorEffect)c).BlendAmount.ToString("0.##", CultureInfo.InvariantCulture)).Append(']');
+                if (c is CameraBlur && ((CameraBlur)c).isBlurActive()) output.Append(" [blur]");
+                if (c is Rigidbody && ((Rigidbody)c).velocity != Vector3.zero) output.Append(" [velocity ").Append(((Rigidbody)c).velocity).Append(']');
                 if (c is AudioSource && ((AudioSource)c).isPlaying) output.Append(" [playing]");
             }
             output.Append('\n');

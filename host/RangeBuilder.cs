@@ -25,6 +25,7 @@ namespace Host
                 GameObject player = Child(root, "player" + i);
                 player.SetActive(false);
                 PlayerController controller = player.AddComponent<PlayerController>();
+                player.AddComponent<Animator>();
                 controller.head = Child(player, "head").transform;
                 controller.head.localPosition = new Vector3(0f, 1.6f, 0f);
                 controller.gun = Child(controller.head.gameObject, "gun").AddComponent<Gun>();

@@ -48,7 +48,8 @@ namespace Host
                 new[] { "QualityManager", "QualityManager" },
                 new[] { "Armory" },
             } },
-            // A match map: the match, its camera, then the play menu, spawn points and player (MatchBuilder).
+            // A match map: the match, its camera, then the play menu, spawn points and player (MatchBuilder),
+            // then its effects (EffectsBuilder).
             { "Harbor", new[] {
                 new[] { "ApplicationController", "ApplicationController" },
                 // The profile, as the start menu loads it: the player's name, rank and skins.
@@ -69,9 +70,15 @@ namespace Host
                 new[] { "GameController", "GameController", "GCChannel", "PhotonView" },
                 new[] { "ManagerChat", "ManagerChat" },
                 new[] { "GeneratorController", "GeneratorController" },
-                new[] { "Camera", "Camera", "Blur", "CameraController" },
+                new[] { "Camera", "Camera", "Blur", "CameraController", "AmplifyColorEffect", "RespawnEffect", "Animator", "CameraPlayerEffects", "BlurEffect", "CameraBlur" },
                 new[] { "ControllerPlayerMatchInfo", "ControllerPlayerMatchInfo" },
                 new[] { "Match" },
+                new[] { "Effects" },
+            } },
+            // The effects' testers: impacts, blood and ragdolls, with the controllers (EffectsBuilder).
+            { "Effects", new[] {
+                new[] { "ApplicationController", "ApplicationController" },
+                new[] { "Effects" },
             } },
             // The shooting range: its modules with the lines, players and triggers, and its menu (RangeBuilder).
             { "ShootingRange", new[] {
@@ -130,6 +137,10 @@ namespace Host
                 }
                 if (root[0] == "Match") {
                     built.AddRange(MatchBuilder.Build());
+                    continue;
+                }
+                if (root[0] == "Effects") {
+                    built.AddRange(EffectsBuilder.Build(scene));
                     continue;
                 }
                 if (root[0] == "Range") {

@@ -135,9 +135,10 @@ public class GameController : MonoBehaviour
     }
 
     /// <summary>
-    /// The first time the local player is instantiated and handed to the camera and the play menu;
-    /// each time it is put at a spawn point of its side, enabled and given its loadout, and the
-    /// spawn protection counts down the lock time.
+    /// The first time the local player is instantiated and handed to the camera and the play menu,
+    /// and the camera plays the match's start; each time it is put at a spawn point of its side,
+    /// enabled and given its loadout, the camera's colour grade fades in unblurred, and the spawn
+    /// protection counts down the lock time.
     /// </summary>
     void Spawn()
     {
@@ -150,6 +151,7 @@ public class GameController : MonoBehaviour
             pController.inputTouchScreen = ApplicationController.UI_playMenu.UI_controls.inputTouchScreen;
             CameraController.instance.pC = pController;
             ApplicationController.UI_playMenu.pController = pController;
+            CameraController.instance.GetComponent<CameraPlayerEffects>().PlayMatchStartedEffect();
         }
         pController.transform.position = point.position;
         pController.transform.rotation = point.rotation;
@@ -161,6 +163,8 @@ public class GameController : MonoBehaviour
             if (playerInfoSettable.weaponNo1 > 0) pController.SetWeapon(playerInfoSettable.weaponNo1);
         }
         CameraController.instance.OnPlayerRespawn();
+        CameraController.instance.GetComponent<RespawnEffect>().ApplyEffect();
+        CameraController.instance.GetComponent<CameraBlur>().b = false;
         UI_WindwosManager.instance.panelUntouch.Show(curMatchParam.timeLockPlayer);
         currentState = GCState.GameMode;
     }
@@ -180,9 +184,10 @@ public class GameController : MonoBehaviour
 
     /// <summary>
     /// A kill, as the victim's owner tells every client: the killer's kills and points (a headshot
-    /// 3 more), the victim out, a point for the killer's side, the kill feed. The local killer sees
-    /// the headshot bonus and in an arms race moves on; the local victim is out until respawned,
-    /// after the lock time of the match, and sees who killed it meanwhile.
+    /// 3 more), the victim out, a point for the killer's side, the kill feed, the victim's death
+    /// sound. The local killer sees the headshot bonus and in an arms race moves on; the local victim
+    /// is out until respawned, after the lock time of the match, and sees who killed it meanwhile
+    /// through the camera's blurred death effect.
     /// </summary>
     public void OnPlayerKilled(int killerID, int victimID, int weaponNo, int skinNO, bool isHeadShot)
     {
@@ -198,12 +203,16 @@ public class GameController : MonoBehaviour
         }
         ManagerNotification.instance.ShowShortNotification(killer.side + " +1", 2f);
         ApplicationController.UI_playMenu.UI_matchLog.SetLog(killer, victim, weaponNo, isHeadShot);
+        PlayerController victimPlayer = GetPlayerControllerByPID(victimID);
+        if (victimPlayer != null) victimPlayer.GetComponent<PlayerSoundEffects>().PlayDeathSound();
         if (killer == playerInfoLocal) {
             if (isHeadShot) UI_WindwosManager.instance.panelHeadshoot.Show();
             if (matchType == MatchType.ARM) SetARMWeapon(true);
         }
         if (victim == playerInfoLocal) {
             currentState = GCState.Menu;
+            CameraController.instance.GetComponent<CameraPlayerEffects>().PlayDeathEffect();
+            CameraController.instance.GetComponent<CameraBlur>().b = true;
             pController.Disable();
             ApplicationController.UI_playMenu.UI_respawnMenu.Show((int)curMatchParam.timeLockPlayer, true);
             UI_WindwosManager.instance.panelPlayerKilled.SetWindowLifetime(curMatchParam.timeLockPlayer);

@@ -12,7 +12,7 @@ public class MovementInterpolator : MonoBehaviour {
 		this.prevPosition = transform.position;
 		curAnimFramePos = transform.position;
 		this.prevAnimFramePos = this.curPosition = transform.position;
-		this.curFrameFixTime = 1;
+		this.curFrameFixTime = Time.time;
 	}
 
 	// Update is called once per frame

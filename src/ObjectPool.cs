@@ -52,6 +52,28 @@ public static class ObjectPool
         return spawn;
     }
 
+    public static GameObject Spawn(GameObject prefab, Vector3 position)
+    {
+        GameObject spawn = Spawn(prefab);
+        spawn.transform.position = position;
+        return spawn;
+    }
+
+    /// <summary>The copies of the prefab that are out of the pool now.</summary>
+    public static List<GameObject> GetSpawned(GameObject prefab)
+    {
+        List<GameObject> list = new List<GameObject>();
+        foreach (KeyValuePair<GameObject, GameObject> pair in spawned) {
+            if (pair.Value == prefab && pair.Key != null) list.Add(pair.Key);
+        }
+        return list;
+    }
+
+    public static int CountSpawned(GameObject prefab)
+    {
+        return GetSpawned(prefab).Count;
+    }
+
     public static void Recycle<T>(T obj) where T : Component
     {
         Recycle(obj.gameObject);

@@ -186,7 +186,12 @@ public class PlayerController : MonoBehaviour
             if (inputs.selectedGun.weaponNO != gun.weaponInfo.weaponNO) SetWeapon(inputs.selectedGun.weaponNO);
             inputs.selectedGun = null;
         }
-        if (inputs.isReloading || Input.GetKeyDown("r")) gun.Reload();
+        if (inputs.isReloading || Input.GetKeyDown("r")) {
+            gun.Reload();
+            GetComponent<Animator>().SetTrigger("Reload");
+        }
+        // The reload layer's weight, blended as the animator's reload and aim states set it off.
+        behaviour.curWeight = Mathf.Lerp(behaviour.prevVaule, behaviour.targetVaule, behaviour.transitionCurve.Evaluate((Time.time - behaviour.timeStarted) / behaviour.duration));
         if ((inputs.isFiring || Input.GetMouseButton(0)) && gun.Shoot()) Shoot();
         inputs.isFiring = false;
         bool isAiming = inputs.isAiming || Input.GetMouseButton(1);
@@ -214,9 +219,10 @@ public class PlayerController : MonoBehaviour
     }
 
     /// <summary>
-    /// A ray from the camera: a bone of another player it meets takes the gun's damage. In the
-    /// shooting range a shot spends a cartridge of the profile (none left: no shot), and the ray
-    /// hits a target or, past the targets, the trigger of a line.
+    /// A ray from the camera: a bone of another player it meets takes the gun's damage and bleeds,
+    /// another surface shows the bullet's impact. In the shooting range a shot spends a cartridge of
+    /// the profile (none left: no shot), and the ray hits a target or, past the targets, the trigger
+    /// of a line.
     /// </summary>
     void Shoot()
     {
@@ -231,6 +237,11 @@ public class PlayerController : MonoBehaviour
             BonesController bone = hit.collider.GetComponent<BonesController>();
             if (bone != null && bone.parent != this) {
                 bone.OnBulletHit(new BulletHitData(), playerInfo.playerID, cam.forward, gun.damage, gun.damage, gun.damage, 0f, gun.weaponInfo.weaponNO, -1);
+                BloodSplatterController.instance.effect(hit.point, hit.normal, cam.forward, hit.collider);
+            } else if (BulletEffectsController.instance != null) {
+                // The impact by the surface's material; the shooting range has no effects.
+                BulletEffectsController.instance.effect(hit.point, hit.normal, hit.collider, true);
+                GetComponent<GunHit>().Hit(hit);
             }
             SHRTarget target = hit.collider.GetComponent<SHRTarget>();
             if (target != null) target.OnHit(hit.point);
