@@ -1,8 +1,9 @@
 // The host's build of a match map, as its scene holds it: the play menu (without the start menu's
 // store) with the match's controls (the touch buttons and sliders shown on a phone, the weapon-slot
 // panel on a desktop), the team cards and the respawn buttons, its menus hidden until shown; a spawn
-// point per team; the player prefab that PhotonNetwork.Instantiate finds by name; the match type of
-// the setting MATCH_TYPE. Plain values; art is blank.
+// point per team, the ground and the flags (FlagBuilder); the grenades' registry beside the match;
+// the player prefab that PhotonNetwork.Instantiate finds by name; the match type of the setting
+// MATCH_TYPE. Plain values; art is blank.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -23,6 +24,14 @@ namespace Host
             ChatBuilder.Build(roots[0].GetComponent<UI_PlayMenuController>());
             Menu(roots[0].GetComponent<UI_PlayMenuController>());
             StandingsBuilder.Build(match, roots[0].GetComponent<UI_PlayMenuController>(), roots[1].GetComponent<UI_WindwosManager>());
+            roots.AddRange(FlagBuilder.Build(match, roots[0].GetComponent<UI_PlayMenuController>(), roots[1].GetComponent<UI_WindwosManager>()));
+            Child(match.gameObject, "ControllerBehaviourGrenade").AddComponent<ControllerBehaviourGrenade>();
+            GameObject ground = new GameObject("ground");
+            ground.SetActive(false);
+            BoxCollider floor = ground.AddComponent<BoxCollider>();
+            floor.center = new Vector3(0f, -0.5f, 0f);
+            floor.size = new Vector3(100f, 1f, 100f);
+            roots.Add(ground);
             foreach (PlayerSide side in new[] { PlayerSide.CT, PlayerSide.TR }) {
                 GameObject point = new GameObject("spawn" + side);
                 point.SetActive(false);

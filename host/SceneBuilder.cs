@@ -183,9 +183,11 @@ namespace Host
             if (System.IO.File.Exists(path)) JsonUtility.FromJsonOverwrite(System.IO.File.ReadAllText(path), c);
             PrefabContainer container = c as PrefabContainer;
             if (container == null) return;
-            // A gun's prefab carries its Gun; the icons are blank sprites named after what they show.
+            // A gun's prefab carries its Gun, a grenade's its Grenade of the kind its number says (HE,
+            // flash, smoke from 51); the icons are blank sprites named after what they show.
             foreach (PrefabContainer.WeaponContainer weapon in container.weapons) {
-                weapon.prefab = weapon.weaponData.weaponType == WeaponController.WeaponPosition.Grenade ? Prefab(weapon.name) : Prefab(weapon.name, typeof(Gun));
+                weapon.prefab = weapon.weaponData.weaponType == WeaponController.WeaponPosition.Grenade ? Prefab(weapon.name, typeof(Grenade)) : Prefab(weapon.name, typeof(Gun));
+                if (weapon.prefab.GetComponent<Grenade>() != null) weapon.prefab.GetComponent<Grenade>().grenadeType = (Grenade.GrenadeType)(weapon.weaponNO - (int)WeaponData.Name.HEGrenade);
                 weapon.imageIcon = weapon.imageIconColored = new Sprite { name = weapon.name };
             }
             foreach (InventoryStoreData skin in container.inventories) skin.image = new Sprite { name = skin.name };

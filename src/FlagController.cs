@@ -72,7 +72,7 @@ public class FlagController : MonoBehaviour {
 
 		if(fInfo.state == FlagStates.Captured)
 		{
-			if(GameController.instance.GetPlayerControllerByPID(flagInfo.playerHID) != null && !GameController.instance.GetPlayerControllerByPID(fInfo.playerHID).canTakeFlag)
+			if(GameController.instance.GetPlayerControllerByPID(fInfo.playerHID) != null && !GameController.instance.GetPlayerControllerByPID(fInfo.playerHID).canTakeFlag)
 			{
 				OnDropped();
 				return;
@@ -80,7 +80,6 @@ public class FlagController : MonoBehaviour {
 		}
 
 		flagInfo = fInfo;
-		curState = fInfo.state;
 
 		if(prevState == FlagStates.Captured)
 		{
@@ -141,7 +140,7 @@ public class FlagController : MonoBehaviour {
 		// result.
 		if(localController != null && localController.playerInfo.playerID == flagInfo.playerHID)
 		{
-			if(flagPlaceholder == null)
+			if(flagPlaceholderOpposite == null)
 				return;
 
 			// The player position is raised by 1 unit so the distance is measured roughly at body

@@ -1,8 +1,8 @@
 using ExitGames.Client.Photon;
 
 /// <summary>
-/// The GameController's network channel: chat and flag messages go out as RPCs and come back to
-/// ManagerChat and ControllerFlag.
+/// The GameController's network channel: chat, flag and grenade messages go out as RPCs and come
+/// back to ManagerChat, ControllerFlag and ControllerBehaviourGrenade.
 /// </summary>
 public class GCChannel : Photon.MonoBehaviour
 {
@@ -64,14 +64,60 @@ public class GCChannel : Photon.MonoBehaviour
         GameController.instance.OnPlayerKilled(killerID, victimID, weaponNo, skinNO, isHeadShot);
     }
 
+    /// <summary>
+    /// A flag's change goes to the others; ControllerFlag applies it here itself.
+    /// </summary>
     public void SendFlagInfo(FlagInfo flagInfo)
     {
-        photonView.RPC("RecieveFlagInfo", PhotonTargets.All, flagInfo.GetInfoHashed());
+        photonView.RPC("RecieveFlagInfo", PhotonTargets.Others, flagInfo.GetInfoHashed());
     }
 
     [PunRPC]
     void RecieveFlagInfo(Hashtable hashtable)
     {
         ControllerFlag.instance.OnFlagInfoRecived(FlagInfo.GetUnhashedInfo(hashtable));
+    }
+
+    /// <summary>
+    /// The master's final word on a flag, with its send type, to every player.
+    /// </summary>
+    public void SendFinalFlagInfo(FlagInfo flagInfo)
+    {
+        photonView.RPC("RecieveFinalFlagInfo", PhotonTargets.All, flagInfo.GetInfoHashed());
+    }
+
+    [PunRPC]
+    void RecieveFinalFlagInfo(Hashtable hashtable)
+    {
+        FlagInfo flagInfo = FlagInfo.GetUnhashedInfo(hashtable);
+        ControllerFlag.instance.OnFinalInfoRecieved(flagInfo, flagInfo.sendType);
+    }
+
+    /// <summary>
+    /// A grenade's state goes to the others, who take it up or spawn their copy of it.
+    /// </summary>
+    public void SetGrenadeData(GrenadeInfo grenadeInfo)
+    {
+        photonView.RPC("RecieveGrenadeData", PhotonTargets.Others, grenadeInfo.GetHashInfo());
+    }
+
+    [PunRPC]
+    void RecieveGrenadeData(Hashtable hashtable)
+    {
+        ControllerBehaviourGrenade.instance.SetGrenadeInfo(hashtable);
+    }
+
+    /// <summary>
+    /// A player who joins late asks the others for the grenades they have in play.
+    /// </summary>
+    public void RetrieveGrenadeInfo()
+    {
+        photonView.RPC("SendGrenadeInfo", PhotonTargets.Others);
+    }
+
+    [PunRPC]
+    void SendGrenadeInfo()
+    {
+        ControllerBehaviourGrenade.instance.SendAllGrenadeInfo();
     }
 }

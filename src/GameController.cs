@@ -101,6 +101,16 @@ public class GameController : MonoBehaviour
     {
         playerInfoLocal.playerID = PhotonNetwork.player.ID;
         playerInfo.Add(playerInfoLocal);
+        ControllerBehaviourGrenade.instance.channel = gChannel;
+        ControllerBehaviourGrenade.instance.RetrieveInfo();
+        if (matchType == MatchType.Flag) {
+            ControllerFlag.instance.Initialize();
+            ControllerFlag.instance.OnSceneInitilized();
+            if (PhotonNetwork.isMasterClient) {
+                SetFlagInfo(ControllerFlag.instance.GetFlagInfoCT(), string.Empty);
+                SetFlagInfo(ControllerFlag.instance.GetFlagInfoTR(), string.Empty);
+            }
+        }
         foreach (PhotonPlayer other in PhotonNetwork.otherPlayers) OnPhotonPlayerConnected(other);
         ManagerChat.instance.Initialize();
         ManagerChat.instance.RetrieveMessages();
@@ -315,6 +325,7 @@ public class GameController : MonoBehaviour
     /// </summary>
     void EndMatch()
     {
+        if (matchType == MatchType.Flag) ControllerFlag.instance.OnMatchEnded();
         if (matchType == MatchType.ARM) {
             UI_WindwosManager.instance.winnersPanel.Show();
         } else {
@@ -371,6 +382,7 @@ public class GameController : MonoBehaviour
     void OnPhotonPlayerConnected(PhotonPlayer player)
     {
         playerInfo.Add(new PlayerInfo { playerID = player.ID, name = player.name });
+        if (matchType == MatchType.Flag && PhotonNetwork.isMasterClient) ControllerFlag.instance.SendAllInfo();
     }
 
     void OnPhotonPlayerDisconnected(PhotonPlayer player)
@@ -437,15 +449,25 @@ public class GameController : MonoBehaviour
     }
 
     /// <summary>
-    /// The master's final word on a flag: every client applies it with its send type.
+    /// The master's final word on a flag: kept in the match data that every client reads, and
+    /// applied by every client with its send type.
     /// </summary>
     public void SetFlagInfo(FlagInfo flagInfo, string sendType)
     {
-        ControllerFlag.instance.OnFinalInfoRecieved(flagInfo, sendType);
+        flagInfo.sendType = sendType;
+        matchInfo.flagData[PlayerInfo.GetSideNo(flagInfo.side)] = flagInfo.GetInfoHashed();
+        PhotonNetwork.room.SetCustomProperties(matchInfo.GetInfoHashed());
+        gChannel.SendFinalFlagInfo(flagInfo);
     }
 
+    /// <summary>
+    /// The master's count of a flag carried home: a point for the side that took it, shared with
+    /// every client; the round ends at its points.
+    /// </summary>
     public void OnFlagCaptured(FlagInfo flagInfo)
     {
+        if (flagInfo.side == PlayerSide.CT) matchInfo.roundPointsTR++; else matchInfo.roundPointsCT++;
+        PhotonNetwork.room.SetCustomProperties(matchInfo.GetInfoHashed());
     }
 
     /// <summary>

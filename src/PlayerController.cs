@@ -64,6 +64,10 @@ public class PlayerController : MonoBehaviour
     private NetworkData_Player networkData = new NetworkData_Player();
     private List<Weapon> guns = new List<Weapon>();
     private List<Weapon> grenades = new List<Weapon>();
+    /// <summary>
+    /// The grenade in hand, its Grenade taken from ControllerBehaviourGrenade.
+    /// </summary>
+    private Weapon grenade;
     private float pitch;
     private bool isScoped;
 
@@ -95,7 +99,8 @@ public class PlayerController : MonoBehaviour
     }
 
     /// <summary>
-    /// Back in the match at full health and armor, the grenades in stock in the controls.
+    /// Back in the match at full health and armor, with a grenade of each kind of the catalogue in
+    /// stock, shown in the controls.
     /// </summary>
     public void Enable()
     {
@@ -103,18 +108,27 @@ public class PlayerController : MonoBehaviour
         armor = 100;
         playerInfo.isPlaying = true;
         gameObject.SetActive(true);
+        grenades = PrefabContainer.instance.weapons.FindAll(w => w.weaponData.weaponType == WeaponController.WeaponPosition.Grenade)
+            .ConvertAll(w => new Weapon { type = Weapon.Type.Grenade, grenadeType = w.prefab.GetComponent<Grenade>().grenadeType, weaponNO = w.weaponNO, quant = 1 });
+        if (ApplicationController.runningPlatform == ApplicationController.RunningPlatform.Desktop) {
+            foreach (Weapon g in grenades) UI_ControlsPanelPC.instance.SetWeapon(g);
+        }
         UI_Controls.instance.UpdateGrenadeList(grenades, 0, false);
     }
 
     /// <summary>
-    /// Out of the match until enabled again.
+    /// Out of the match until enabled again; a flag it carries drops where it is.
     /// </summary>
     public void Disable()
     {
+        if (flag != null) flag.OnPlayerDropped(this, false);
         playerInfo.isPlaying = false;
         gameObject.SetActive(false);
     }
 
+    /// <summary>
+    /// The flag goes with the player until released.
+    /// </summary>
     public void TakeFlag(FlagController flagController)
     {
         flag = flagController;
@@ -177,10 +191,12 @@ public class PlayerController : MonoBehaviour
 
     /// <summary>
     /// The controls fill the inputs; the desktop keys and the mouse count as well: the left button
-    /// fires, the right one aims, R reloads, left Ctrl crouches.
+    /// fires (or throws the grenade in hand), the right one aims, R reloads, left Ctrl crouches. A
+    /// grenade picked is taken in hand, one at a time, and the grenade cancel puts it back.
     /// </summary>
     void Update()
     {
+        if (flag != null) flag.transform.position = transform.position + Vector3.up;
         if (isNetworkControlled) return;
         if (inputs.selectedGun != null) {
             if (inputs.selectedGun.weaponNO != gun.weaponInfo.weaponNO) SetWeapon(inputs.selectedGun.weaponNO);
@@ -192,7 +208,28 @@ public class PlayerController : MonoBehaviour
         }
         // The reload layer's weight, blended as the animator's reload and aim states set it off.
         behaviour.curWeight = Mathf.Lerp(behaviour.prevVaule, behaviour.targetVaule, behaviour.transitionCurve.Evaluate((Time.time - behaviour.timeStarted) / behaviour.duration));
-        if ((inputs.isFiring || Input.GetMouseButton(0)) && gun.Shoot()) Shoot();
+        if (inputs.isGrenadeCancel && grenade != null) {
+            ControllerBehaviourGrenade.instance.Cancel(grenade.grenadeController.grenadeInfo.ID);
+            grenade = null;
+            UI_Controls.instance.UpdateGrenadeList(grenades, 0, true);
+        }
+        if (inputs.selectedGrenade != null) {
+            if (grenade == null) {
+                grenade = inputs.selectedGrenade;
+                grenade.grenadeController = ControllerBehaviourGrenade.instance.Take(grenade.weaponNO, this);
+                UI_Controls.instance.UpdateGrenadeList(grenades, -1, true);
+            }
+            inputs.selectedGrenade = null;
+        }
+        bool isFiring = inputs.isFiring || Input.GetMouseButton(0);
+        if (grenade != null && isFiring) {
+            grenade.grenadeController.Throw(head);
+            grenade.quant--;
+            grenade = null;
+            UI_Controls.instance.UpdateGrenadeList(grenades, 0, false);
+        } else if (isFiring && gun.Shoot()) {
+            Shoot();
+        }
         inputs.isFiring = false;
         bool isAiming = inputs.isAiming || Input.GetMouseButton(1);
         gun.Aim(isAiming);

@@ -1,6 +1,6 @@
-// Stand-in for Photon PUN (this machine the only client): PhotonView (ids, owner, RPCs run locally, observed components
-// serialized for writing; a test hands what they wrote to a copy's, which read it), Photon.MonoBehaviour, [PunRPC] and
-// PhotonTargets.
+// Stand-in for Photon PUN (this machine the only client): PhotonView (ids, owner, RPCs run locally, those for the others
+// kept; observed components serialized for writing; a test hands what they wrote to a copy's, which read it),
+// Photon.MonoBehaviour, [PunRPC] and PhotonTargets.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -41,6 +41,9 @@ public class PhotonView : Photon.MonoBehaviour
 
     /// <summary>Stand-in only: what the observed components last wrote, the packet the other clients would get.</summary>
     public object[] sentData { get; private set; }
+
+    /// <summary>Stand-in only: the RPCs sent to the others (which go nowhere here), each its method's name, then its arguments.</summary>
+    public List<object[]> sentRpcs { get; } = new List<object[]>();
 
     /// <summary>ownerId * 1000 + a number; setting it sets ownerId. A view without one gets a scene id (owner 0) in Awake.</summary>
     public int viewID
@@ -87,11 +90,17 @@ public class PhotonView : Photon.MonoBehaviour
         }
     }
 
-    /// <summary>All, AllBuffered, AllViaServer, AllBufferedViaServer and MasterClient run at once here; Others go nowhere.</summary>
+    /// <summary>All, AllBuffered, AllViaServer, AllBufferedViaServer and MasterClient run at once here; Others go nowhere (kept in sentRpcs).</summary>
     public void RPC(string methodName, PhotonTargets target, params object[] parameters)
     {
         if (!PhotonNetwork.CanSendRpc(methodName)) return;
-        if (target == PhotonTargets.Others || target == PhotonTargets.OthersBuffered) return;
+        if (target == PhotonTargets.Others || target == PhotonTargets.OthersBuffered)
+        {
+            List<object> sent = new List<object> { methodName };
+            sent.AddRange(parameters ?? new object[0]);
+            sentRpcs.Add(sent.ToArray());
+            return;
+        }
         ExecuteRpc(methodName, parameters);
     }
 
