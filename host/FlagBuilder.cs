@@ -3,7 +3,8 @@
 // spot a metre up) on its platform, shown in a flag match only; the flags' controller beside the
 // match with the two flag prefabs and their trigger radius; the HUD's flag panel and the flag
 // notice's window with a +5 of its own. Flags and homes kept from the last map give way to this
-// one's. Plain values; art is blank.
+// one's at the end of its first frame, once its ApplicationController logs their going. Plain
+// values; art is blank.
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
@@ -15,7 +16,7 @@ namespace Host
         public static GameObject[] Build(GameController match, UI_PlayMenuController menu, UI_WindwosManager windows)
         {
             foreach (GameObject root in EngineLoop.Roots()) {
-                if (root.GetComponent<FlagController>() != null || root.GetComponent<FlagPlaceHolder>() != null) Object.DestroyImmediate(root);
+                if (root.GetComponent<FlagController>() != null || root.GetComponent<FlagPlaceHolder>() != null) Object.Destroy(root);
             }
             List<GameObject> roots = new List<GameObject>();
             GameObject controller = new GameObject("ControllerFlag");
