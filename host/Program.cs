@@ -171,6 +171,10 @@ namespace Host
                 if (c is CameraBlur && ((CameraBlur)c).isBlurActive()) output.Append(" [blur]");
                 if (c is Rigidbody && ((Rigidbody)c).velocity != Vector3.zero) output.Append(" [velocity ").Append(((Rigidbody)c).velocity).Append(']');
                 if (c is AudioSource && ((AudioSource)c).isPlaying) output.Append(" [playing]");
+                // A mesh's vertex count, a mesh renderer switched off, the labels of the last OnGUI.
+                if (c is MeshFilter && ((MeshFilter)c).sharedMesh != null) output.Append(" [mesh ").Append(((MeshFilter)c).sharedMesh.vertexCount).Append(']');
+                if (c is MeshRenderer && !((MeshRenderer)c).enabled) output.Append(" [hidden]");
+                if (c is MonoBehaviour) foreach (string label in GUI.LabelsOf(c)) output.Append(" [gui \"").Append(label).Append("\"]");
             }
             output.Append('\n');
             foreach (Transform child in go.transform) Show(child.gameObject, depth + 1, output);

@@ -74,11 +74,28 @@ namespace Host
                 new[] { "ControllerPlayerMatchInfo", "ControllerPlayerMatchInfo" },
                 new[] { "Match" },
                 new[] { "Effects" },
+                new[] { "OcclusionSettingControl", "OcclusionSettingControl", "SimpleMeshCombineMaster" },
+                new[] { "OcclusionPlayControl", "OcclusionPlayControl" },
+                new[] { "Occlusion" },
             } },
             // The effects' testers: impacts, blood and ragdolls, with the controllers (EffectsBuilder).
             { "Effects", new[] {
                 new[] { "ApplicationController", "ApplicationController" },
                 new[] { "Effects" },
+            } },
+            // The occlusion bake panel, the map's occlusion and mesh merge, and the debug screens (OcclusionBuilder).
+            { "Tools", new[] {
+                new[] { "ApplicationController", "ApplicationController" },
+                new[] { "GoogleAnalyticsV4", "GoogleAnalyticsV4" },
+                new[] { "StatisticsManager", "StatisticsManager" },
+                new[] { "OcclusionSettingControl", "OcclusionSettingControl", "SimpleMeshCombineMaster" },
+                new[] { "OcclusionPlayControl", "OcclusionPlayControl" },
+                new[] { "OcclusionDataControl", "OcclusionDataControl", "OcclusionModule" },
+                new[] { "OcclusionBake", "Canvas", "OcclusionBakeUI", "OcclusionBaking" },
+                new[] { "FPSCounter", "FPSCounter" },
+                new[] { "FPSExamplePerformanceBreakdown", "FPSGraphC", "FPSExamplePerformanceBreakdown" },
+                new[] { "buttonTest", "buttonTest" },
+                new[] { "Occlusion" },
             } },
             // The shooting range: its modules with the lines, players and triggers, and its menu (RangeBuilder).
             { "ShootingRange", new[] {
@@ -145,6 +162,10 @@ namespace Host
                 }
                 if (root[0] == "Range") {
                     built.AddRange(RangeBuilder.Build());
+                    continue;
+                }
+                if (root[0] == "Occlusion") {
+                    built.AddRange(OcclusionBuilder.Build(scene));
                     continue;
                 }
                 if (root[0] == "Rig") {

@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// The gameplay camera: it follows the head of the player it is given.
+/// The gameplay camera: it follows the head of the player it is given, and the map's occlusion
+/// follows it.
 /// </summary>
 public class CameraController : MonoBehaviour
 {
@@ -37,6 +38,8 @@ public class CameraController : MonoBehaviour
     void LateUpdate()
     {
         OnPlayerRespawn();
+        if (OcclusionPlayControl.Instance != null)
+            OcclusionPlayControl.Instance.UpdateAtPoint(transform.position);
     }
 
     /// <summary>

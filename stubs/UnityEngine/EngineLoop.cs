@@ -179,6 +179,12 @@ namespace UnityEngine
             foreach (MonoBehaviour mb in snapshot) if (!mb.destroyed) RunInvokes(mb);
             StepCoroutines(snapshot, false);
             SendToLive(snapshot, "LateUpdate");
+            foreach (MonoBehaviour mb in snapshot)
+                if (mb.started && !mb.destroyed && mb.isActiveAndEnabled && Messages.Find(mb.GetType(), "OnGUI") != null)
+                {
+                    GUI.Begin(mb);
+                    Messages.Send(mb, "OnGUI");
+                }
             // What these actions post in turn waits for the next frame.
             Action action;
             for (int pending = posted.Count; pending > 0 && posted.TryDequeue(out action); pending--)
