@@ -4,21 +4,9 @@ using Xunit;
 
 public class ChatTests : BackendTest
 {
-    public ChatTests()
-    {
-        PhotonNetwork.Reset();
-    }
-
-    private static string Run(string command) { return Host.Program.Run(command); }
-
     private static UI_CanvasGroup ChatLayer()
     {
         return UI_PlayMenuController.instance.GetComponent<UI_CanvasGroupController>().listCanvasGroup.Find(l => l.canvasType == CanvasGroupType.ChatLog);
-    }
-
-    private static void Frames(float seconds)
-    {
-        for (int i = (int)Math.Round(seconds / Time.Step); i > 0; i--) EngineLoop.Frame();
     }
 
     /// <summary>The match map with the profile loaded, and a click on CT.</summary>

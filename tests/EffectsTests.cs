@@ -6,18 +6,6 @@ public class EffectsTests : GameTest
 {
     private float started;
 
-    public EffectsTests()
-    {
-        PhotonNetwork.Reset();
-    }
-
-    private static string Run(string command) { return Host.Program.Run(command); }
-
-    private static void Frames(float seconds)
-    {
-        for (int i = (int)Math.Round(seconds / Time.Step); i > 0; i--) EngineLoop.Frame();
-    }
-
     /// <summary>The match map and a click on a side: CT faces the dummy and the wall behind it, TR the wall's back.</summary>
     private PlayerController Spawn(string side)
     {

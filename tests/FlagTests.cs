@@ -5,22 +5,10 @@ using Xunit;
 
 public class FlagTests : BackendTest
 {
-    public FlagTests()
-    {
-        PhotonNetwork.Reset();
-    }
-
     public override void Dispose()
     {
         base.Dispose();
         Environment.SetEnvironmentVariable("MATCH_TYPE", null);
-    }
-
-    private static string Run(string command) { return Host.Program.Run(command); }
-
-    private static void Frames(float seconds)
-    {
-        for (int i = (int)Math.Round(seconds / Time.Step); i > 0; i--) EngineLoop.Frame();
     }
 
     /// <summary>The flag match with the profile loaded, and a click on CT (the homes are at z -5 and 5).</summary>

@@ -36,7 +36,21 @@ public abstract class GameTest : IDisposable
         ((IDictionary)typeof(EventPublisher).GetField("register", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
         typeof(SessionToken).GetField("cachedToken", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         typeof(Social).GetField("user", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, new UnityEngine.SocialPlatforms.Impl.LocalUser());
+        PhotonNetwork.Reset();
         Host.SceneBuilder.Install();
+    }
+
+    protected static string Run(string command) { return Host.Program.Run(command); }
+
+    /// <summary>Runs frames for that long of game time, at once.</summary>
+    protected static void Frames(float seconds)
+    {
+        for (int i = (int)Math.Round(seconds / Time.Step); i > 0; i--) EngineLoop.Frame();
+    }
+
+    protected static bool LayerShown(CanvasGroupType type)
+    {
+        return UI_PlayMenuController.instance.GetComponent<UI_CanvasGroupController>().listCanvasGroup.Find(l => l.canvasType == type).isActive;
     }
 
     /// <summary>Runs frames until the condition holds, as the game waits for a server.</summary>

@@ -6,18 +6,6 @@ using Xunit;
 
 public class GrenadeTests : GameTest
 {
-    public GrenadeTests()
-    {
-        PhotonNetwork.Reset();
-    }
-
-    private static string Run(string command) { return Host.Program.Run(command); }
-
-    private static void Frames(float seconds)
-    {
-        for (int i = (int)Math.Round(seconds / Time.Step); i > 0; i--) EngineLoop.Frame();
-    }
-
     /// <summary>The match map on this platform, the team choice and a click on CT.</summary>
     private PlayerController Spawn(string platform)
     {

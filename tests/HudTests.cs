@@ -4,23 +4,6 @@ using Xunit;
 
 public class HudTests : BackendTest
 {
-    public HudTests()
-    {
-        PhotonNetwork.Reset();
-    }
-
-    private static string Run(string command) { return Host.Program.Run(command); }
-
-    private static bool LayerShown(CanvasGroupType type)
-    {
-        return UI_PlayMenuController.instance.GetComponent<UI_CanvasGroupController>().listCanvasGroup.Find(l => l.canvasType == type).isActive;
-    }
-
-    private static void Frames(float seconds)
-    {
-        for (int i = (int)Math.Round(seconds / Time.Step); i > 0; i--) EngineLoop.Frame();
-    }
-
     /// <summary>The match map with the profile loaded, and a click on CT.</summary>
     private PlayerController Spawn()
     {

@@ -3,13 +3,6 @@ using Xunit;
 
 public class NetworkTests : GameTest
 {
-    public NetworkTests()
-    {
-        PhotonNetwork.Reset();
-    }
-
-    private static string Run(string command) { return Host.Program.Run(command); }
-
     /// <summary>The packet the view sends next.</summary>
     private object[] Packet(PhotonView view)
     {

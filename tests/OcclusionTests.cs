@@ -5,13 +5,6 @@ using Xunit;
 
 public class OcclusionTests : GameTest
 {
-    public OcclusionTests()
-    {
-        PhotonNetwork.Reset();
-    }
-
-    private static string Run(string command) { return Host.Program.Run(command); }
-
     private static bool Shown(string name) { return GameObject.Find(name).GetComponent<MeshRenderer>().enabled; }
 
     [Fact]

@@ -7,13 +7,6 @@ using Xunit;
 
 public class RangeTests : BackendTest
 {
-    private static string Run(string command) { return Host.Program.Run(command); }
-
-    private static void Frames(float seconds)
-    {
-        for (int i = (int)Math.Round(seconds / Time.Step); i > 0; i--) EngineLoop.Frame();
-    }
-
     private static SHRGenerator Line(int index)
     {
         return GameObject.FindGameObjectWithTag("SHRModules").GetComponent<SHRModules>().generatorList[index];

@@ -7,13 +7,6 @@ using Xunit;
 
 public class RigTests : GameTest
 {
-    public RigTests()
-    {
-        PhotonNetwork.Reset();
-    }
-
-    private static string Run(string command) { return Host.Program.Run(command); }
-
     /// <summary>The network test scene, once it has joined its room and spawned the local rig.</summary>
     private ControlModule Spawn()
     {

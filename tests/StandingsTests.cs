@@ -4,23 +4,11 @@ using Xunit;
 
 public class StandingsTests : BackendTest
 {
-    public StandingsTests()
-    {
-        PhotonNetwork.Reset();
-    }
-
     public override void Dispose()
     {
         base.Dispose();
         Environment.SetEnvironmentVariable("MATCH_TYPE", null);
         Environment.SetEnvironmentVariable("FRIENDS_MATCH", null);
-    }
-
-    private static string Run(string command) { return Host.Program.Run(command); }
-
-    private static void Frames(float seconds)
-    {
-        for (int i = (int)Math.Round(seconds / Time.Step); i > 0; i--) EngineLoop.Frame();
     }
 
     /// <summary>The match map of that type with the profile loaded, and a click on CT.</summary>
