@@ -20,10 +20,10 @@ namespace Host
             SceneBuilder.Fill(controller, 0);
             controller.caseOpenMenu.fadeOutDuration = 1f;
             controller.caseOpenMenu.gameObject.SetActive(false);
-            Button exit = Child(controller.caseOpenMenu.gameObject, "buttonExit").AddComponent<Button>();
+            Button exit = SceneBuilder.Child(controller.caseOpenMenu.gameObject, "buttonExit").AddComponent<Button>();
             exit.onClick.AddListener(controller.caseOpenMenu.OnExitClicked);
 
-            CaseOpeningObject opener = Child(armory, "caseOpener").AddComponent<CaseOpeningObject>();
+            CaseOpeningObject opener = SceneBuilder.Child(armory, "caseOpener").AddComponent<CaseOpeningObject>();
             SceneBuilder.Fill(opener, 1);
             foreach (Animator animator in new[] { opener.longCaseAnimator, opener.shortCaseAnimator, opener.cameraAnimator }) {
                 animator.runtimeAnimatorController = new RuntimeAnimatorController();
@@ -35,7 +35,7 @@ namespace Host
             opener.cameraMotionStartTime = 1f;
             foreach (InventoryStoreData skin in catalogue.inventories) {
                 if (skin.weaponNO < 0 || opener.weaponProjectors.Exists(p => p.weaponNO == skin.weaponNO)) continue;
-                GameObject projector = Child(opener.gameObject, "projector" + skin.weaponNO);
+                GameObject projector = SceneBuilder.Child(opener.gameObject, "projector" + skin.weaponNO);
                 projector.SetActive(false);
                 opener.weaponProjectors.Add(new CaseOpeningObject.WeaponProjector { projectorGO = projector, weaponNO = skin.weaponNO });
             }
@@ -58,14 +58,14 @@ namespace Host
             navigation.SetActive(false);
             StartMenuNavigation screens = navigation.AddComponent<StartMenuNavigation>();
             SceneBuilder.Fill(screens, 0);
-            UI_InventoryMenu masks = Child(screens.inventory, "masks").AddComponent<UI_InventoryMenu>();
+            UI_InventoryMenu masks = SceneBuilder.Child(screens.inventory, "masks").AddComponent<UI_InventoryMenu>();
             SceneBuilder.Fill(masks, 1);
             masks.buttonBuyGO.AddComponent<Button>();
             masks.buttonBuyGO.SetActive(false);
             masks.equippedMask.gameObject.AddComponent<Button>().onClick.AddListener(masks.equippedMask.OnCancel);
             masks.equippedMask.gameObject.SetActive(false);
             foreach (PrefabContainer.MaskItem mask in catalogue.masks) {
-                UI_MaskItem item = Child(masks.gameObject, "mask" + mask.maskNO).AddComponent<UI_MaskItem>();
+                UI_MaskItem item = SceneBuilder.Child(masks.gameObject, "mask" + mask.maskNO).AddComponent<UI_MaskItem>();
                 SceneBuilder.Fill(item, 2);
                 item.maskNO = mask.maskNO;
                 item.colorSelected = new Color(1f, 0.8f, 0f, 1f);
@@ -74,20 +74,20 @@ namespace Host
             }
             screens.inventory.SetActive(false);
 
-            GameObject options = Child(navigation, "options");
+            GameObject options = SceneBuilder.Child(navigation, "options");
             options.SetActive(false);
             UI_OptionsPanel panel = options.AddComponent<UI_OptionsPanel>();
             panel.backMenu = screens.startMenu;
             SceneBuilder.Fill(panel, 0);
             panel.inputName.onEndEdit.AddListener(text => panel.OnNameChanged());
             panel.sliderSensiv.onValueChanged.AddListener(value => panel.OnSensivityChanged());
-            QualityMenu quality = Child(options, "qualityMenu").AddComponent<QualityMenu>();
+            QualityMenu quality = SceneBuilder.Child(options, "qualityMenu").AddComponent<QualityMenu>();
             SceneBuilder.Fill(quality, 1);
             quality.selectedColor = new Color(1f, 0.8f, 0f, 1f);
             quality.uiElement.AddComponent<Image>();
             quality.uiElement.AddComponent<Button>();
-            Child(quality.uiElement, "Text").AddComponent<Text>();
-            Child(options, "buttonBack").AddComponent<Button>().onClick.AddListener(panel.OnHide);
+            SceneBuilder.Child(quality.uiElement, "Text").AddComponent<Text>();
+            SceneBuilder.Child(options, "buttonBack").AddComponent<Button>().onClick.AddListener(panel.OnHide);
 
             Wire(screens.startMenu, "buttonInventory", () => screens.OpenMenu(screens.inventory));
             Wire(screens.startMenu, "buttonOptions", () => { screens.startMenu.SetActive(false); panel.Show(); });
@@ -95,16 +95,10 @@ namespace Host
             return new[] { armory, navigation };
         }
 
-        private static GameObject Child(GameObject parent, string name)
-        {
-            GameObject go = new GameObject(name);
-            go.transform.SetParent(parent.transform, false);
-            return go;
-        }
 
         private static void Wire(GameObject parent, string name, UnityEngine.Events.UnityAction action)
         {
-            Child(parent, name).AddComponent<Button>().onClick.AddListener(action);
+            SceneBuilder.Child(parent, name).AddComponent<Button>().onClick.AddListener(action);
         }
     }
 }

@@ -16,16 +16,16 @@ namespace Host
             layer.disableGO = false;
             UI_ChatLog log = layer.gameObject.AddComponent<UI_ChatLog>();
             SceneBuilder.LoadData(log);
-            GameObject button = Child(menu.gameObject, "buttonChat");
+            GameObject button = SceneBuilder.Child(menu.gameObject, "buttonChat");
             button.AddComponent<Animator>();
             log.buttonShow = button.AddComponent<UI_ButtonController>();
             log.buttonShow.buttonType = UI_ButtonController.ButtonType.control1;
             SceneBuilder.Fill(log, 1);
             log.inputField.transform.SetParent(log.textInputPanel.transform, false);
-            Child(log.textInputPanel, "buttonSend").AddComponent<Button>().onClick.AddListener(log.SendMessage);
+            SceneBuilder.Child(log.textInputPanel, "buttonSend").AddComponent<Button>().onClick.AddListener(log.SendMessage);
             log.textInputPanel.SetActive(false);
             for (int i = 1; i <= 4; i++) {
-                UI_ChatMessageItem row = Child(layer.gameObject, "message" + i).AddComponent<UI_ChatMessageItem>();
+                UI_ChatMessageItem row = SceneBuilder.Child(layer.gameObject, "message" + i).AddComponent<UI_ChatMessageItem>();
                 SceneBuilder.LoadData(row);
                 SceneBuilder.Fill(row, 2);
                 row.gameObject.SetActive(false);
@@ -34,13 +34,6 @@ namespace Host
             foreach (GameObject root in EngineLoop.Roots()) {
                 if (root.GetComponent<ManagerChat>() != null) root.GetComponent<ManagerChat>().chatLogPanel = log;
             }
-        }
-
-        private static GameObject Child(GameObject parent, string name)
-        {
-            GameObject go = new GameObject(name);
-            go.transform.SetParent(parent.transform, false);
-            return go;
         }
     }
 }

@@ -22,7 +22,7 @@ namespace Host
             LayerMask.SetLayerName(8, "Occluder_Dynamic");
             LayerMask.SetLayerName(9, "BloodIgnoreLayer");
             List<GameObject> roots = new List<GameObject>();
-            GameObject impacts = Root("BulletEffectsController", roots);
+            GameObject impacts = SceneBuilder.Root("BulletEffectsController", roots);
             impacts.AddComponent<FastDecalsAtlasRenderer>();
             BulletEffectsController bullets = impacts.AddComponent<BulletEffectsController>();
             bullets.concreteBImpact = Impact("concreteBImpact");
@@ -33,12 +33,12 @@ namespace Host
             splat.SetActive(false);
             splat.AddComponent<BloodEffect>();
             splat.AddComponent<AutoRecycle>().delay = 3f;
-            Child(splat, "drops").AddComponent<ParticleEmitter>();
+            SceneBuilder.Child(splat, "drops").AddComponent<ParticleEmitter>();
             Resources.Register(splat.name, EngineLoop.Prefab(splat));
-            GameObject blood = Root("BloodSplatterController", roots);
+            GameObject blood = SceneBuilder.Root("BloodSplatterController", roots);
             blood.AddComponent<FastDecalsAtlasRenderer>();
             blood.AddComponent<BloodSplatterController>();
-            Root("ControllerOcclusionDynamic", roots).AddComponent<ControllerOcclusionDynamic>();
+            SceneBuilder.Root("ControllerOcclusionDynamic", roots).AddComponent<ControllerOcclusionDynamic>();
 
             if (scene == "Effects") Testers(roots);
             else Match(roots);
@@ -78,7 +78,7 @@ namespace Host
 
         private static void Testers(List<GameObject> roots)
         {
-            GameObject camera = Root("Camera", roots);
+            GameObject camera = SceneBuilder.Root("Camera", roots);
             camera.transform.position = new Vector3(0f, 1.6f, -6f);
             camera.AddComponent<Camera>();
             camera.AddComponent<BulletEffectTester>();
@@ -88,40 +88,40 @@ namespace Host
             Box("woodWall", new Vector3(2f, 1.5f, 0f), new Vector3(2f, 3f, 0.2f), roots).AddComponent<BulletEffect>().type = MaterialTypes.WOOD;
             foreach (GameObject wall in roots) if (wall.name.EndsWith("Wall")) wall.AddComponent<BloodLayer>();
             Box("body", new Vector3(-2.5f, 1.5f, -1.5f), new Vector3(0.5f, 1.8f, 0.2f), roots);
-            GameObject view = Root("CameraController", roots);
+            GameObject view = SceneBuilder.Root("CameraController", roots);
             view.transform.position = new Vector3(6f, 1.6f, -6f);
             view.AddComponent<CameraController>();
             Box("smoke", new Vector3(5.1f, 1.6f, -4.5f), new Vector3(0.6f, 3f, 0.6f), roots).layer = 8;
 
-            GameObject character = Root("ragdoll", roots);
+            GameObject character = SceneBuilder.Root("ragdoll", roots);
             character.transform.position = new Vector3(10f, 0f, 0f);
             character.AddComponent<Animator>();
             CharacterRagdollDefinition ragdoll = character.AddComponent<CharacterRagdollDefinition>();
             foreach (string name in new[] { "hip", "spine", "head" }) {
-                GameObject bone = Child(character, name);
+                GameObject bone = SceneBuilder.Child(character, name);
                 bone.transform.localPosition = Vector3.up * (1f + 0.4f * ragdoll.targetBones.Count);
                 bone.AddComponent<Rigidbody>();
                 ragdoll.targetBones.Add(bone);
             }
             character.AddComponent<BipPlaceHolder>().bones = ragdoll.targetBones.ConvertAll(b => b.transform).ToArray();
             character.AddComponent<RagdollController>().ragdoll = ragdoll;
-            GameObject panel = Root("UI_testRagdoll", roots);
+            GameObject panel = SceneBuilder.Root("UI_testRagdoll", roots);
             UI_testRagdoll test = panel.AddComponent<UI_testRagdoll>();
             test.ragdollControl = character.GetComponent<RagdollController>();
-            test.fallDirection = Child(panel, "fallDirection").transform;
-            test.killer = Root("killer", roots).transform;
+            test.fallDirection = SceneBuilder.Child(panel, "fallDirection").transform;
+            test.killer = SceneBuilder.Root("killer", roots).transform;
             test.killer.position = new Vector3(10f, 1.6f, -5f);
-            GameObject deathCamera = Root("deathCamera", roots);
+            GameObject deathCamera = SceneBuilder.Root("deathCamera", roots);
             deathCamera.AddComponent<Camera>();
             test.camOnDeath = deathCamera.AddComponent<CameraOnDeathEffect>();
-            Child(panel, "buttonFall").AddComponent<Button>().onClick.AddListener(test.OnFallClicked);
+            SceneBuilder.Child(panel, "buttonFall").AddComponent<Button>().onClick.AddListener(test.OnFallClicked);
 
-            GameObject person = Root("PersonTest", roots);
+            GameObject person = SceneBuilder.Root("PersonTest", roots);
             person.transform.position = new Vector3(-10f, 0f, 0f);
             person.AddComponent<Animator>();
             PersonTest personTest = person.AddComponent<PersonTest>();
-            personTest.hip = Child(person, "hip");
-            personTest.rBobies = new[] { Child(personTest.hip, "pelvis").AddComponent<Rigidbody>(), Child(personTest.hip, "chest").AddComponent<Rigidbody>() };
+            personTest.hip = SceneBuilder.Child(person, "hip");
+            personTest.rBobies = new[] { SceneBuilder.Child(personTest.hip, "pelvis").AddComponent<Rigidbody>(), SceneBuilder.Child(personTest.hip, "chest").AddComponent<Rigidbody>() };
             personTest.targetBoneID = 1;
             personTest.force = 20f;
             personTest.isActiveRagdoll = true;
@@ -137,24 +137,9 @@ namespace Host
 
         private static GameObject Box(string name, Vector3 position, Vector3 size, List<GameObject> roots)
         {
-            GameObject go = Root(name, roots);
+            GameObject go = SceneBuilder.Root(name, roots);
             go.transform.position = position;
             go.AddComponent<BoxCollider>().size = size;
-            return go;
-        }
-
-        private static GameObject Root(string name, List<GameObject> roots)
-        {
-            GameObject go = new GameObject(name);
-            go.SetActive(false);
-            roots.Add(go);
-            return go;
-        }
-
-        private static GameObject Child(GameObject parent, string name)
-        {
-            GameObject go = new GameObject(name);
-            go.transform.SetParent(parent.transform, false);
             return go;
         }
     }

@@ -29,7 +29,7 @@ namespace Host
                 holder.tag = "FlagPlaceHolder" + side;
                 holder.transform.position = home;
                 FlagPlaceHolder placeHolder = holder.AddComponent<FlagPlaceHolder>();
-                placeHolder.flagPlaceHolder_transform = Child(holder, "flagPlaceHolder_transform").transform;
+                placeHolder.flagPlaceHolder_transform = SceneBuilder.Child(holder, "flagPlaceHolder_transform").transform;
                 placeHolder.flagPlaceHolder_transform.localPosition = Vector3.up;
                 GameObject platform = new GameObject("FlagPlatform" + side);
                 platform.SetActive(false);
@@ -53,18 +53,11 @@ namespace Host
             notice.colorCT = new Color(0f, 0.4f, 1f, 1f);
             notice.colorTR = new Color(1f, 0f, 0f, 1f);
             foreach (GameObject icon in new[] { notice.imgCaptured, notice.imgDropped, notice.imgLost }) icon.AddComponent<Image>();
-            notice.addPointsPanel = Child(notice.gameObject, "addPointsPanel").AddComponent<UI_AddPointPanel>();
+            notice.addPointsPanel = SceneBuilder.Child(notice.gameObject, "addPointsPanel").AddComponent<UI_AddPointPanel>();
             SceneBuilder.Fill(notice.addPointsPanel, 1);
             notice.addPointsPanel.gameObject.AddComponent<Animator>();
             notice.addPointsPanel.gameObject.SetActive(false);
             return roots.ToArray();
-        }
-
-        private static GameObject Child(GameObject parent, string name)
-        {
-            GameObject go = new GameObject(name);
-            go.transform.SetParent(parent.transform, false);
-            return go;
         }
     }
 }

@@ -21,12 +21,12 @@ namespace Host
         {
             menu.gameObject.tag = "PlayMenu";
             UI_IndicatorsController hud = menu.UI_indicators;
-            UI_IndicatorArmor armor = Child(hud.gameObject, "UI_indArmor").AddComponent<UI_IndicatorArmor>();
+            UI_IndicatorArmor armor = SceneBuilder.Child(hud.gameObject, "UI_indArmor").AddComponent<UI_IndicatorArmor>();
             SceneBuilder.Fill(armor, 3);
             hud.UI_indHP.defaultColor = armor.defaultColor = Color.white;
             hud.UI_indHP.damagedColor_50 = armor.damagedColor_50 = yellow;
             hud.UI_indHP.damagedColor_25 = armor.damagedColor_25 = red;
-            UI_IndicatorTimer lockTimer = Child(hud.gameObject, "UI_TimerLock").AddComponent<UI_IndicatorTimer>();
+            UI_IndicatorTimer lockTimer = SceneBuilder.Child(hud.gameObject, "UI_TimerLock").AddComponent<UI_IndicatorTimer>();
             lockTimer.isCountdown = true;
             SceneBuilder.Fill(lockTimer, 3);
             lockTimer.timerMin.transform.SetParent(lockTimer.timerPanel.transform, false);
@@ -95,7 +95,7 @@ namespace Host
             colors.unselectedButtonColor = colors.unselectedButtonImageColor = colors.normalWeaponColor = Color.white;
             colors.lockedWeaponColor = new Color(0.5f, 0.5f, 0.5f, 1f);
             // Its own cancel button (the scene's fill took a button of the controls).
-            GameObject cancel = Child(buy.gameObject, "buttonCancel");
+            GameObject cancel = SceneBuilder.Child(buy.gameObject, "buttonCancel");
             cancel.AddComponent<Animator>();
             buy.buttonCancel = cancel.AddComponent<UI_ButtonController>();
             buy.buttonCancel.buttonType = UI_ButtonController.ButtonType.cancel;
@@ -109,9 +109,9 @@ namespace Host
             PrefabContainer catalogue = null;
             foreach (GameObject root in EngineLoop.Roots()) catalogue = catalogue ?? root.GetComponent<PrefabContainer>();
             foreach (WeaponController.WeaponPosition position in new[] { WeaponController.WeaponPosition.Primary, WeaponController.WeaponPosition.Secondary }) {
-                UI_WeaponBuyGroup group = Child(buy.gameObject, "group" + position).AddComponent<UI_WeaponBuyGroup>();
-                group.weaponInfoGroup = Child(buy.gameObject, "info" + position);
-                GameObject tab = Child(buy.gameObject, "tab" + position);
+                UI_WeaponBuyGroup group = SceneBuilder.Child(buy.gameObject, "group" + position).AddComponent<UI_WeaponBuyGroup>();
+                group.weaponInfoGroup = SceneBuilder.Child(buy.gameObject, "info" + position);
+                GameObject tab = SceneBuilder.Child(buy.gameObject, "tab" + position);
                 tab.AddComponent<Image>();
                 tab.AddComponent<UI_Selectable>();
                 UI_WeaponTypeItem type = tab.AddComponent<UI_WeaponTypeItem>();
@@ -121,27 +121,27 @@ namespace Host
                 group.SetSctive(position == WeaponController.WeaponPosition.Primary);
                 foreach (PrefabContainer.WeaponContainer weapon in catalogue.weapons) {
                     if (weapon.weaponData.weaponType != position) continue;
-                    GameObject get = Child(group.weaponInfoGroup, "info" + weapon.weaponData.name);
+                    GameObject get = SceneBuilder.Child(group.weaponInfoGroup, "info" + weapon.weaponData.name);
                     get.AddComponent<Image>();
                     get.AddComponent<UI_Selectable>();
-                    UI_WeaponInfoItem info = Child(get, "panel").AddComponent<UI_WeaponInfoItem>();
+                    UI_WeaponInfoItem info = SceneBuilder.Child(get, "panel").AddComponent<UI_WeaponInfoItem>();
                     info.weapon = weapon.weaponData.name;
                     SceneBuilder.Fill(info, 3);
                     Fader(info.imageLocked);
                     UI_WeaponInfoGet infoGet = get.AddComponent<UI_WeaponInfoGet>();
                     infoGet.UI_weaponInfo = info;
-                    infoGet.imageIcon = Child(get, "imageIcon").AddComponent<Image>();
+                    infoGet.imageIcon = SceneBuilder.Child(get, "imageIcon").AddComponent<Image>();
 
-                    GameObject go = Child(group.gameObject, weapon.weaponData.name.ToString());
+                    GameObject go = SceneBuilder.Child(group.gameObject, weapon.weaponData.name.ToString());
                     go.AddComponent<Image>();
                     go.AddComponent<Animator>();
                     go.AddComponent<UI_ButtonController>().isOnPointerUpOnly = true;
                     UI_WeaponBuyItem item = go.AddComponent<UI_WeaponBuyItem>();
                     item.weapon = weapon.weaponData.name;
                     item.wInfoButton = infoGet;
-                    item.imageWeapon = Child(go, "imageWeapon").AddComponent<Image>();
+                    item.imageWeapon = SceneBuilder.Child(go, "imageWeapon").AddComponent<Image>();
                     item.imageWeapon.sprite = weapon.imageIcon;
-                    item.imageLock = Child(go, "imageLock").AddComponent<Image>();
+                    item.imageLock = SceneBuilder.Child(go, "imageLock").AddComponent<Image>();
                     group.weaponItems.Add(item);
                 }
             }
@@ -160,14 +160,7 @@ namespace Host
 
         private static void Button(GameObject parent, string name, UnityAction action)
         {
-            Child(parent, name).AddComponent<Button>().onClick.AddListener(action);
-        }
-
-        private static GameObject Child(GameObject parent, string name)
-        {
-            GameObject go = new GameObject(name);
-            go.transform.SetParent(parent.transform, false);
-            return go;
+            SceneBuilder.Child(parent, name).AddComponent<Button>().onClick.AddListener(action);
         }
     }
 }

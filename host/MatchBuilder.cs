@@ -25,7 +25,7 @@ namespace Host
             Menu(roots[0].GetComponent<UI_PlayMenuController>());
             StandingsBuilder.Build(match, roots[0].GetComponent<UI_PlayMenuController>(), roots[1].GetComponent<UI_WindwosManager>());
             roots.AddRange(FlagBuilder.Build(match, roots[0].GetComponent<UI_PlayMenuController>(), roots[1].GetComponent<UI_WindwosManager>()));
-            Child(match.gameObject, "ControllerBehaviourGrenade").AddComponent<ControllerBehaviourGrenade>();
+            SceneBuilder.Child(match.gameObject, "ControllerBehaviourGrenade").AddComponent<ControllerBehaviourGrenade>();
             GameObject ground = new GameObject("ground");
             ground.SetActive(false);
             BoxCollider floor = ground.AddComponent<BoxCollider>();
@@ -62,7 +62,7 @@ namespace Host
             Teams(menu.UI_menuTeamSelect);
             HudBuilder.Build(menu);
             // The HUD's ammo counter and its slots of each team's players.
-            SceneBuilder.Fill(Child(menu.UI_indicators.gameObject, "UI_indWeapon").AddComponent<UI_IndicatorWeapon>(), 3);
+            SceneBuilder.Fill(SceneBuilder.Child(menu.UI_indicators.gameObject, "UI_indWeapon").AddComponent<UI_IndicatorWeapon>(), 3);
             UI_IndicatorPlayerActivityController activity = menu.UI_indicators.UI_IndicatorPlayerActivity;
             activity.UI_CT_indicatorPlayerActivityLabel = Slots(activity, "CT");
             activity.UI_TR_indicatorPlayerActivityLabel = Slots(activity, "TR");
@@ -98,7 +98,7 @@ namespace Host
 
         private static GameObject Bone(PlayerController parent, string name, BonesController.BoneType type, float height)
         {
-            GameObject go = Child(parent.gameObject, name);
+            GameObject go = SceneBuilder.Child(parent.gameObject, name);
             go.transform.localPosition = new Vector3(0f, height, 0f);
             BonesController bone = go.AddComponent<BonesController>();
             bone.parent = parent;
@@ -128,10 +128,10 @@ namespace Host
 
             UI_SliderController weapons = controls.sliderChangeWeapon;
             Slider(weapons, UI_PMButtonType.Reload);
-            weapons.wType.UI_arrows = new[] { Child(weapons.gameObject, "arrowLeft").AddComponent<Image>(), Child(weapons.gameObject, "arrowRight").AddComponent<Image>() };
-            weapons.wType.UI_cartrigeMagazine = Child(weapons.gameObject, "cartrigeMagazine").AddComponent<Text>();
-            weapons.wType.UI_cartrigeLeft = Child(weapons.gameObject, "cartrigeLeft").AddComponent<Text>();
-            weapons.wType.UI_div = Child(weapons.gameObject, "div").AddComponent<Text>();
+            weapons.wType.UI_arrows = new[] { SceneBuilder.Child(weapons.gameObject, "arrowLeft").AddComponent<Image>(), SceneBuilder.Child(weapons.gameObject, "arrowRight").AddComponent<Image>() };
+            weapons.wType.UI_cartrigeMagazine = SceneBuilder.Child(weapons.gameObject, "cartrigeMagazine").AddComponent<Text>();
+            weapons.wType.UI_cartrigeLeft = SceneBuilder.Child(weapons.gameObject, "cartrigeLeft").AddComponent<Text>();
+            weapons.wType.UI_div = SceneBuilder.Child(weapons.gameObject, "div").AddComponent<Text>();
             GameObject slide = weapons.UI_sliderList.slideComponentPrefab;
             slide.AddComponent<Image>();
             slide.AddComponent<Animator>();
@@ -146,7 +146,7 @@ namespace Host
             SceneBuilder.Fill(row.AddComponent<UI_GrenadeSelectItem>(), 3);
             row.SetActive(false);
 
-            UI_ControlsPanelPC panel = Child(controls.gameObject, "controlsPanelPC").AddComponent<UI_ControlsPanelPC>();
+            UI_ControlsPanelPC panel = SceneBuilder.Child(controls.gameObject, "controlsPanelPC").AddComponent<UI_ControlsPanelPC>();
             SceneBuilder.Fill(panel, 2);
             controls.desktopPanels.Add(panel.gameObject);
         }
@@ -189,7 +189,7 @@ namespace Host
 
         private static UI_TeamSelectItem Card(UI_MenuTeamSelect menu, PlayerSide side)
         {
-            GameObject go = Child(menu.gameObject, side.ToString());
+            GameObject go = SceneBuilder.Child(menu.gameObject, side.ToString());
             go.AddComponent<CanvasGroup>();
             go.AddComponent<Image>();
             go.AddComponent<UI_Selectable>();
@@ -197,7 +197,7 @@ namespace Host
             card.side = side;
             card.UI_menuTeamSelect = menu;
             for (int i = 1; i <= GameController.playerCount; i++) {
-                UI_TeamSelectPlayerItem item = Child(go, "player" + i).AddComponent<UI_TeamSelectPlayerItem>();
+                UI_TeamSelectPlayerItem item = SceneBuilder.Child(go, "player" + i).AddComponent<UI_TeamSelectPlayerItem>();
                 SceneBuilder.Fill(item, 3);
                 item.gameObject.SetActive(false);
                 card.listPlayerItem.Add(item);
@@ -210,17 +210,10 @@ namespace Host
         {
             UI_IndicatorPlayerActivityLabel[] slots = new UI_IndicatorPlayerActivityLabel[8];
             for (int i = 0; i < slots.Length; i++) {
-                slots[i] = Child(parent.gameObject, side + (i + 1)).AddComponent<UI_IndicatorPlayerActivityLabel>();
+                slots[i] = SceneBuilder.Child(parent.gameObject, side + (i + 1)).AddComponent<UI_IndicatorPlayerActivityLabel>();
                 SceneBuilder.Fill(slots[i], 3);
             }
             return slots;
-        }
-
-        private static GameObject Child(GameObject parent, string name)
-        {
-            GameObject go = new GameObject(name);
-            go.transform.SetParent(parent.transform, false);
-            return go;
         }
     }
 }

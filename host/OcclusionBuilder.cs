@@ -40,14 +40,14 @@ namespace Host
             play.occlusionData = ScriptableObject.CreateInstance<OcclusionPlayerData>();
             for (int cell = 0; cell < settings.CellCount; cell++)
                 play.occlusionData.cellsList.Add(new OcclusionPlayerData.CellInfo { ID = cell, sectionID = cell / 8 });
-            Root("MapScreenLog", roots).AddComponent<MapScreenLog>().mapName = scene;
+            SceneBuilder.Root("MapScreenLog", roots).AddComponent<MapScreenLog>().mapName = scene;
             if (scene == "Tools") Tools(roots);
             return roots.ToArray();
         }
 
         private static void Tools(List<GameObject> roots)
         {
-            Root("wall", roots).AddComponent<BoxCollider>().size = new Vector3(40f, 10f, 1f);
+            SceneBuilder.Root("wall", roots).AddComponent<BoxCollider>().size = new Vector3(40f, 10f, 1f);
             OcclusionBakeUI bake = null;
             foreach (GameObject root in EngineLoop.Roots()) bake = bake ?? root.GetComponent<OcclusionBakeUI>();
             SceneBuilder.Fill(bake, 0);
@@ -60,7 +60,7 @@ namespace Host
             Wire(bake.buttonPauseGO, bake.OnPauseClicked);
             Wire(bake.buttonPlayGO, bake.OnContinueClicked);
 
-            GameObject merge = Root("testScript", roots);
+            GameObject merge = SceneBuilder.Root("testScript", roots);
             merge.AddComponent<MeshFilter>();
             merge.AddComponent<MeshRenderer>();
             merge.AddComponent<testScript>();
@@ -90,14 +90,6 @@ namespace Host
             go.transform.SetParent(parent.transform, false);
             go.AddComponent<MeshFilter>().sharedMesh = mesh;
             return go.AddComponent<MeshRenderer>();
-        }
-
-        private static GameObject Root(string name, List<GameObject> roots)
-        {
-            GameObject go = new GameObject(name);
-            go.SetActive(false);
-            roots.Add(go);
-            return go;
         }
     }
 }

@@ -22,13 +22,13 @@ namespace Host
                 modules.generatorList.Add(Line(root, names[i], i + 1, new Vector3(0f, 1.6f + 2f * i, 10f + 10f * i)));
             }
             for (int i = 1; i <= 2; i++) {
-                GameObject player = Child(root, "player" + i);
+                GameObject player = SceneBuilder.Child(root, "player" + i);
                 player.SetActive(false);
                 PlayerController controller = player.AddComponent<PlayerController>();
                 player.AddComponent<Animator>();
-                controller.head = Child(player, "head").transform;
+                controller.head = SceneBuilder.Child(player, "head").transform;
                 controller.head.localPosition = new Vector3(0f, 1.6f, 0f);
-                controller.gun = Child(controller.head.gameObject, "gun").AddComponent<Gun>();
+                controller.gun = SceneBuilder.Child(controller.head.gameObject, "gun").AddComponent<Gun>();
                 controller.gun.magazine = controller.gun.curCartrigeCount = 30;
                 controller.gun.restCartrigeCount = 990;
                 controller.gun.fireRate = 0.1f;
@@ -44,11 +44,11 @@ namespace Host
             menu.infoPanel.textCartriges.gameObject.AddComponent<UI_SHRLeftCartrige>();
             menu.shrTarget.gameObject.AddComponent<Animator>();
             ((RectTransform)menu.shrTarget.transform).sizeDelta = new Vector2(200f, 200f);
-            menu.shrTarget.dotPoint = (RectTransform)Child(menu.shrTarget.gameObject, "dotPoint").transform;
+            menu.shrTarget.dotPoint = (RectTransform)SceneBuilder.Child(menu.shrTarget.gameObject, "dotPoint").transform;
             menu.shrTarget.gameObject.SetActive(false);
             menu.coinDropPanel.gameObject.AddComponent<Animator>();
             menu.coinDropPanel.gameObject.SetActive(false);
-            Child(menuObject, "buttonExit").AddComponent<Button>().onClick.AddListener(menu.OnExitClicked);
+            SceneBuilder.Child(menuObject, "buttonExit").AddComponent<Button>().onClick.AddListener(menu.OnExitClicked);
             return new[] { root, menuObject };
         }
 
@@ -58,14 +58,14 @@ namespace Host
         /// </summary>
         private static SHRGenerator Line(GameObject parent, string name, int index, Vector3 centre)
         {
-            GameObject line = Child(parent, name);
+            GameObject line = SceneBuilder.Child(parent, name);
             SHRGenerator generator = line.AddComponent<SHRGenerator>();
             generator.lineIndex = index;
             generator.minTimeInterval = 1f;
             generator.maxTimeInterval = 2f;
-            generator.startPoint = Child(line, "start").transform;
+            generator.startPoint = SceneBuilder.Child(line, "start").transform;
             generator.startPoint.position = centre + Vector3.right * -10f;
-            generator.endPoint = Child(line, "end").transform;
+            generator.endPoint = SceneBuilder.Child(line, "end").transform;
             generator.endPoint.position = centre + Vector3.right * 10f;
             SHRTargetInfo info = line.AddComponent<SHRTargetInfo>();
             info.speed = 4f;
@@ -73,13 +73,13 @@ namespace Host
             info.speedCurve = new AnimationCurve(new Keyframe(0f, 1f), new Keyframe(1f, 1f));
             generator.targetsPool.Add(info);
 
-            GameObject target = Child(line, "target");
+            GameObject target = SceneBuilder.Child(line, "target");
             target.SetActive(false);
             target.AddComponent<Animator>();
             target.AddComponent<BoxCollider>().size = new Vector3(1f, 1f, 0.1f);
             SHRTarget shrTarget = target.AddComponent<SHRTarget>();
             shrTarget.generator = generator;
-            shrTarget.targetPanel = Child(target, "panel").transform;
+            shrTarget.targetPanel = SceneBuilder.Child(target, "panel").transform;
             SHRTarget.SHREdgePoints points = shrTarget.edgepoints;
             points.center = Point(shrTarget.targetPanel, "center", Vector3.zero);
             points.aim1 = Point(shrTarget.targetPanel, "aim1", Vector3.right * 0.1f);
@@ -91,7 +91,7 @@ namespace Host
             points.edge4 = Point(shrTarget.targetPanel, "edge4", Vector3.right * 0.5f);
             generator.targetPrefab = target;
 
-            GameObject trigger = Child(line, "trigger");
+            GameObject trigger = SceneBuilder.Child(line, "trigger");
             trigger.transform.position = centre + Vector3.forward * 0.5f;
             trigger.AddComponent<BoxCollider>().size = new Vector3(20f, 2f, 0.1f);
             trigger.AddComponent<SHRTrigger>().lineNo = index;
@@ -100,16 +100,9 @@ namespace Host
 
         private static Transform Point(Transform parent, string name, Vector3 localPosition)
         {
-            Transform point = Child(parent.gameObject, name).transform;
+            Transform point = SceneBuilder.Child(parent.gameObject, name).transform;
             point.localPosition = localPosition;
             return point;
-        }
-
-        private static GameObject Child(GameObject parent, string name)
-        {
-            GameObject go = new GameObject(name);
-            go.transform.SetParent(parent.transform, false);
-            return go;
         }
     }
 }

@@ -32,22 +32,22 @@ namespace Host
             InventoryModule inventory = rig.AddComponent<InventoryModule>();
             rig.AddComponent<WeaponControlModule>();
             view.ObservedComponents.Add(rig.AddComponent<NetworkModule>());
-            control.cameraDefault = Child(rig, "cameraDefault");
+            control.cameraDefault = SceneBuilder.Child(rig, "cameraDefault");
             control.cameraDefault.AddComponent<Camera>();
-            control.FPSCamera = Child(rig, "FPSCamera");
+            control.FPSCamera = SceneBuilder.Child(rig, "FPSCamera");
             control.FPSCamera.AddComponent<Camera>();
 
-            GameObject character = control.character_GO = Child(rig, "character_GO");
+            GameObject character = control.character_GO = SceneBuilder.Child(rig, "character_GO");
             character.AddComponent<Animator>().runtimeAnimatorController = Body();
             BPHModule bones = character.AddComponent<BPHModule>();
             character.AddComponent<PlayerAnimatorStateTrace>();
-            bones.LeftHand = Child(character, "LeftHand").transform;
-            bones.RightHand = Child(character, "RightHand").transform;
+            bones.LeftHand = SceneBuilder.Child(character, "LeftHand").transform;
+            bones.RightHand = SceneBuilder.Child(character, "RightHand").transform;
 
             GunController rifle = Gun(bones.RightHand, "rifle", 21, 0.1f);
             RifleAnimatorEvents rifleEvents = rifle.gameObject.AddComponent<RifleAnimatorEvents>();
             rifleEvents.leftHand = bones.LeftHand;
-            rifleEvents.magazinePrefab = Child(rifle.gameObject, "magazine");
+            rifleEvents.magazinePrefab = SceneBuilder.Child(rifle.gameObject, "magazine");
             rifleEvents.magazinePrefab.AddComponent<MagazineController>();
             rifleEvents.magazinePrefab.AddComponent<Rigidbody>().isKinematic = true;
             GunController pistol = Gun(bones.RightHand, "pistol", 1, 0.25f);
@@ -92,7 +92,7 @@ namespace Host
         /// <summary>A gun, off until equipped; its animator runs an idle state, so the IK pass reaches it.</summary>
         private static GunController Gun(Transform hand, string name, int weaponNO, float fireRate)
         {
-            GameObject go = Child(hand.gameObject, name);
+            GameObject go = SceneBuilder.Child(hand.gameObject, name);
             go.SetActive(false);
             go.AddComponent<WeaponOffset>();
             RuntimeAnimatorController idle = new RuntimeAnimatorController { defaultState = "Idle" };
@@ -103,19 +103,12 @@ namespace Host
             gun.weaponInfo.name = name;
             gun.shootData.fireRate = fireRate;
             gun.isIKActive = true;
-            gun.targetPos = Child(go, "grip").transform;
+            gun.targetPos = SceneBuilder.Child(go, "grip").transform;
             gun.targetPos.localPosition = new Vector3(0f, -0.05f, 0.3f);
             gun.audioData.shootClip = AudioClip.Create("shot", 3528, 1, 44100, false);
             gun.audioData.audioSources = new AudioSource[3];
-            for (int i = 0; i < 3; i++) gun.audioData.audioSources[i] = Child(go, "audio" + i).AddComponent<AudioSource>();
+            for (int i = 0; i < 3; i++) gun.audioData.audioSources[i] = SceneBuilder.Child(go, "audio" + i).AddComponent<AudioSource>();
             return gun;
-        }
-
-        private static GameObject Child(GameObject parent, string name)
-        {
-            GameObject child = new GameObject(name);
-            child.transform.SetParent(parent.transform, false);
-            return child;
         }
     }
 }

@@ -107,6 +107,18 @@ namespace Host
             } },
         };
 
+        /// <summary>Roots that a builder of their own makes, given the scene's name.</summary>
+        private static readonly Dictionary<string, Func<string, GameObject[]>> builders = new Dictionary<string, Func<string, GameObject[]>>
+        {
+            { "PlayMenu", scene => PlayMenuBuilder.Build() },
+            { "Armory", scene => ArmoryBuilder.Build() },
+            { "Match", scene => MatchBuilder.Build() },
+            { "Effects", scene => EffectsBuilder.Build(scene) },
+            { "Range", scene => RangeBuilder.Build() },
+            { "Occlusion", scene => OcclusionBuilder.Build(scene) },
+            { "Rig", scene => RigBuilder.Build() },
+        };
+
         /// <summary>
         /// Roots of the start menu that the shooting range runs on, the play menu's camera among
         /// them: they outlive the load into the range, as the game keeps them; any other scene is
@@ -144,32 +156,9 @@ namespace Host
             }
             List<GameObject> built = new List<GameObject>();
             foreach (string[] root in roots) {
-                if (root[0] == "PlayMenu") {
-                    built.AddRange(PlayMenuBuilder.Build());
-                    continue;
-                }
-                if (root[0] == "Armory") {
-                    built.AddRange(ArmoryBuilder.Build());
-                    continue;
-                }
-                if (root[0] == "Match") {
-                    built.AddRange(MatchBuilder.Build());
-                    continue;
-                }
-                if (root[0] == "Effects") {
-                    built.AddRange(EffectsBuilder.Build(scene));
-                    continue;
-                }
-                if (root[0] == "Range") {
-                    built.AddRange(RangeBuilder.Build());
-                    continue;
-                }
-                if (root[0] == "Occlusion") {
-                    built.AddRange(OcclusionBuilder.Build(scene));
-                    continue;
-                }
-                if (root[0] == "Rig") {
-                    built.AddRange(RigBuilder.Build());
+                Func<string, GameObject[]> builder;
+                if (builders.TryGetValue(root[0], out builder)) {
+                    built.AddRange(builder(scene));
                     continue;
                 }
                 GameObject go = new GameObject(root[0]);
@@ -277,6 +266,23 @@ namespace Host
                     }
                 }
             }
+        }
+
+        /// <summary>A new object under the parent, as the builders make a scene's objects.</summary>
+        public static GameObject Child(GameObject parent, string name)
+        {
+            GameObject go = new GameObject(name);
+            go.transform.SetParent(parent.transform, false);
+            return go;
+        }
+
+        /// <summary>A new root object of the scene, inactive until the scene is built.</summary>
+        public static GameObject Root(string name, List<GameObject> roots)
+        {
+            GameObject go = new GameObject(name);
+            go.SetActive(false);
+            roots.Add(go);
+            return go;
         }
 
         private static Transform Child(Component parent, string name)

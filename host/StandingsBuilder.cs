@@ -21,7 +21,7 @@ namespace Host
         {
             match.isFriendsMatch = Environment.GetEnvironmentVariable("FRIENDS_MATCH") == "true";
             foreach (string map in new[] { "Harbor", "Depot" }) {
-                MapInfo info = Child(match.gameObject, "map" + map).AddComponent<MapInfo>();
+                MapInfo info = SceneBuilder.Child(match.gameObject, "map" + map).AddComponent<MapInfo>();
                 info.name = info.presentName = map;
                 match.maps.Add(info);
             }
@@ -50,7 +50,7 @@ namespace Host
             UI_WeaponUnlockPanel unlock = windows.weaponUnlockPanel;
             for (int i = 0; i < 3; i++) {
                 if (i > 0) {
-                    unlock.nextPanel = Child(windows.gameObject, "weaponUnlockPanel" + i).AddComponent<UI_WeaponUnlockPanel>();
+                    unlock.nextPanel = SceneBuilder.Child(windows.gameObject, "weaponUnlockPanel" + i).AddComponent<UI_WeaponUnlockPanel>();
                     SceneBuilder.Fill(unlock.nextPanel, 1);
                     unlock = unlock.nextPanel;
                 }
@@ -70,8 +70,8 @@ namespace Host
             ((RectTransform)line.transform).sizeDelta = new Vector2(300f, 30f);
             MatchLogLabel label = line.AddComponent<MatchLogLabel>();
             label.logController = log;
-            label.field1 = Child(line, "field1").AddComponent<Text>();
-            label.field2 = Child(line, "field2").AddComponent<Text>();
+            label.field1 = SceneBuilder.Child(line, "field1").AddComponent<Text>();
+            label.field2 = SceneBuilder.Child(line, "field2").AddComponent<Text>();
             SceneBuilder.Fill(label, 1);
             label.duration = 5f;
             label.fadeOutLength = 1f;
@@ -80,9 +80,9 @@ namespace Host
             log.logPrefab = EngineLoop.Prefab(line);
             log.lineSpace_relative = 0.2f;
 
-            UI_LeaderBoard board = Child(menu.gameObject, "UI_LeaderBoard").AddComponent<UI_LeaderBoard>();
+            UI_LeaderBoard board = SceneBuilder.Child(menu.gameObject, "UI_LeaderBoard").AddComponent<UI_LeaderBoard>();
             for (int i = 1; i <= 4; i++) {
-                UI_LeaderBoardItem item = Child(board.gameObject, "place" + i).AddComponent<UI_LeaderBoardItem>();
+                UI_LeaderBoardItem item = SceneBuilder.Child(board.gameObject, "place" + i).AddComponent<UI_LeaderBoardItem>();
                 SceneBuilder.Fill(item, 1);
                 item.textPlace.transform.SetParent(item.placeGO.transform, false);
                 item.textPoints.transform.SetParent(item.pointsGO.transform, false);
@@ -93,7 +93,7 @@ namespace Host
                 board.listItems.Add(item);
             }
 
-            UI_NextWeaponPanel next = Child(menu.gameObject, "UI_NextWeaponPanel").AddComponent<UI_NextWeaponPanel>();
+            UI_NextWeaponPanel next = SceneBuilder.Child(menu.gameObject, "UI_NextWeaponPanel").AddComponent<UI_NextWeaponPanel>();
             SceneBuilder.Fill(next, 1);
             foreach (Component c in new Component[] { next.curKillCount, next.nextKillCount, next.overallKillCount, next.animatorLastWeapon }) {
                 c.transform.SetParent(next.lastWeaponPanel.transform, false);
@@ -104,26 +104,26 @@ namespace Host
             wait.timeUpdateInterval = 0.5f;
             foreach (PlayerSide side in new[] { PlayerSide.CT, PlayerSide.TR }) {
                 for (int i = 1; i <= GameController.playerCount; i++) {
-                    UI_FriendsWaitItem item = Child(wait.gameObject, side.ToString() + i).AddComponent<UI_FriendsWaitItem>();
+                    UI_FriendsWaitItem item = SceneBuilder.Child(wait.gameObject, side.ToString() + i).AddComponent<UI_FriendsWaitItem>();
                     SceneBuilder.Fill(item, 1);
                     (side == PlayerSide.CT ? wait.listFriendsItemCT : wait.listFriendsItemTR).Add(item);
                 }
             }
             wait.buttonStart_GO.AddComponent<Button>().onClick.AddListener(wait.OnStartClick);
-            Child(wait.buttonStart_GO, "Text").AddComponent<Text>().text = "Start";
+            SceneBuilder.Child(wait.buttonStart_GO, "Text").AddComponent<Text>().text = "Start";
 
             // The vote: a button per map with a toggle per vote it may get.
-            SelectNextMapPresenter vote = Child(menu.gameObject, "selectNextMap").AddComponent<SelectNextMapPresenter>();
-            vote.titleText = Child(vote.gameObject, "titleText").AddComponent<Text>();
+            SelectNextMapPresenter vote = SceneBuilder.Child(menu.gameObject, "selectNextMap").AddComponent<SelectNextMapPresenter>();
+            vote.titleText = SceneBuilder.Child(vote.gameObject, "titleText").AddComponent<Text>();
             vote.maps = new SelectCandidateMapPresenter[match.maps.Count];
             for (int i = 0; i < vote.maps.Length; i++) {
                 int slot = i;
-                GameObject candidate = Child(vote.gameObject, match.maps[i].name);
+                GameObject candidate = SceneBuilder.Child(vote.gameObject, match.maps[i].name);
                 candidate.AddComponent<Image>();
                 vote.maps[i] = candidate.AddComponent<SelectCandidateMapPresenter>();
-                vote.maps[i].mapName = Child(candidate, "mapName").AddComponent<Text>();
+                vote.maps[i].mapName = SceneBuilder.Child(candidate, "mapName").AddComponent<Text>();
                 vote.maps[i].voices = new Toggle[GameController.playerCount * 2];
-                for (int j = 0; j < vote.maps[i].voices.Length; j++) vote.maps[i].voices[j] = Child(candidate, "voice" + (j + 1)).AddComponent<Toggle>();
+                for (int j = 0; j < vote.maps[i].voices.Length; j++) vote.maps[i].voices[j] = SceneBuilder.Child(candidate, "voice" + (j + 1)).AddComponent<Toggle>();
                 vote.maps[i].winColor = gold;
                 candidate.AddComponent<Button>().onClick.AddListener(() => vote.OnPlayerSelect(slot));
             }
@@ -138,13 +138,6 @@ namespace Host
             player.isNetworkControlled = true;
             player.playerInfo = new PlayerInfo { playerID = 0, name = "Dummy", side = PlayerSide.TR, isPlaying = true };
             match.playerInfo.Add(player.playerInfo);
-        }
-
-        private static GameObject Child(GameObject parent, string name)
-        {
-            GameObject go = new GameObject(name);
-            go.transform.SetParent(parent.transform, false);
-            return go;
         }
     }
 }

@@ -13,7 +13,7 @@ namespace Host
         public static GameObject[] Build(UI_PlayMenuController menu)
         {
             List<GameObject> roots = new List<GameObject>();
-            GameObject inventory = Root("InventoryMenu", roots);
+            GameObject inventory = SceneBuilder.Root("InventoryMenu", roots);
             InventoryMenuController controller = inventory.AddComponent<InventoryMenuController>();
             SceneBuilder.Fill(controller, 0);
             StorePanelCoins coins = Add<StorePanelCoins>(inventory, "storePanelCoins");
@@ -27,7 +27,7 @@ namespace Host
             cartriges.gameObject.SetActive(false);
             controller.adsDialog.gameObject.SetActive(false);
 
-            TimerManager timer = Root("TimerManager", roots).AddComponent<TimerManager>();
+            TimerManager timer = SceneBuilder.Root("TimerManager", roots).AddComponent<TimerManager>();
             timer.infoPanel1 = info;
             timer.infoPanel2 = menu.infoPanel;
             timer.storePanel1 = cartriges;
@@ -35,15 +35,15 @@ namespace Host
 
             foreach (System.Type type in new[] { typeof(InAppManager), typeof(AppoDealVideoAdsManager), typeof(VideoAdsManagerController),
                 typeof(AdsEnableController), typeof(SoundStore), typeof(VideoAdsTestController) }) {
-                SceneBuilder.Fill(Root(type.Name, roots).AddComponent(type), 0);
+                SceneBuilder.Fill(SceneBuilder.Root(type.Name, roots).AddComponent(type), 0);
             }
-            GameObject sound = Root("SoundManager", roots);
+            GameObject sound = SceneBuilder.Root("SoundManager", roots);
             sound.AddComponent<AudioListener>();
             SoundManager soundManager = sound.AddComponent<SoundManager>();
             SceneBuilder.Fill(soundManager, 0);
             soundManager.audioListeners = new[] { new SoundManager.AudioListenerObject { obj = soundManager.currentListenerObj, sourceCount = 2 } };
 
-            GameObject languages = Root("Languages", roots);
+            GameObject languages = SceneBuilder.Root("Languages", roots);
             foreach (string language in new[] { "English", "Russian" }) {
                 GameObject go = new GameObject(language);
                 go.transform.SetParent(languages.transform, false);
@@ -59,13 +59,6 @@ namespace Host
             return roots.ToArray();
         }
 
-        private static GameObject Root(string name, List<GameObject> roots)
-        {
-            GameObject go = new GameObject(name);
-            go.SetActive(false);
-            roots.Add(go);
-            return go;
-        }
 
         private static T Add<T>(GameObject parent, string name) where T : Component
         {
