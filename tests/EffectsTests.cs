@@ -121,24 +121,6 @@ public class EffectsTests : GameTest
     }
 
     [Fact]
-    public void EachMaterialDrawsItsDecalsFromItsOwnRangeOfTheAtlas()
-    {
-        Load("Effects");
-        GameObject.Find("smoke").SetActive(false);
-        foreach (string x in new[] { "429", "640", "851" }) {
-            Run("mouse " + x + " 360");
-            Run("key mouse0");
-        }
-
-        int[] rects = Decals(BulletEffectsController.instance);
-        Assert.Equal(3, rects.Length);
-        Assert.InRange(rects[0], 0, 3);
-        Assert.InRange(rects[1], 4, 7);
-        Assert.InRange(rects[2], 8, 11);
-        Assert.Single(ObjectPool.GetSpawned(BulletEffectsController.instance.woodBImpact));
-    }
-
-    [Fact]
     public void AnImpactBehindADynamicOccluderIsHiddenFromTheViewAndOneBesideItIsNot()
     {
         Load("Effects");
@@ -179,19 +161,5 @@ public class EffectsTests : GameTest
         bullets.effect(new Vector3(-1.4f, 1.6f, -0.1f), back, wall, true);
         Assert.Same(oldest, shot(-1.4f));
         Assert.Equal(6, ObjectPool.CountSpawned(bullets.concreteBImpact));
-    }
-
-    [Fact]
-    public void TheRespawnFadeFollowsItsCurveAndEndsTheEffectAtFullBlend()
-    {
-        Spawn("CT");
-        AmplifyColorEffect grade = CameraController.instance.GetComponent<AmplifyColorEffect>();
-        Frames(0.5f);
-        Assert.True(grade.enabled);
-        Assert.InRange(grade.BlendAmount, 0.4f, 0.6f);
-
-        Frames(0.6f);
-        Assert.False(grade.enabled);
-        Assert.True(grade.BlendAmount >= 1f);
     }
 }

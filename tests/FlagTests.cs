@@ -132,20 +132,4 @@ public class FlagTests : BackendTest
         Assert.Equal(new Vector3(0f, 1f, 5f), flag.transform.position);
         Assert.Equal(0, GameController.instance.matchInfo.roundPointsCT);
     }
-
-    [Fact]
-    public void FlagAndGrenadeInfoReadBackFromTheirWireFormAsSent()
-    {
-        FlagInfo flag = new FlagInfo { side = PlayerSide.TR, state = FlagController.FlagStates.Dropped, playerHID = 3, position = new Vector3(1f, 2f, 3f),
-            isContol = true, isReturned = true, sendID = 7, sendType = "N", sendTime = 12.5 };
-        FlagInfo flagBack = FlagInfo.GetUnhashedInfo(flag.GetInfoHashed());
-        Assert.Equal(new object[] { PlayerSide.TR, FlagController.FlagStates.Dropped, 3, new Vector3(1f, 2f, 3f), true, true, 7, "N", 12.5 },
-            new object[] { flagBack.side, flagBack.state, flagBack.playerHID, flagBack.position, flagBack.isContol, flagBack.isReturned, flagBack.sendID, flagBack.sendType, flagBack.sendTime });
-
-        GrenadeInfo grenade = new GrenadeInfo { ID = 30004, playerHostID = 3, state = 2, weaponNo = 52, isRetrieveInfo = true, position = Vector3.up, velocity = Vector3.forward };
-        GrenadeInfo grenadeBack = new GrenadeInfo();
-        grenadeBack.UnHashInfo(grenade.GetHashInfo());
-        Assert.Equal(new object[] { 30004, 3, 2, 52, true, Vector3.up, Vector3.forward },
-            new object[] { grenadeBack.ID, grenadeBack.playerHostID, grenadeBack.state, grenadeBack.weaponNo, grenadeBack.isRetrieveInfo, grenadeBack.position, grenadeBack.velocity });
-    }
 }

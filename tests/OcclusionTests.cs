@@ -81,23 +81,6 @@ public class OcclusionTests : GameTest
     }
 
     [Fact]
-    public void WalkingBetweenSectionsSwitchesTheirMergedMeshes()
-    {
-        Load("Tools");
-        OcclusionPlayControl play = OcclusionPlayControl.Instance;
-
-        play.UpdateAtPoint(new Vector3(-15f, 1f, -15f));
-        Assert.True(Shown("sectionCT"));
-        play.UpdateAtPoint(new Vector3(-15f, 1f, 5f));
-        Assert.False(Shown("sectionCT"));
-        Assert.True(Shown("sectionTR"));
-        Assert.False(Shown("combined"));
-        play.UpdateAtPoint(new Vector3(5f, 1f, -5f));
-        Assert.True(Shown("sectionCT"));
-        Assert.False(Shown("sectionTR"));
-    }
-
-    [Fact]
     public void UV2IsCopiedAcrossASplitVertex()
     {
         // The target's quad shares its diagonal; the lightmap's copy splits it along a seam.

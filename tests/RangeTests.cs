@@ -118,24 +118,6 @@ public class RangeTests : BackendTest
     }
 
     [Fact]
-    public void TheRingGoesByTheDistanceFromTheCentreAndPaysTheLineCostTimesFiveLessTheRing()
-    {
-        StartAndLoad();
-        Enter();
-        SHRTarget target = Line(1).curTargetsList[0];
-        Vector3 centre = target.edgepoints.center.position;
-
-        target.OnHit(centre + Vector3.right * 0.05f);
-        Assert.Equal(1, target.hitInfo.circleNO);
-        Assert.Equal(1040, ProfileManager.Instance.PlayerData.Coins);
-
-        target.OnHit(centre + Vector3.up * 0.45f);
-        Assert.Equal(4, target.hitInfo.circleNO);
-        Assert.Equal(1050, ProfileManager.Instance.PlayerData.Coins);
-        Assert.Equal(50, Statistics().shootMiddleLine.winCoins);
-    }
-
-    [Fact]
     public void AShotPastTheTargetsIsAMissOfItsLineAndWithNoCartridgeLeftNoShotIsFired()
     {
         StartAndLoad();

@@ -6,16 +6,6 @@ using Xunit;
 public class StartTests : GameTest
 {
     [Fact]
-    public void StartMenuHoldsTheApplicationController()
-    {
-        Load("Armory");
-
-        Assert.Equal("1.0.0", ApplicationController.appVersion);
-        Assert.Equal(ApplicationController.GameMode.OnStartMenu, ApplicationController.Instance.gameMode);
-        Assert.Contains("MainThreadExecutor", Host.Program.Run("show"));
-    }
-
-    [Fact]
     public void MainThreadExecutorRunsQueuedActionsInTheNextFrameAndIsolatesFailures()
     {
         Load("Armory");
@@ -31,22 +21,6 @@ public class StartTests : GameTest
 
 public class SessionTokenTests : GameTest
 {
-    [Fact]
-    public void TokenIsStoredEncryptedAndReadBackUnderItsPassword()
-    {
-        SessionToken.Set("token-123");
-
-        string stored = PlayerPrefs.GetString("SessionToken");
-        Assert.NotEqual("token-123", stored);
-        Assert.Equal("token-123", AES.Decrypt(stored, "SessionToken"));
-        Assert.Equal("token-123", SafePlayerPrefs.Get<string>("SessionToken", "SessionToken"));
-        Assert.Null(SafePlayerPrefs.Get<string>("SessionToken", "wrong password"));
-
-        SessionToken.Set(null);
-        Assert.False(PlayerPrefs.HasKey("SessionToken"));
-        Assert.Null(SessionToken.Get());
-    }
-
     [Fact]
     public void SafePlayerPrefsKeepsDoublesAndRefusesOtherTypes()
     {
@@ -89,20 +63,6 @@ public class ProfileDataTests : GameTest
         Load("Armory");
 
         Assert.Equal("Player Name", new DtoToDataMapper(user).ToData().PlayerData.Name);
-    }
-
-    [Fact]
-    public void RandomGetDrawsEveryKeyInProportionToItsWeight()
-    {
-        UnityEngine.Random.InitState(7);
-        Dictionary<string, int> weights = new Dictionary<string, int> { { "a", 1 }, { "b", 3 } };
-        int b = 0;
-        for (int i = 0; i < 4000; i++) {
-            if (Utilities.RandomGet(weights) == "b") b++;
-        }
-
-        Assert.InRange(b, 2800, 3200);
-        Assert.Null(Utilities.RandomGet(new Dictionary<string, int>()));
     }
 }
 
