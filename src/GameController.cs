@@ -166,7 +166,7 @@ public class GameController : MonoBehaviour
         pController.transform.position = point.position;
         pController.transform.rotation = point.rotation;
         pController.Enable();
-        if (matchType == MatchType.ARM) {
+        if (matchType == MatchType.ARM || matchType == MatchType.SniperDuel) {
             SetARMWeapon(false);
         } else {
             if (playerInfoSettable.weaponNo2 > 0) pController.SetWeapon(playerInfoSettable.weaponNo2);
@@ -195,7 +195,7 @@ public class GameController : MonoBehaviour
     /// <summary>
     /// A kill, as the victim's owner tells every client: the killer's kills and points (a headshot
     /// 3 more), the victim out, a point for the killer's side, the kill feed, the victim's death
-    /// sound. The local killer sees the headshot bonus and in an arms race moves on; the local victim
+    /// sound. The local killer sees the headshot bonus and in an arms race or sniper duel moves on; the local victim
     /// is out until respawned, after the lock time of the match, and sees who killed it meanwhile
     /// through the camera's blurred death effect.
     /// </summary>
@@ -217,7 +217,7 @@ public class GameController : MonoBehaviour
         if (victimPlayer != null) victimPlayer.GetComponent<PlayerSoundEffects>().PlayDeathSound();
         if (killer == playerInfoLocal) {
             if (isHeadShot) UI_WindwosManager.instance.panelHeadshoot.Show();
-            if (matchType == MatchType.ARM) SetARMWeapon(true);
+            if (matchType == MatchType.ARM || matchType == MatchType.SniperDuel) SetARMWeapon(true);
         }
         if (victim == playerInfoLocal) {
             currentState = GCState.Menu;
@@ -231,7 +231,7 @@ public class GameController : MonoBehaviour
     }
 
     /// <summary>
-    /// Arms race: the local player holds the weapon its kills have reached, with the progress to the
+    /// Arms race and sniper duel: the local player holds the weapon its kills have reached, with the progress to the
     /// next. A kill that reaches the next one shows the old and the new; the last one shows its
     /// panels, and each kill with it counts towards the win.
     /// </summary>
@@ -240,7 +240,7 @@ public class GameController : MonoBehaviour
         ControllerPlayerMatchInfo chain = ControllerPlayerMatchInfo.Instance;
         ControllerPlayerMatchInfo.ARMWeaponInfo info = chain.GetWeaponByKills(playerInfoLocal.kills, playerInfoLocal.side);
         if (info == null) return;
-        bool isLast = info.weaponNO == chain.weaponChain[chain.weaponChain.Count - 1];
+        bool isLast = info.weaponNO == chain.Chain[chain.Chain.Count - 1];
         if (!isKill || info.progress == 0f) {
             if (isKill) UI_WindwosManager.instance.panelNextWeapon.OnNextWeaponGot(pController.gun.weaponInfo.weaponNO, info.weaponNO);
             pController.SetWeapon(info.weaponNO);
@@ -268,7 +268,7 @@ public class GameController : MonoBehaviour
     /// <summary>
     /// The running round: its time left, each side's players and those alive, the time and scores
     /// of the play menu, a warning each frame of its last ten seconds. The master ends it when the
-    /// time is up or a side has the round's points (in an arms race, a player is past the last
+    /// time is up or a side has the round's points (in an arms race or sniper duel, a player is past the last
     /// weapon: the three with most kills win), and shares it each second and at its end.
     /// </summary>
     void UpdateRound()
@@ -287,12 +287,12 @@ public class GameController : MonoBehaviour
             UI_WindwosManager.instance.textWarning.SetText("Round ends", (int)matchInfo.leftTime + "", "");
         }
         if (!PhotonNetwork.isMasterClient) return;
-        bool isWon = matchType == MatchType.ARM
+        bool isWon = matchType == MatchType.ARM || matchType == MatchType.SniperDuel
             ? playerInfo.Exists(p => ControllerPlayerMatchInfo.Instance.GetWeaponByKills(p.kills, p.side) == null)
             : Mathf.Max(matchInfo.roundPointsCT, matchInfo.roundPointsTR) >= curMatchParam.roundPoints;
         if (matchInfo.leftTime == 0f || isWon) {
             matchInfo.roundState = RoundState.Finished;
-            if (matchType == MatchType.ARM) {
+            if (matchType == MatchType.ARM || matchType == MatchType.SniperDuel) {
                 List<PlayerInfo> ranking = new List<PlayerInfo>(playerInfo);
                 ranking.Sort(UI_LeaderBoard.CompareByKills);
                 Hashtable winners = new Hashtable();
@@ -319,14 +319,14 @@ public class GameController : MonoBehaviour
     }
 
     /// <summary>
-    /// The match is over: the winners (an arms race's podium), the points the player earned added
+    /// The match is over: the winners (an arms race's or sniper duel's podium), the points the player earned added
     /// to the profile, with the rank they reach and then the weapons it opens, and the vote for the
     /// next map.
     /// </summary>
     void EndMatch()
     {
         if (matchType == MatchType.Flag) ControllerFlag.instance.OnMatchEnded();
-        if (matchType == MatchType.ARM) {
+        if (matchType == MatchType.ARM || matchType == MatchType.SniperDuel) {
             UI_WindwosManager.instance.winnersPanel.Show();
         } else {
             ApplicationController.UI_playMenu.GetComponent<PlayMenu>().ShowMessage(matchInfo.roundPointsCT == matchInfo.roundPointsTR ? "Draw" : (matchInfo.roundPointsCT > matchInfo.roundPointsTR ? "CT" : "TR") + " wins");

@@ -22,6 +22,7 @@ public class PersonNetworkController : Photon.MonoBehaviour {
         else
         {
             playerController.isNetworkControlled = true;
+            playerController.playerInfo = GameController.instance.GetPlayerInfo(photonView.ownerId);
         }
     }
 

@@ -70,10 +70,14 @@ public class PlayerController : MonoBehaviour
     private Weapon grenade;
     private float pitch;
     private bool isScoped;
+    /// <summary>
+    /// Till then after a spawn hits do no damage: the spawn protection's lock time.
+    /// </summary>
+    private float untouchableUntil;
 
     /// <summary>
     /// Equips the gun of that number, taken from the PrefabContainer the first time, and shows it
-    /// in the controls.
+    /// in the controls of the local player.
     /// </summary>
     public void SetWeapon(int weaponNo)
     {
@@ -92,6 +96,7 @@ public class PlayerController : MonoBehaviour
         }
         gun = weapon.gunController;
         gun.gameObject.SetActive(true);
+        if (isNetworkControlled) return;
         if (ApplicationController.runningPlatform == ApplicationController.RunningPlatform.Desktop) {
             UI_ControlsPanelPC.instance.SetWeapon(weapon);
         }
@@ -99,13 +104,15 @@ public class PlayerController : MonoBehaviour
     }
 
     /// <summary>
-    /// Back in the match at full health and armor, with a grenade of each kind of the catalogue in
-    /// stock, shown in the controls.
+    /// Back in the match at full health and armor, untouchable for the match's lock time, its guns
+    /// loaded anew and a grenade of each kind of the catalogue in stock, shown in the controls.
     /// </summary>
     public void Enable()
     {
         playerInfo.hp = 100;
         armor = 100;
+        untouchableUntil = Time.time + GameController.instance.curMatchParam.timeLockPlayer;
+        foreach (Weapon w in guns) w.gunController.SetData(PrefabContainer.instance.GetWeaponItem(w.weaponNO));
         playerInfo.isPlaying = true;
         gameObject.SetActive(true);
         grenades = PrefabContainer.instance.weapons.FindAll(w => w.weaponData.weaponType == WeaponController.WeaponPosition.Grenade)
@@ -140,12 +147,13 @@ public class PlayerController : MonoBehaviour
     }
 
     /// <summary>
-    /// A hit on one of the bones: health and armor go down by the hit's damage, not below zero;
+    /// A hit on one of the bones, unless untouchable: health and armor go down by the hit's damage, not below zero;
     /// the local player's HUD shows the side it came from. The player's owner tells every client
     /// of its death.
     /// </summary>
     public void OnInjure(BonesController bone)
     {
+        if (Time.time < untouchableUntil) return;
         bool wasAlive = playerInfo.hp > 0;
         playerInfo.hp = Mathf.Max(0, playerInfo.hp - (int)bone.hp_damage);
         armor = Mathf.Max(0, armor - (int)bone.armor_damage);
@@ -160,7 +168,8 @@ public class PlayerController : MonoBehaviour
 
     /// <summary>
     /// The local player's state for the other clients: health, armor, where it is and looks, its
-    /// gun, and the shots fired since the last send; another client's player's as last received.
+    /// gun, crouch and speed, the ping, and the shots fired since the last send; another client's
+    /// player's as last received.
     /// </summary>
     public NetworkData_Player GetNetworkData()
     {
@@ -173,11 +182,13 @@ public class PlayerController : MonoBehaviour
         networkData.cameraEulerAngles = head.localEulerAngles;
         networkData.selectedWeaponNo = gun.weaponInfo.weaponNO;
         networkData.isMaster = PhotonNetwork.isMasterClient;
+        networkData.ping = PhotonNetwork.GetPing();
         return networkData;
     }
 
     /// <summary>
-    /// Another client's player as it sent itself: health, armor, place and look.
+    /// Another client's player as it sent itself: health, armor, place and look, the gun it holds and
+    /// its crouch; its shots since the last packet are fired here from its head.
     /// </summary>
     public void SetNetworkData(NetworkData_Player cur, NetworkData_Player prev)
     {
@@ -187,6 +198,9 @@ public class PlayerController : MonoBehaviour
         transform.position = cur.playerPos;
         transform.rotation = cur.playerRot;
         head.localEulerAngles = cur.cameraEulerAngles;
+        if (gun == null || cur.selectedWeaponNo != gun.weaponInfo.weaponNO) SetWeapon(cur.selectedWeaponNo);
+        inputs.isCrouching = cur.isCrouching;
+        foreach (NetworkData_Player.ShotInfo shot in cur.shotQueue) Fire(head.position, shot.direction, shot.weaponNo, PrefabContainer.instance.GetWeaponItem(shot.weaponNo).weaponData.damage, false);
     }
 
     /// <summary>
@@ -249,6 +263,8 @@ public class PlayerController : MonoBehaviour
             move += inputTouchScreen.stick;
             turn += inputTouchScreen.delta * touchTurnCoeff;
         }
+        networkData.isCrouching = isCrouching;
+        networkData.speed = move.magnitude * moveSpeed * (isCrouching ? 0.5f : 1f);
         transform.Translate(new Vector3(move.x, 0f, move.y) * moveSpeed * (isCrouching ? 0.5f : 1f) * Time.deltaTime);
         transform.Rotate(new Vector3(0f, turn.x * GameOptions.sensivity, 0f));
         pitch = Mathf.Clamp(pitch - turn.y * GameOptions.sensivity, -80f, 80f);
@@ -256,10 +272,8 @@ public class PlayerController : MonoBehaviour
     }
 
     /// <summary>
-    /// A ray from the camera: a bone of another player it meets takes the gun's damage and bleeds,
-    /// another surface shows the bullet's impact. In the shooting range a shot spends a cartridge of
-    /// the profile (none left: no shot), and the ray hits a target or, past the targets, the trigger
-    /// of a line.
+    /// A shot along the camera, sent with the next packet. In the shooting range a shot spends a
+    /// cartridge of the profile (none left: no shot).
     /// </summary>
     void Shoot()
     {
@@ -267,17 +281,27 @@ public class PlayerController : MonoBehaviour
             if (SHRManager.Instance.cartrigeCount == 0) return;
             SHRManager.Instance.OnShoot();
         }
-        RaycastHit hit;
         Transform cam = camController.transform;
         networkData.shotQueue.Enqueue(new NetworkData_Player.ShotInfo { direction = cam.forward, time = PhotonNetwork.time, weaponNo = gun.weaponInfo.weaponNO });
-        if (CameraController.PhysRaycast(cam.position, cam.forward, shotDistance, out hit, new string[0], new string[0], false, false)) {
+        Fire(cam.position, cam.forward, gun.weaponInfo.weaponNO, gun.damage, true);
+    }
+
+    /// <summary>
+    /// A shot's ray: a bone of another player it meets takes the weapon's damage and bleeds, another
+    /// surface shows the bullet's impact, as the local player's or another's. In the shooting range
+    /// the ray hits a target or, past the targets, the trigger of a line.
+    /// </summary>
+    void Fire(Vector3 origin, Vector3 direction, int weaponNo, float damage, bool isMain)
+    {
+        RaycastHit hit;
+        if (CameraController.PhysRaycast(origin, direction, shotDistance, out hit, new string[0], new string[0], false, false)) {
             BonesController bone = hit.collider.GetComponent<BonesController>();
             if (bone != null && bone.parent != this) {
-                bone.OnBulletHit(new BulletHitData(), playerInfo.playerID, cam.forward, gun.damage, gun.damage, gun.damage, 0f, gun.weaponInfo.weaponNO, -1);
-                BloodSplatterController.instance.effect(hit.point, hit.normal, cam.forward, hit.collider);
+                bone.OnBulletHit(new BulletHitData(), playerInfo.playerID, direction, damage, damage, damage, 0f, weaponNo, -1);
+                BloodSplatterController.instance.effect(hit.point, hit.normal, direction, hit.collider);
             } else if (BulletEffectsController.instance != null) {
                 // The impact by the surface's material; the shooting range has no effects.
-                BulletEffectsController.instance.effect(hit.point, hit.normal, hit.collider, true);
+                BulletEffectsController.instance.effect(hit.point, hit.normal, hit.collider, isMain);
                 GetComponent<GunHit>().Hit(hit);
             }
             SHRTarget target = hit.collider.GetComponent<SHRTarget>();

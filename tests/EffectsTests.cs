@@ -70,7 +70,11 @@ public class EffectsTests : GameTest
         Run("call GameController GCChannel.RecieveKill 0 1 31 -1 false");
         Assert.True(camera.GetBool("DeathEffect"));
         Assert.True(CameraController.instance.GetComponent<CameraBlur>().isBlurActive());
-        Frames(2.1f);
+        // The death sound is heard to its end, the player out.
+        Frames(0.9f);
+        Assert.False(player.gameObject.activeSelf);
+        Assert.True(GameObject.Find("One shot audio").GetComponent<AudioSource>().isPlaying);
+        Frames(1.2f);
         Assert.False(camera.GetBool("DeathEffect"));
         Frames(1f);
         Assert.True(player.gameObject.activeSelf);
@@ -84,7 +88,7 @@ public class EffectsTests : GameTest
         Spawn("TR");
         GameObject dummy = GameObject.Find("Dummy");
         Run("call GameController GCChannel.RecieveKill 1 0 21 -1 false");
-        Assert.True(dummy.GetComponent<AudioSource>().isPlaying);
+        Assert.Equal(dummy.transform.position, GameObject.Find("One shot audio").transform.position);
 
         Run("key mouse0");
         GameObject spark = GameObject.Find("hitEffect(Clone)");

@@ -120,6 +120,7 @@ public class FlagTests : BackendTest
         PlayerController player = Spawn();
         FlagController flag = ControllerFlag.instance.flagTR;
         StepTo(player, 3.5f);
+        Frames(3f);
         player.head.GetComponent<BonesController>().OnBulletHit(new BulletHitData(), 0, -Vector3.forward, 100f, 100f, 100f, 0f, 31, -1);
 
         Assert.Equal(FlagController.FlagStates.Dropped, flag.curState);

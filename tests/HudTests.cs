@@ -31,6 +31,7 @@ public class HudTests : BackendTest
         Assert.Contains("timerMin \"0\"\n        timerSec \"01\"", hud);
         Assert.Contains("CT1\n        label", hud);
 
+        Frames(2.1f);
         // A bullet flying along +x came from the left of a player facing +z.
         Hit(player, Vector3.right, 30f);
         EngineLoop.Frame();
@@ -87,9 +88,12 @@ public class HudTests : BackendTest
     [Fact]
     public void ASpawnShowsTheProtectionCountdownAndTheBannerAndTheControlsHintShowsOnce()
     {
-        Spawn();
+        PlayerController player = Spawn();
         Frames(1.5f);
         Assert.Contains("fillImg [fill 0.49]", Run("show panelUntouch"));
+        // Untouchable while it counts down.
+        Hit(player, Vector3.forward, 30f);
+        Assert.Equal(100, player.playerInfo.hp);
         Assert.Contains("text1 \"TDM\"\n  text2 \"CT\"", Run("show infoPanel"));
         Frames(3f);
         Assert.False(UI_WindwosManager.instance.panelUntouch.isActive);
@@ -123,6 +127,7 @@ public class HudTests : BackendTest
 
         Run("click buttonCancel");
         Run("key 2");
+        Frames(3f);
         Hit(player, Vector3.forward, 100f);
         Frames(3.5f);
         Assert.True(player.gameObject.activeSelf);
@@ -149,6 +154,7 @@ public class HudTests : BackendTest
     public void TheBuyMenuOpensAtTheFirstPressAfterTheRespawnMenu()
     {
         PlayerController player = Spawn();
+        Frames(3f);
         Hit(player, Vector3.forward, 100f);
         EngineLoop.Frame();
         Run("click buttonSelectWeapon");
@@ -170,6 +176,7 @@ public class HudTests : BackendTest
         PlayerController player = Spawn();
         UI_IndicatorsController hud = UI_PlayMenuController.instance.UI_indicators;
         UI_IndicatorArmor armor = hud.GetComponentInChildren<UI_IndicatorArmor>();
+        Frames(3f);
         foreach (int[] step in new[] { new[] { 40, 0 }, new[] { 20, 50 }, new[] { 15, 50 }, new[] { 5, 25 } }) {
             Hit(player, Vector3.forward, step[0]);
             EngineLoop.Frame();

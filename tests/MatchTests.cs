@@ -41,6 +41,8 @@ public class MatchTests : GameTest
     public void TheTouchButtonsFireAtAnotherPlayerWhoIsHurtAndATapOnTheWeaponSliderReloads()
     {
         PlayerController player = Spawn("Android");
+        PhotonNetwork.ConnectOther("Bob");
+        EngineLoop.Frame();
         PlayerController other = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Player"), player.transform.position + player.transform.forward * 5f, Quaternion.Euler(0f, 180f, 0f)).GetComponent<PlayerController>();
         other.GetComponent<PhotonView>().ownerId = 2;
 
@@ -101,6 +103,9 @@ public class MatchTests : GameTest
         PlayerController player = Spawn(null);
         player.transform.position += Vector3.forward;
         BonesController head = player.head.GetComponent<BonesController>();
+        // Spent: the next spawn loads the guns anew.
+        player.gun.curCartrigeCount = player.gun.restCartrigeCount = 0;
+        Frames(3f);
 
         head.OnBulletHit(new BulletHitData(), 0, -Vector3.forward, 100f, 100f, 100f, 0f, 31, -1);
         Frames(0.5f);
@@ -112,6 +117,7 @@ public class MatchTests : GameTest
         Frames(2.6f);
         Assert.True(player.gameObject.activeSelf);
         Assert.Equal(100, player.playerInfo.hp);
+        Assert.Equal(new[] { 30, 90 }, new[] { player.gun.curCartrigeCount, player.gun.restCartrigeCount });
         Assert.Equal(GameController.instance.spawnPointsCT[0].position, player.transform.position);
         Assert.False(LayerShown(CanvasGroupType.RespawnMenu));
     }

@@ -26,21 +26,30 @@ public class NetworkTests : GameTest
         PlayerController copy = Object.Instantiate(Resources.Load<GameObject>("Player")).GetComponent<PlayerController>();
         copy.GetComponent<PhotonView>().ownerId = bob.ID;
 
+        Frames(3f);
         player.transform.position = new Vector3(3f, 0f, 4f);
+        Input.Press("LeftControl", false);
         Run("key mouse0");
-        copy.GetComponent<PhotonView>().ReceiveData(Packet(view), bob);
+        object[] packet = Packet(view);
+        Input.Release("LeftControl");
+        // Bob's copy stands where the player stood, crouched, holds its gun and fires the shot it was
+        // sent from its head: the player, a step ahead now, is hurt.
+        player.transform.position = new Vector3(3f, 0f, 6f);
+        copy.GetComponent<PhotonView>().ReceiveData(packet, bob);
         Assert.True(copy.isNetworkControlled);
-        Assert.Equal(player.transform.position, copy.transform.position);
+        Assert.Equal(new Vector3(3f, 0f, 4f), copy.transform.position);
         Assert.Equal(player.transform.rotation, copy.transform.rotation);
         Assert.Equal(100, copy.playerInfo.hp);
+        Assert.Equal(21, copy.gun.weaponInfo.weaponNO);
+        Assert.True(copy.inputs.isCrouching);
         NetworkData_Player first = copy.GetNetworkData();
         NetworkData_Player.ShotInfo shot = first.shotQueue.Peek();
         Assert.Equal(1, first.shotQueue.Count);
         Assert.Equal(21, shot.weaponNo);
         Assert.Equal(CameraController.instance.transform.forward, shot.direction);
+        Assert.Equal(70, player.playerInfo.hp);
 
-        // A hit: the next packet carries the health and no shot; the last packet keeps its shot.
-        player.head.GetComponent<BonesController>().OnBulletHit(new BulletHitData(), 2, Vector3.right, 30f, 30f, 30f, 0f, 31, -1);
+        // The next packet carries the health and no shot; the last packet keeps its shot.
         copy.GetComponent<PhotonView>().ReceiveData(Packet(view), bob);
         Assert.Equal(70, copy.playerInfo.hp);
         Assert.Equal(70, copy.armor);

@@ -45,7 +45,8 @@ public class StandingsTests : BackendTest
         Assert.Contains("textPlace \"2\"\n    pointsGO\n      textPoints \"0\"\n    avatarSkull\n", board);
         Assert.Equal(1, (int)PhotonNetwork.room.customProperties["PCT"]);
 
-        // The dummy's sniper shot reaches the local player's bone: the local client tells of it.
+        // Past the spawn protection, the dummy's sniper shot reaches the local player's bone: the local client tells of it.
+        Frames(2f);
         player.head.GetComponent<BonesController>().OnBulletHit(new BulletHitData(), 0, Vector3.forward, 100f, 100f, 100f, 0f, 31, -1);
         Assert.Contains("textPlayerName \"Dummy\"", Run("show panelPlayerKilled"));
         Assert.Contains("textWeaponName \"Sniper Rifle\"\n  textSkinName \"Default\"", Run("show panelPlayerKilled"));
@@ -170,5 +171,20 @@ public class StandingsTests : BackendTest
         Assert.Contains("playerName_1 \"Player Name\"\n    addPoints_1 \"9\"", podium);
         Assert.Contains("playerName_2 \"Eve\"\n    addPoints_2 \"4\"", podium);
         Assert.Contains("playerName_3 \"Dummy\"\n    addPoints_3 \"1\"", podium);
+    }
+
+    [Fact]
+    public void ASniperDuelHoldsTheSniperRifleWhichThePanelAndTheRowsShowAndItsKillsWin()
+    {
+        PlayerController player = Spawn("SniperDuel");
+        Assert.Equal(31, player.gun.weaponInfo.weaponNO);
+        Assert.Contains("imgWeapon [sprite Sniper Rifle]", Run("show UI_NextWeaponPanel"));
+        Kill(1, 0, 31, false);
+        Frames(0.3f);
+        Assert.Contains("textPlace \"1\"\n    weaponPanelGO\n      imgWeapon [sprite Sniper Rifle]\n      imgWeaponFill [fill 0.5]", Run("show UI_LeaderBoard"));
+
+        Kill(1, 0, 31, false);
+        EngineLoop.Frame();
+        Assert.Contains("playerName_1 \"Player Name\"", Run("show winnersPanel"));
     }
 }

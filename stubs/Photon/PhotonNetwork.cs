@@ -37,6 +37,8 @@ public static class PhotonNetwork
     public static PhotonPlayer[] otherPlayers { get { return others.ToArray(); } }
     /// <summary>The shared clock: UnityEngine.Time.time.</summary>
     public static double time { get { return (double)Time.time; } }
+    /// <summary>The round trip to the server in ms: none here, the server being this machine.</summary>
+    public static int GetPing() { return 0; }
 
     public static bool ConnectUsingSettings(string gameVersion)
     {

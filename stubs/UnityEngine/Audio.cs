@@ -63,5 +63,16 @@ namespace UnityEngine
             if (!isActiveAndEnabled) { Debug.LogWarning("Can not play a disabled audio source"); return; }
             oneShotEnd = Mathf.Max(oneShotEnd, Time.unscaledTime + clip.length);
         }
+
+        /// <summary>Plays the clip from a new object of its own at that point, which goes when the clip ends.</summary>
+        public static void PlayClipAtPoint(AudioClip clip, Vector3 position)
+        {
+            GameObject go = new GameObject("One shot audio");
+            go.transform.position = position;
+            AudioSource source = go.AddComponent<AudioSource>();
+            source.clip = clip;
+            source.Play();
+            Destroy(go, clip.length);
+        }
     }
 }
