@@ -50,9 +50,17 @@ public class StandingsTests : BackendTest
         Assert.Contains("textPlayerName \"Dummy\"", Run("show panelPlayerKilled"));
         Assert.Contains("textWeaponName \"Sniper Rifle\"\n  textSkinName \"Default\"", Run("show panelPlayerKilled"));
         Assert.Contains("field1 \"Dummy\"\n    field2 \"Player Name\"\n    backgroundMine\n    imgWeapon [sprite Sniper Rifle]\n    imgHead\n", Run("show UI_matchLog"));
+        // The second line stands a line (30) and its spacing (0.2) below the first.
+        Transform feed = UI_PlayMenuController.instance.UI_matchLog.matchLogTransform;
+        float top = feed.GetChild(0).localPosition.y;
+        Assert.Equal(top - 36f, feed.GetChild(1).localPosition.y, 3);
         Frames(3.1f);
         Assert.False(UI_WindwosManager.instance.panelPlayerKilled.isActive);
         Assert.True(player.gameObject.activeSelf);
+        // The first line goes after its 5 seconds and a second's fade; the second moves up.
+        Frames(2.6f);
+        Assert.Equal(1, feed.childCount);
+        Assert.Equal(top, feed.GetChild(0).localPosition.y, 3);
         Assert.DoesNotContain(log, l => l.Contains("Exception"));
     }
 

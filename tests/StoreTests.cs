@@ -40,7 +40,8 @@ public class StoreTests : BackendTest
 
         string shown = Host.Program.Run("show pack1PanelCartrige");
         Assert.Contains("textTitle \"+50\"", shown);
-        Assert.Contains("textPrice \"$0.99\"", shown);
+        Assert.Contains("textPrice \"$1.49\"", shown);
+        Assert.Contains("textPrice \"$2.49\"", Host.Program.Run("show pack2PanelCartrige"));
     }
 
     [Fact]

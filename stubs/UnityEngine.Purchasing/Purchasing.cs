@@ -1,7 +1,11 @@
 // Stand-in for Unity IAP (UnityEngine.Purchasing): initialising succeeds on the next frame with the
-// products the code adds; every purchase fails as unpaid, unless a test's own call to
-// UnityPurchasing.AnswerPaidForTest makes the store answer paid.
+// products the code adds, each with its price and title from UnityEngine.Purchasing/Products.csv in
+// the output folder (a product it doesn't list is not available); every purchase fails as unpaid,
+// unless a test's own call to UnityPurchasing.AnswerPaidForTest makes the store answer paid.
+using System;
 using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
 
 namespace UnityEngine.Purchasing
 {
@@ -76,9 +80,20 @@ namespace UnityEngine.Purchasing
         public static void Initialize(IStoreListener listener, ConfigurationBuilder builder)
         {
             Store store = new Store(listener);
+            Dictionary<string, string[]> listed = new Dictionary<string, string[]>();
+            foreach (string line in File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "UnityEngine.Purchasing", "Products.csv")))
+            {
+                string[] cells = line.Split(',');
+                listed[cells[0]] = cells;
+            }
             foreach (string id in builder.ids)
-                store.products.all.Add(new Product { id = id, availableToPurchase = true,
-                    metadata = new ProductMetadata { localizedPriceString = "$0.99", localizedTitle = id, localizedPrice = 0.99m } });
+            {
+                string[] row;
+                bool known = listed.TryGetValue(id, out row);
+                store.products.all.Add(new Product { id = id, availableToPurchase = known, metadata = known
+                    ? new ProductMetadata { localizedPriceString = "$" + row[1], localizedTitle = row[2], localizedPrice = decimal.Parse(row[1], CultureInfo.InvariantCulture) }
+                    : new ProductMetadata { localizedPriceString = "", localizedTitle = "" } });
+            }
             EngineLoop.Post(() => listener.OnInitialized(store, store));
         }
 
