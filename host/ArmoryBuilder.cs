@@ -60,7 +60,7 @@ namespace Host
             SceneBuilder.Fill(screens, 0);
             UI_InventoryMenu masks = SceneBuilder.Child(screens.inventory, "masks").AddComponent<UI_InventoryMenu>();
             SceneBuilder.Fill(masks, 1);
-            masks.buttonBuyGO.AddComponent<Button>();
+            masks.buttonBuyGO.AddComponent<Button>().onClick.AddListener(masks.BuySelected);
             masks.buttonBuyGO.SetActive(false);
             masks.equippedMask.gameObject.AddComponent<Button>().onClick.AddListener(masks.equippedMask.OnCancel);
             masks.equippedMask.gameObject.SetActive(false);

@@ -75,9 +75,11 @@ public class OcclusionBaking : MonoBehaviour
             return;
         OcclusionSettingControl grid = OcclusionSettingControl.Instance;
         Stopwatch frame = Stopwatch.StartNew();
-        do {
+        while (nextCell < grid.CellCount) {
             BakeCell(nextCell++, grid);
-        } while (nextCell < grid.CellCount && frame.Elapsed.TotalSeconds < 1f / settings.targetFPS);
+            if (frame.Elapsed.TotalSeconds >= 1f / settings.targetFPS)
+                break;
+        }
 
         ui.SetProgress(nextCell * 100 / grid.CellCount);
         ui.SetEstimatedTime((int)(bakeClock.Elapsed.TotalMinutes / (nextCell - firstCell) * (grid.CellCount - nextCell)));

@@ -122,6 +122,7 @@ public class SHRManager : MonoBehaviour
 
 
         Singleton<ProfileManager>.Instance.AddCoins(baseCost*koef);
+        SHRMenuController.Instance.infoPanel.SetCoins(Singleton<ProfileManager>.Instance.PlayerData.Coins);
         SHRMenuController.Instance.coinDropPanel.Show(baseCost*koef, koef);
 
     }

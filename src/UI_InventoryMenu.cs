@@ -47,6 +47,21 @@ public class UI_InventoryMenu : MonoBehaviour
         selected = item;
     }
 
+    /// <summary>
+    /// The buy button: buys the selected mask when the coins reach its price, then shows it bought
+    /// and equips it.
+    /// </summary>
+    public void BuySelected()
+    {
+        if (!Singleton<ProfileManager>.Instance.CanBuyInventory(selected.maskNO)) {
+            return;
+        }
+        Singleton<ProfileManager>.Instance.BuyInventory(selected.maskNO);
+        selected.maskInfo.IsBought = true;
+        selected.Initialize();
+        selected.OnSelect();
+    }
+
     public void UnselectAll()
     {
         foreach (UI_MaskItem item in GetComponentsInChildren<UI_MaskItem>(true)) {

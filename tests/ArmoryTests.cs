@@ -77,7 +77,7 @@ public class ArmoryTests : BackendTest
     }
 
     [Fact]
-    public void AMaskNotBoughtShowsTheBuyButtonAndIsNotApplied()
+    public void AMaskNotBoughtShowsTheBuyButtonWhichBuysAndEquipsItOnceTheCoinsReachItsPrice()
     {
         StartAndLoad();
         ManagerInventory.Instance.inventory.mask = -1;
@@ -88,6 +88,19 @@ public class ArmoryTests : BackendTest
 
         Assert.True(Find("buttonBuyGO").activeSelf);
         Assert.Equal(-1, ManagerInventory.Instance.inventory.mask);
+
+        ProfileManager.Instance.AddCoins(-501);
+        Run("click buttonBuyGO");
+        Assert.Equal(499, Player.Coins);
+        Assert.Empty(Player.Inventories);
+
+        ProfileManager.Instance.AddCoins(1);
+        Run("click buttonBuyGO");
+        Assert.Equal(0, Player.Coins);
+        Assert.Equal(202, ManagerInventory.Instance.inventory.mask);
+        Assert.True(Player.Inventories[0].Selected);
+        Assert.True(Find("mask202/okIconGO").activeSelf);
+        Assert.False(Find("buttonBuyGO", true).activeSelf);
     }
 
     [Fact]

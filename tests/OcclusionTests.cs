@@ -36,6 +36,12 @@ public class OcclusionTests : GameTest
         Assert.Equal(16, File.ReadAllLines(Path.Combine(dataPath, "occlusion.txt")).Length);
         Assert.Equal(new List<int> { 0 }, OcclusionDataControl.Instance.FindCell(3).visibleObjListID);
         Assert.Equal(new List<int> { 1 }, OcclusionDataControl.Instance.FindCell(12).visibleObjListID);
+
+        OcclusionDataControl.Instance.bakedDataContainer = null;
+        Run("click buttonContinueAnewGO");
+        RunUntil(() => OcclusionDataControl.Instance.bakedDataContainer != null);
+        Assert.Equal("100 %", GameObject.Find("progressPrecent").GetComponent<UnityEngine.UI.Text>().text);
+        Assert.Equal(16, File.ReadAllLines(Path.Combine(dataPath, "occlusion.txt")).Length);
     }
 
     [Fact]

@@ -92,6 +92,7 @@ public class RangeTests : BackendTest
         Assert.Contains("shrTarget", menu);
         Assert.Equal((Vector3)(target.hitInfo.dir * 200f), SHRMenuController.Instance.shrTarget.dotPoint.localPosition);
         Assert.Contains("textCoins \"" + coins + "\"", menu);
+        Assert.Contains("textCoins \"" + (1000 + coins) + "\"", menu);
         RunUntil(() => File.Exists(Path.Combine(dataPath, "profile_obtatix.bin")));
     }
 
