@@ -74,6 +74,14 @@ public class GameController : MonoBehaviour
     private PlayerController playerController;
     private double voteEndTime;
 
+    /// <summary>
+    /// An arms race or a sniper duel: a player's kills move it along its chain of weapons to the win.
+    /// </summary>
+    bool isKillsRace
+    {
+        get { return matchType == MatchType.ARM || matchType == MatchType.SniperDuel; }
+    }
+
     public PlayerController pController
     {
         get { return playerController; }
@@ -166,7 +174,7 @@ public class GameController : MonoBehaviour
         pController.transform.position = point.position;
         pController.transform.rotation = point.rotation;
         pController.Enable();
-        if (matchType == MatchType.ARM || matchType == MatchType.SniperDuel) {
+        if (isKillsRace) {
             SetARMWeapon(false);
         } else {
             if (playerInfoSettable.weaponNo2 > 0) pController.SetWeapon(playerInfoSettable.weaponNo2);
@@ -217,7 +225,7 @@ public class GameController : MonoBehaviour
         if (victimPlayer != null) victimPlayer.GetComponent<PlayerSoundEffects>().PlayDeathSound();
         if (killer == playerInfoLocal) {
             if (isHeadShot) UI_WindwosManager.instance.panelHeadshoot.Show();
-            if (matchType == MatchType.ARM || matchType == MatchType.SniperDuel) SetARMWeapon(true);
+            if (isKillsRace) SetARMWeapon(true);
         }
         if (victim == playerInfoLocal) {
             currentState = GCState.Menu;
@@ -287,12 +295,12 @@ public class GameController : MonoBehaviour
             UI_WindwosManager.instance.textWarning.SetText("Round ends", (int)matchInfo.leftTime + "", "");
         }
         if (!PhotonNetwork.isMasterClient) return;
-        bool isWon = matchType == MatchType.ARM || matchType == MatchType.SniperDuel
+        bool isWon = isKillsRace
             ? playerInfo.Exists(p => ControllerPlayerMatchInfo.Instance.GetWeaponByKills(p.kills, p.side) == null)
             : Mathf.Max(matchInfo.roundPointsCT, matchInfo.roundPointsTR) >= curMatchParam.roundPoints;
         if (matchInfo.leftTime == 0f || isWon) {
             matchInfo.roundState = RoundState.Finished;
-            if (matchType == MatchType.ARM || matchType == MatchType.SniperDuel) {
+            if (isKillsRace) {
                 List<PlayerInfo> ranking = new List<PlayerInfo>(playerInfo);
                 ranking.Sort(UI_LeaderBoard.CompareByKills);
                 Hashtable winners = new Hashtable();
@@ -326,7 +334,7 @@ public class GameController : MonoBehaviour
     void EndMatch()
     {
         if (matchType == MatchType.Flag) ControllerFlag.instance.OnMatchEnded();
-        if (matchType == MatchType.ARM || matchType == MatchType.SniperDuel) {
+        if (isKillsRace) {
             UI_WindwosManager.instance.winnersPanel.Show();
         } else {
             ApplicationController.UI_playMenu.GetComponent<PlayMenu>().ShowMessage(matchInfo.roundPointsCT == matchInfo.roundPointsTR ? "Draw" : (matchInfo.roundPointsCT > matchInfo.roundPointsTR ? "CT" : "TR") + " wins");

@@ -264,8 +264,9 @@ public class PlayerController : MonoBehaviour
             turn += inputTouchScreen.delta * touchTurnCoeff;
         }
         networkData.isCrouching = isCrouching;
-        networkData.speed = move.magnitude * moveSpeed * (isCrouching ? 0.5f : 1f);
-        transform.Translate(new Vector3(move.x, 0f, move.y) * moveSpeed * (isCrouching ? 0.5f : 1f) * Time.deltaTime);
+        float speed = moveSpeed * (isCrouching ? 0.5f : 1f);
+        networkData.speed = move.magnitude * speed;
+        transform.Translate(new Vector3(move.x, 0f, move.y) * speed * Time.deltaTime);
         transform.Rotate(new Vector3(0f, turn.x * GameOptions.sensivity, 0f));
         pitch = Mathf.Clamp(pitch - turn.y * GameOptions.sensivity, -80f, 80f);
         head.localRotation = Quaternion.Euler(pitch, 0f, 0f);
