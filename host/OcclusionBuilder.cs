@@ -4,7 +4,7 @@
 // merges a crate of each half into the half's mesh and both into the group's (`combined`), and
 // OcclusionPlayControl's data gives each cell its section; the map logs its screen (MapScreenLog).
 // Tools adds a wall between the halves, the crates' colliders for the bake, the bake panel (its
-// buttons and fields wired, the file `occlusion.txt`), the mesh merge test (testScript over two quads), and
+// buttons and fields wired, the file `occlusion.txt`), the mesh merge test (testScript, off the origin, over two quads), and
 // the debug screens: the FPS overlay, the FPS graph's performance scene and the pointer test
 // button. Plain values; art is blank.
 using System.Collections.Generic;
@@ -61,6 +61,7 @@ namespace Host
             Wire(bake.buttonPlayGO, bake.OnContinueClicked);
 
             GameObject merge = SceneBuilder.Root("testScript", roots);
+            merge.transform.position = new Vector3(0f, 0f, 5f);
             merge.AddComponent<MeshFilter>();
             merge.AddComponent<MeshRenderer>();
             merge.AddComponent<testScript>();

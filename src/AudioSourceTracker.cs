@@ -22,11 +22,10 @@ public class AudioSourceTracker : MonoBehaviour {
     }
     public void Play(SoundClip clip){
         bool hasOne = false;
-        // Only a source that is already playing is reused and restarted with the new clip; idle
-        // ones are disabled.
+        // The first idle source takes the clip; sources still playing are left to finish.
         foreach (AudioSource _source in audioSources) {
-            if (!_source.isPlaying) {
-                _source.enabled = false;
+            if (_source.isPlaying) {
+                continue;
             } else {
                 hasOne = true;
                 _source.enabled = true;
@@ -38,8 +37,8 @@ public class AudioSourceTracker : MonoBehaviour {
             }
         }
 
-        // When none is playing, source 0 is used, so AddAudioSources must have made at least one
-        // source.
+        // When every source is playing, source 0 is restarted, so AddAudioSources must have made
+        // at least one source.
         if (!hasOne) {
             audioSources[0].clip = clip.clip;
             audioSources[0].enabled = true;

@@ -26,16 +26,17 @@ public class CheckForUpdates : MonoBehaviour
 
     void ProcessNewVersion(string newVersion)
     {
-        // Dots are removed before comparing. "1.2.3" becomes 123. Version parts with different
-        // digit counts can compare wrongly, and a non-numeric part throws.
-        int currentVersion = int.Parse(ApplicationController.appVersion.Replace(".", string.Empty));
-        int updatedVersion = int.Parse(newVersion.Replace(".", string.Empty));
+        // Each part takes three digits before comparing: "1.2.3" becomes 1002003, so "1.10.0"
+        // is above "1.9.3". A non-numeric part throws.
+        int currentVersion = int.Parse(string.Concat(System.Array.ConvertAll(ApplicationController.appVersion.Split('.'), p => p.PadLeft(3, '0'))));
+        int updatedVersion = int.Parse(string.Concat(System.Array.ConvertAll(newVersion.Split('.'), p => p.PadLeft(3, '0'))));
         if (currentVersion > updatedVersion) return;
 
-        // Dropping the last digit compares everything but the final part. 123 versus 125 gives 12
-        // and 12, an optional update; 123 versus 130 gives 12 and 13, a required one.
-        currentVersion /= 10;
-        updatedVersion /= 10;
+        // Dropping the last part compares everything but the final part. 1.2.3 versus 1.2.5
+        // gives 1002 and 1002, an optional update; 1.2.3 versus 1.3.0 gives 1002 and 1003, a
+        // required one.
+        currentVersion /= 1000;
+        updatedVersion /= 1000;
 
 
         if (updatedVersion == currentVersion)

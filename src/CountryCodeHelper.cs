@@ -175,6 +175,7 @@ public class CountryCodeHelper : Singleton<CountryCodeHelper>
             Log.Error(TAG, "Fail request " + www.url + ", Error: " + www.error);
             callback(default(T));
         }
+        www.Dispose();
     }
 
 }

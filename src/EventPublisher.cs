@@ -17,9 +17,8 @@ public static class EventPublisher
         {
             if (methodInfo.IsDefined(typeof(EventListener), true)) {
                 var parameters = methodInfo.GetParameters();
-                // A method with two parameters is still registered, but Publish passes one
-                // argument, so its invocation throws and is only logged.
-                if (parameters.Length > 2 || parameters.Length == 0)
+                // Publish passes one argument, so only a method with one parameter is registered.
+                if (parameters.Length > 1 || parameters.Length == 0)
                 {
                     return;
                 }

@@ -57,15 +57,15 @@ public class GameConfigService : Singleton<GameConfigService>
     }
 
     /// <summary>
-    /// Before data is loaded this returns default(T), not defaultValue, so GetBoolConfig(key, true)
-    /// gives false at that point.
+    /// Before data is loaded this returns defaultValue, so GetBoolConfig(key, true) gives true at
+    /// that point.
     /// </summary>
     public T GetConfig<T>(string key, T defaultValue)
     {
         if(gameConfigs == null)
         {
             Log.Error(TAG, "Data not loaded");
-            return default(T);
+            return defaultValue;
         }
 
         GameConfig config;

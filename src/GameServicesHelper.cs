@@ -37,6 +37,7 @@ public class GameServicesHelper
                         waitDialog.Hide();
                         if (loaded)
                         {
+                            sessionToken = data;
                             UpdateSessionTokenAvailable();
                             // success is always true here, so the callback gets true plus the
                             // loaded data.
@@ -97,6 +98,7 @@ public class GameServicesHelper
                 waitDialog.Hide();
                 if (result)
                 {
+                    GameServicesHelper.sessionToken = sessionToken;
                     UpdateSessionTokenAvailable();
                     callback(true);
                 }
@@ -117,8 +119,8 @@ public class GameServicesHelper
     }
 
     /// <summary>
-    /// Reads the static field sessionToken, not the parameter passed to TrySaveSessionToken, so it
-    /// sets the flag only if that field is not null; once true, it never resets.
+    /// Reads the token last loaded from or saved to the game services, and sets the flag only if it
+    /// is not null; once true, it never resets.
     /// </summary>
     static void UpdateSessionTokenAvailable() {
         if (sessionToken != null) {

@@ -140,7 +140,7 @@ public class GooglePlayGameServices : IGameServices
         {
             try
             {
-                var temp = result.Split('=');
+                var temp = result.Split(new[] { '=' }, 2);
                 hashtable[temp[0]] = temp[1];
             }
             catch (Exception e)

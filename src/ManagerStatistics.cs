@@ -80,11 +80,10 @@ public class ManagerStatistics : MonoBehaviour {
             {
                 for (int i = 0; i < pair.Value.Length; i++)
                 {
-                    // Only values above 1 are sent; the value is cast to long before the multiply,
-                    // so fractions are dropped, e.g. 29.7 sends 29000.
+                    // Only values above 1 are sent, in thousandths, e.g. 29.7 sends 29700.
                     if (pair.Value[i] > 1)
                     {
-                        Singleton<StatisticsManager>.Instance.LogTiming("AFPS", (long)pair.Value[i] * 1000, pair.Key, i.ToString());
+                        Singleton<StatisticsManager>.Instance.LogTiming("AFPS", (long)(pair.Value[i] * 1000), pair.Key, i.ToString());
                         AppLogger.Log("AFPS, playerCount:=" + i + " value:=" + pair.Value[i]);
                     }
                 }

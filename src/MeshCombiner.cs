@@ -370,6 +370,8 @@ public class MeshCombiner {
         targetMesh.SetNormals(targetNormals);
         targetMesh.SetUVs(0, targetUV0);
         targetMesh.SetUVs(1, targetUV);
+        // Every triangle goes to the one submesh left, so none is drawn twice.
+        targetMesh.subMeshCount = 1;
         targetMesh.SetTriangles(orderedTargetTriangles, 0);
         targetMesh.RecalculateBounds();
         // Passing true frees the CPU copy, so the mesh cannot be read or edited afterwards.

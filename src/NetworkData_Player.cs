@@ -63,11 +63,13 @@ public class NetworkData_Player
         this.playerRot = data.playerRot;
         this.sendTime = data.sendTime;
         this.animHorizontal = data.animHorizontal;
-        this.animVertical = 0f;
-        this.animHorAimAngle = 0f;
-        this.animVerAimAngle = 0f;
-        this.animIdleRotateAngle = 0f;
+        this.animVertical = data.animVertical;
+        this.animHorAimAngle = data.animHorAimAngle;
+        this.animVerAimAngle = data.animVerAimAngle;
+        this.animIdleRotateAngle = data.animIdleRotateAngle;
         this.isNewPackage = false;
+        this.shotsQueue = new Queue<Vector3>(data.shotsQueue);
+        this.shotQueue = new Queue<ShotInfo>(data.shotQueue);
     }
 
     public NetworkData_Player Clone()

@@ -27,11 +27,11 @@ public class PlayerDataIO : Singleton<PlayerDataIO>
     {
         lastUpdateId++;
         long currentId = lastUpdateId;
+        // Serialized here, so the file holds syncDto as it is at this call, whatever changes
+        // after it.
+        string json = JsonUtility.ToJson(syncDto);
         Thread thread = new Thread(() =>
         {
-            // Serialized on the worker thread, so changes to syncDto made after this call can
-            // still be written.
-            string json = JsonUtility.ToJson(syncDto);
             Log.Info(TAG, json);
             WritePlayerData(json, currentId, password);
         });

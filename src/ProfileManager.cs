@@ -33,11 +33,11 @@ public class ProfileManager : Singleton<ProfileManager>
         cases = dataLoadedEvent.UserData.Cases;
         prizes = dataLoadedEvent.UserData.Prizes;
 
-        // Firing ready here lets listeners use PlayerData; the token is stored only afterwards, so
-        // a save started by a listener during publish passes a null token.
+        // Firing ready here lets listeners use PlayerData; the token is stored first, so a save
+        // started by a listener during publish has it.
         print(("Prize loaded, count:= ") + prizes.Count);
-        EventPublisher.Publish(new ProfileManagerReadyEvent());
         token = SessionToken.Get();
+        EventPublisher.Publish(new ProfileManagerReadyEvent());
     }
     private bool prizeAvailable;
     private int availablePrizeCount;

@@ -51,12 +51,11 @@ public class SHRManager : MonoBehaviour
         SHRMenuController.Instance.infoPanel.SetCoins(Singleton<ProfileManager>.Instance.PlayerData.Coins);
         SHRMenuController.Instance.infoPanel.SetCartriges(Singleton<ProfileManager>.Instance.PlayerData.ShootingRangeBullets);
 
-        // Both branches make the same call, so the store panel is told ads are available whether
-        // or not a video is ready.
+        // The store panel is told whether a video is ready.
         if (Singleton<VideoAdsManagerController>.Instance.IsReady()){
             UI_PlayMenuController.instance.storePanelCartrige.OnVideoAdsAvailable();
         }else{
-            UI_PlayMenuController.instance.storePanelCartrige.OnVideoAdsAvailable();
+            UI_PlayMenuController.instance.storePanelCartrige.OnVideoAdsUnavailable();
         }
   
     }

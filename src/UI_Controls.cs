@@ -38,7 +38,7 @@ public class UI_Controls : MonoBehaviour, IUI_Interactable,IUI_Button{
     #region button_events
     public void OnClick(UI_ButtonController.ButtonType type) {
         // The buy button toggles the shop whether or not player inputs exist.
-        PlayerController.Inputs curControls = pController.inputs;
+        PlayerController.Inputs curControls = pController != null ? pController.inputs : null;
         if (type == UI_ButtonController.ButtonType.buy) {
             UI_WeaponBuy buyMenu = ApplicationController.UI_playMenu.UI_weaponBuy;
             buyMenu.SetActive(!buyMenu.isEnabled);
@@ -53,7 +53,7 @@ public class UI_Controls : MonoBehaviour, IUI_Interactable,IUI_Button{
     }
     public void OnButtonHold(UI_ButtonController.ButtonType type) {
       
-            PlayerController.Inputs curControls = pController.inputs;
+            PlayerController.Inputs curControls = pController != null ? pController.inputs : null;
             if (curControls != null) {
                 if (type == UI_ButtonController.ButtonType.fire) {
                     curControls.isFiring = true;

@@ -60,9 +60,8 @@ public class UI_FreindsWaitPanel : MonoBehaviour
 
             List<PlayerInfo> list = GameController.instance.playerInfo;
 
-            // list[0] throws if the player list is empty, so the list must hold at least one entry
-            // before this runs.
-            AppLogger.Log("GC list " + list.Count + " " + list[0].side);
+            // The first player's side is logged when there is one.
+            AppLogger.Log("GC list " + list.Count + (list.Count > 0 ? " " + list[0].side : ""));
 
             // Every item is hidden first and then only the used slots are filled, so players who
             // left disappear. Each side's list must have at least as many items as players on that

@@ -22,13 +22,16 @@ public class UI_PauseMenu : MonoBehaviour {
     }
 
     /// <summary>
-    /// Undoes Show in reverse: blur off, flag cleared, canvas group disabled.
+    /// Undoes Show in reverse: blur off, flag cleared, canvas group disabled; the main pause panel
+    /// is the one shown when the overlay opens again.
     /// </summary>
     void OnHide()
     {
         CameraController.instance.GetComponent<Blur>().enabled = false;
         isActive = false;
         UI_PlayMenuController.instance.DisableCanvasGroup(CanvasGroupType.PauseMenu);
+        panelExitConfirm.SetActive(false);
+        panelPauseMenu.SetActive(true);
     }  
 
     #region EVENTS

@@ -93,10 +93,9 @@ public class UI_WindowPlayerKilled : UI_Window
 	}
 
 	/// <summary>
-	/// This hides the UI_Window member instead of overriding it, so calling Hide through a
-	/// UI_Window reference skips destroying the icon.
+	/// Overrides UI_Window's Hide, so the icon goes however the window is hidden.
 	/// </summary>
-	public void Hide()
+	public override void Hide()
 	{
 		base.Hide();
 		

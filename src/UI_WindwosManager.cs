@@ -148,12 +148,12 @@ public class UI_WindwosManager : MonoBehaviour
         AppLogger.Log("hiding window##########");
         window.isQueued = false;
     	List<UI_Window> slot = GetSlot(window);
-        // If a higher-ranked window is still active, nothing is restored and the canvas group
-        // stays on.
+        // If a window of a higher or the same rank is still active, nothing is restored and the
+        // canvas group stays on.
         bool greaterFound = false;
         for(int i=0; i<slot.Count; i++)
         {
-        	if (slot[i] != window && slot[i].isActive && slot[i].rank > window.rank)
+        	if (slot[i] != window && slot[i].isActive && slot[i].rank >= window.rank)
         	{
         		greaterFound = true;
                 break;

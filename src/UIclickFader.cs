@@ -35,8 +35,7 @@ public class UIclickFader : MonoBehaviour
     {
         if (isJustSetWeapon)
         {
-            // On the last frame the colour is left just short of colorDefault, because the fade
-            // stops without setting t to 1.
+            // When the fade ends the icons take colorDefault itself.
             if (Time.time - timeFixed < durationFade)
             {
                 float t = (Time.time - timeFixed) / durationFade;
@@ -44,6 +43,7 @@ public class UIclickFader : MonoBehaviour
             }
             else
             {
+                SetColor(colorDefault);
                 isJustSetWeapon = false;
             }
         }

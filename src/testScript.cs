@@ -10,8 +10,9 @@ public class testScript : MonoBehaviour {
 	int i = 0;
 	while (i < meshFilters.Length) {
 		combine[i].mesh = meshFilters[i].sharedMesh;
-		// Baking each child's world matrix places the merged geometry in world space.
-		combine[i].transform = meshFilters[i].transform.localToWorldMatrix;
+		// Baking each child's world matrix, taken into this object's space, places the merged
+		// geometry where the children stood.
+		combine[i].transform = transform.worldToLocalMatrix * meshFilters[i].transform.localToWorldMatrix;
 		// Source children are hidden so only the combined mesh is drawn, avoiding double
 		// rendering.
 		meshFilters[i].gameObject.active = false;

@@ -19,8 +19,8 @@ public class GameServicesTests : BackendTest
         return token;
     }
 
-    [Fact]
-    public void AFailedSignInOffersRetryOrSkipAndTheButtonLaterSavesTheTokenToTheCloud()
+    /// <summary>A start whose sign-in is refused and skipped; the game services then sign in.</summary>
+    private void StartSkippingTheSignIn()
     {
         LocalUser.RefuseSignInForTest = true;
         Load("Armory");
@@ -28,8 +28,13 @@ public class GameServicesTests : BackendTest
         Host.Program.Run("click " + ScriptLocalization.Dialog.Continue);
         RunUntil(() => ProfileManager.Instance.PlayerData != null);
         Assert.Contains("signInButton [button]", Host.Program.Run("show LinkAccountToGameServices"));
-
         LocalUser.RefuseSignInForTest = false;
+    }
+
+    [Fact]
+    public void AFailedSignInOffersRetryOrSkipAndTheButtonLaterSavesTheTokenToTheCloud()
+    {
+        StartSkippingTheSignIn();
         Host.Program.Run("click signInButton");
 
         Assert.True(ProfileManager.Instance.PlayerData.GameServicesConnected);
@@ -40,10 +45,11 @@ public class GameServicesTests : BackendTest
     [Fact]
     public void ATokenInTheCloudReloadsTheGameUnderThatAccount()
     {
-        StartAndLoad();
-        string cloudToken = SessionToken.Get();
-        Assert.Equal(cloudToken, CloudToken());
-        SessionToken.Set(server.Register());
+        StartSkippingTheSignIn();
+        // Another device saved its account's token to the cloud.
+        string cloudToken = server.Register();
+        Social.localUser.Authenticate(signedIn => new GooglePlayGameServices().SaveUserId(cloudToken, saved => { }));
+        Assert.NotEqual(cloudToken, SessionToken.Get());
 
         log.Clear();
 
@@ -57,6 +63,12 @@ public class GameServicesTests : BackendTest
     public void TestClearSessionTokenClearsTheLocalAndTheCloudToken()
     {
         StartAndLoad();
+        // The start saved the new account's token to the cloud, which links the account.
+        Assert.True(ProfileManager.Instance.PlayerData.GameServicesConnected);
+        Assert.DoesNotContain("signInButton", Host.Program.Run("show LinkAccountToGameServices"));
+        // A token with an equals sign, as base64 padding has, comes back whole.
+        new GooglePlayGameServices().SaveUserId("dG9rZW4=", saved => { });
+        Assert.Equal("dG9rZW4=", CloudToken());
 
         Host.Program.Run("call TestClearSessionToken TestClearSessionToken.Test");
 

@@ -35,6 +35,8 @@ public abstract class GameTest : IDisposable
         EngineLoop.Reset();
         ((IDictionary)typeof(EventPublisher).GetField("register", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
         typeof(SessionToken).GetField("cachedToken", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        typeof(GameServicesHelper).GetField("sessionToken", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        typeof(GameServicesHelper).GetField("isSessionTokenAvailable", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
         typeof(Social).GetField("user", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, new UnityEngine.SocialPlatforms.Impl.LocalUser());
         PhotonNetwork.Reset();
         Host.SceneBuilder.Install();

@@ -200,6 +200,15 @@ public class HudTests : BackendTest
         Assert.False(LayerShown(CanvasGroupType.PauseMenu));
         Assert.True(LayerShown(CanvasGroupType.WeaponSelectMenu));
 
+        // Escape on the exit question resumes; the next pause shows the main panel again.
+        Run("click buttonPause");
+        Run("click buttonExit");
+        Run("key escape");
+        Run("key escape");
+        Assert.Contains("buttonResume", Run("show pauseMenu"));
+        Assert.DoesNotContain("buttonYes", Run("show pauseMenu"));
+        Run("key escape");
+
         Run("click buttonPause");
         Run("click buttonOptions");
         Assert.Contains("inputName [input \"Player Name\"]", Run("show pauseMenu"));

@@ -49,8 +49,9 @@ public class OcclusionTests : GameTest
     {
         Load("Tools");
 
-        Mesh merged = GameObject.Find("testScript").GetComponent<MeshFilter>().sharedMesh;
-        Assert.Equal(new Vector3(2.5f, 0.5f, 0f), merged.vertices[6]);
+        Transform merge = GameObject.Find("testScript").transform;
+        Mesh merged = merge.GetComponent<MeshFilter>().sharedMesh;
+        Assert.Equal(new Vector3(2.5f, 0.5f, 0f), merge.TransformPoint(merged.vertices[6]));
         Assert.Null(GameObject.Find("part1"));
         Mesh combined = GameObject.Find("combined").GetComponent<MeshFilter>().sharedMesh;
         Assert.Equal(new Vector3(15.5f, 1.5f, 15f), combined.vertices[6]);

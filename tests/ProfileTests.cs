@@ -158,6 +158,13 @@ public class UpdateCheckTests : BackendTest
     }
 
     [Fact]
+    public void ANewerPatchOfTwoDigitsIsStillOnlyOffered()
+    {
+        StartWithVersion("1.0.10");
+        Assert.Contains(ScriptLocalization.NewVersion.UpdateAvailable, Host.Program.Run("show Dialogs"));
+    }
+
+    [Fact]
     public void ANewerMinorVersionRequiresTheUpdateAndAsksAgainAfterEachAnswer()
     {
         StartWithVersion("1.1.0");

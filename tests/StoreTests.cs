@@ -135,5 +135,9 @@ public class StoreTests : BackendTest
         Host.Program.Run("click pack1PanelCartrige");
 
         Assert.True(SoundManager.Instance.currentListenerObj.GetComponent<AudioSource>().isPlaying);
+
+        // A second click while the first still plays takes the other source.
+        Host.Program.Run("click pack2PanelCartrige");
+        Assert.Equal(new[] { true, true }, System.Array.ConvertAll(SoundManager.Instance.currentListenerObj.GetComponents<AudioSource>(), source => source.isPlaying));
     }
 }

@@ -54,6 +54,7 @@ public class WindowTests : GameTest
         Assert.True(windows.dialogDefault1.isActive && windows.dialogDefault2.isActive);
 
         windows.dialogDefault1.Hide();
+        Assert.False(windows.panelUntouch.isActive);
         windows.dialogDefault2.Hide();
         windows.panelUntouch.Hide();
         Assert.True(windows.panelTeamWinner.isActive);

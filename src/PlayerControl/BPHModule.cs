@@ -64,8 +64,7 @@ namespace PlayerControl
 
 
         /// <summary>
-        /// Any value without a case below returns null, so callers must check the result before
-        /// using it.
+        /// Each bone has a case below; a bone not assigned in the inspector comes back null.
         /// </summary>
         public Transform GetBone(Bip bone)
         {
@@ -83,6 +82,7 @@ namespace PlayerControl
                 case Bip.RightHand: return RightHand;
                 case Bip.Spine2: return Spine2;
                 case Bip.Spine1: return Spine1;
+                case Bip.Hip: return Hip;
                 case Bip.LeftThigh: return LeftThigh;
                 case Bip.LeftCalf: return LeftCalf;
                 case Bip.RightThigh: return RightThigh;

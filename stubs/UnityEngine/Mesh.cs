@@ -23,6 +23,8 @@ namespace UnityEngine
 
         public Bounds bounds { get; set; }
         public int vertexCount { get { return verts.Length; } }
+        /// <summary>Held as set; the stand-in keeps a single triangle list.</summary>
+        public int subMeshCount { get; set; } = 1;
 
         public Vector3[] vertices { get { return Read(verts); } set { verts = (Vector3[])value.Clone(); } }
         public Vector3[] normals { get { return Read(norms); } set { norms = (Vector3[])value.Clone(); } }
