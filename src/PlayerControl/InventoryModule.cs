@@ -204,37 +204,37 @@ namespace PlayerControl
 
             networkInfo.curWeaponNo = (int)networkData.datalist[0];
 
-            Hashtable vl = (Hashtable)networkData.datalist[1];
+            Hashtable receivedSlots = (Hashtable)networkData.datalist[1];
             networkInfo.weaponSlot.Clear();
-            int itcw;
-            for (itcw = 0; itcw < 5; itcw++)
+            int readSlot;
+            for (readSlot = 0; readSlot < 5; readSlot++)
             {
-                WeaponInfo tCW = WeaponInfo.GetUnhashedInfo((Hashtable)vl[itcw]);
-                networkInfo.weaponSlot.Add(tCW);
+                WeaponInfo receivedInfo = WeaponInfo.GetUnhashedInfo((Hashtable)receivedSlots[readSlot]);
+                networkInfo.weaponSlot.Add(receivedInfo);
             }
 
-            int itc;
-            for (itc = 0; itc < 5; itc++)
+            int checkSlot;
+            for (checkSlot = 0; checkSlot < 5; checkSlot++)
             {
-                WeaponInfo cWeapon = (weaponSlot[itc] != null) ? weaponSlot[itc].weaponInfo : new WeaponInfo() { weaponNO = -1 };
-                WeaponInfo nWeapon = networkInfo.weaponSlot[itc];
+                WeaponInfo cWeapon = (weaponSlot[checkSlot] != null) ? weaponSlot[checkSlot].weaponInfo : new WeaponInfo() { weaponNO = -1 };
+                WeaponInfo nWeapon = networkInfo.weaponSlot[checkSlot];
 
                 // A slot whose number or ID differs from the sender's is dropped.
                 if (cWeapon.weaponNO != nWeapon.weaponNO || cWeapon.weaponID != nWeapon.weaponID)
                 {
-                    DropWeapon(weaponSlot[itc]);
+                    DropWeapon(weaponSlot[checkSlot]);
                 }
 
             }
 
-            int its;
-            for (its = 0; its < 5; its++)
+            int searchSlot;
+            for (searchSlot = 0; searchSlot < 5; searchSlot++)
             {
                 // Equips the first slot holding the sender's current weapon. SwitchWeapon ignores
                 // the call if that slot is already current.
-                if (weaponSlot[its] != null && weaponSlot[its].weaponInfo.weaponNO == networkInfo.curWeaponNo)
+                if (weaponSlot[searchSlot] != null && weaponSlot[searchSlot].weaponInfo.weaponNO == networkInfo.curWeaponNo)
                 {
-                    SwitchWeapon(its);
+                    SwitchWeapon(searchSlot);
                     break;
                 }
             }
