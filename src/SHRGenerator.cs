@@ -85,7 +85,7 @@ public class SHRGenerator : MonoBehaviour
 
 	SHRTarget GenerateNextTarget()
 	{
-		var goTarget = (GameObject)Instantiate(targetPrefab);
+		var goTarget = Instantiate(targetPrefab);
 		// Clones sit beside the prefab and copy its local transform, so the prefab object acts as
 		// an in-scene template.
 		goTarget.transform.SetParent(targetPrefab.transform.parent);
