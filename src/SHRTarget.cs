@@ -58,9 +58,9 @@ public class SHRTarget : MonoBehaviour {
         GetComponent<Animator>().SetBool("fall",true);
         Vector3 center = edgepoints.center.position;
 
-        Vector3 dist1 = edgepoints.aim1.position;
-        Vector3 dist2 = edgepoints.aim2.position;
-        Vector3 dist3 = edgepoints.aim3.position;
+        Vector3 aim1 = edgepoints.aim1.position;
+        Vector3 aim2 = edgepoints.aim2.position;
+        Vector3 aim3 = edgepoints.aim3.position;
 
         Vector3 edgeUP = edgepoints.edge1.position;
         Vector3 edgeBtm = edgepoints.edge2.position;
@@ -68,11 +68,11 @@ public class SHRTarget : MonoBehaviour {
         Vector3 edgeRight = edgepoints.edge4.position;
 
         int circleNO = -1;
-        if (Vector3.Distance(center, dist1) > Vector3.Distance(center, point))
+        if (Vector3.Distance(center, aim1) > Vector3.Distance(center, point))
             circleNO = 1;
-        else if (Vector3.Distance(center, dist2) > Vector3.Distance(center, point))
+        else if (Vector3.Distance(center, aim2) > Vector3.Distance(center, point))
             circleNO = 2;
-        else if (Vector3.Distance(center, dist3) > Vector3.Distance(center, point))
+        else if (Vector3.Distance(center, aim3) > Vector3.Distance(center, point))
             circleNO = 3;
         else 
             circleNO = 4;
