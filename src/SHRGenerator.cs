@@ -102,11 +102,11 @@ public class SHRGenerator : MonoBehaviour
 
 	void Running()
 	{
-		float curTime = Time.time - timeLastTargetAppear;
+		float timeSinceLastTarget = Time.time - timeLastTargetAppear;
 
 		// A new target appears only when the line is empty and the random pause since the last one
 		// ended has passed. The first pause is 0, so the first target comes at once.
-		if(curTargetsList.Count == 0 && curTime > curTimeInterval)
+		if(curTargetsList.Count == 0 && timeSinceLastTarget > curTimeInterval)
 		{
 			curTimeInterval = GetInterval();
 
