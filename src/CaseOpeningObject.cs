@@ -66,18 +66,18 @@ public class CaseOpeningObject : MonoBehaviour
     }
     public void SetInventory(IArmoryPresentable inventory)
     {
-        foreach (var a in weaponProjectors)
+        foreach (var projector in weaponProjectors)
         {
-            a.projectorGO.SetActive(false);
+            projector.projectorGO.SetActive(false);
         }
         InventoryStoreData storeData = PrefabContainer.instance.GetInventoryData(inventory.GetInventoryNO());
 
         // Several projectors may share a weaponNO; all of them are shown.
-        foreach (var a in weaponProjectors)
+        foreach (var projector in weaponProjectors)
         {
-            if (a.weaponNO == storeData.weaponNO)
+            if (projector.weaponNO == storeData.weaponNO)
             {
-                a.projectorGO.SetActive(true);
+                projector.projectorGO.SetActive(true);
             }
         }
 
