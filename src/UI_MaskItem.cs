@@ -34,8 +34,7 @@ public class UI_MaskItem : MonoBehaviour
 	/// </summary>
 	void SetColor(Color color)
     {
-        var image = imgBack;
-        image.color = imgLine.color = imgBorder.color = color;
+        imgBack.color = imgLine.color = imgBorder.color = color;
     }
 
     /// <summary>

@@ -18,9 +18,7 @@ public class WeaponEmplacementDataScript : ScriptableObject {
 		public WeaponEmplacementData Clone () {
 			// This is a shallow copy, so the point, time and mark lists are shared with the
 			// source.
-			WeaponEmplacementData ret = (WeaponEmplacementData)this.MemberwiseClone ();
-
-			return ret;
+			return (WeaponEmplacementData)this.MemberwiseClone ();
 		}
 	}
 
