@@ -29,19 +29,19 @@ public class UI_OptionsPanel : MonoBehaviour {
 
 	public void OnNameChanged()
 	{
-		string s = inputName.text;
+		string username = inputName.text;
 
-		Singleton<ProfileManager>.Instance.SetUsername(s);
+		Singleton<ProfileManager>.Instance.SetUsername(username);
 
 		// Read back after saving because the profile may alter the stored name.
-		s = Singleton<ProfileManager>.Instance.GetUsername();
+		username = Singleton<ProfileManager>.Instance.GetUsername();
 
-		ManagerProfile.instance.name = s;
+		ManagerProfile.instance.name = username;
 
 		// Outside a match there is no local player info to refresh.
 		if(GameController.instance.currentState == GCState.GameMode)
 		{
-			GameController.instance.playerInfoLocal.name = s;
+			GameController.instance.playerInfoLocal.name = username;
 			GameController.instance.SetPlayerInfo();
 		}
 	}
