@@ -50,9 +50,9 @@ public class StorePanelCartriges : StorePanelController
 							// that every successful view locks again while the flag is on.
 							if (Singleton<TimerManager>.Instance.curVideoShownCount >= Singleton<GameConfigService>.Instance.GetIntConfig("VIDEO_ADS_WAIT_COUNT"))
 							{
-								float floatConfig = Singleton<GameConfigService>.Instance.GetFloatConfig("VIDEO_ADS_WAIT_INTERVAL");
-								Singleton<TimerManager>.Instance.SetTimer(floatConfig);
-								videoPanelCartrige.GetComponent<UI_TimerlItem>().SetState(UI_TimerlItem.State.Running, floatConfig);
+								float waitInterval = Singleton<GameConfigService>.Instance.GetFloatConfig("VIDEO_ADS_WAIT_INTERVAL");
+								Singleton<TimerManager>.Instance.SetTimer(waitInterval);
+								videoPanelCartrige.GetComponent<UI_TimerlItem>().SetState(UI_TimerlItem.State.Running, waitInterval);
 								// Set before OnVideoAdsUnavailable so the later
 								// CheckVideoAvailable and OnVideoAdsAvailable calls keep the video
 								// item disabled until OnTimerTimeOut clears it.
@@ -60,15 +60,15 @@ public class StorePanelCartriges : StorePanelController
 								OnVideoAdsUnavailable();
 							}
 						}
-						int num = Singleton<GameConfigService>.Instance.GetIntConfig("VIDEO_ADS_CARTRIGE_AVERAGE");
-						int intConfig = Singleton<GameConfigService>.Instance.GetIntConfig("VIDEO_ADS_CARTRIGE_SPREAD");
+						int bullets = Singleton<GameConfigService>.Instance.GetIntConfig("VIDEO_ADS_CARTRIGE_AVERAGE");
+						int spread = Singleton<GameConfigService>.Instance.GetIntConfig("VIDEO_ADS_CARTRIGE_SPREAD");
 						// Random.Range with int arguments excludes the upper bound, so the reward
 						// falls in [average - spread, average + spread - 1]; e.g. average 20,
 						// spread 5 gives 15..24. A spread of 0 adds nothing.
-						num += UnityEngine.Random.Range(-intConfig, intConfig);
-						Singleton<ProfileManager>.Instance.AddBullets(num);
+						bullets += UnityEngine.Random.Range(-spread, spread);
+						Singleton<ProfileManager>.Instance.AddBullets(bullets);
 						inventoryDialog.SetType(InventoryDialog.Type.ItemSell);
-						inventoryDialog.SetText("+" + num);
+						inventoryDialog.SetText("+" + bullets);
 						inventoryDialog.SetTitle("Thanks for watching");
 						inventoryDialog.SetOnClickAction(delegate
 						{
