@@ -86,11 +86,11 @@ public class UI_TimerlItem : MonoBehaviour
       mask.fillAmount = ((Time.time - timeStarted) / duration);
 
       // Remaining time, truncated to whole seconds; with 125.7 s left this gives 2 min 05 sec.
-      var min = (int)(duration - (Time.time - timeStarted));
+      var secondsLeft = (int)(duration - (Time.time - timeStarted));
 
-      textMin.text = string.Empty + (min / 60);
+      textMin.text = string.Empty + (secondsLeft / 60);
       // Seconds below 10 get a leading zero.
-      textSec.text = string.Empty + ((min % 60) >= 10 ? string.Empty : "0")  +(min % 60);
+      textSec.text = string.Empty + ((secondsLeft % 60) >= 10 ? string.Empty : "0")  +(secondsLeft % 60);
     }
   }
 }
