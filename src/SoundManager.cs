@@ -22,9 +22,9 @@ public class SoundManager : Singleton<SoundManager> {
 
     void Awake () {
         curTracker = currentListenerObj.GetComponent<AudioSourceTracker>();
-        foreach (var v in audioListeners) {
+        foreach (var listener in audioListeners) {
             // Each listed object gets a new tracker with sourceCount sources.
-            v.obj.AddComponent<AudioSourceTracker>().AddAudioSources(v.sourceCount);
+            listener.obj.AddComponent<AudioSourceTracker>().AddAudioSources(listener.sourceCount);
         }
 
 
@@ -46,9 +46,9 @@ public class SoundManager : Singleton<SoundManager> {
     }
 
     public void OnCameraDisable(AudioSourceTracker tracker){
-            foreach (var _tracker in tracker.audioSources) {
-                if (_tracker.enabled)
-                _tracker.Stop();
+            foreach (var source in tracker.audioSources) {
+                if (source.enabled)
+                source.Stop();
 
             }
 
