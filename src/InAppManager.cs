@@ -29,9 +29,9 @@ public class InAppManager : Singleton<InAppManager>, IStoreListener
             var module = StandardPurchasingModule.Instance();
             ConfigurationBuilder builder = ConfigurationBuilder.Instance(module);
 
-            foreach (var pair in InAppProductId.ALL)
+            foreach (var productId in InAppProductId.ALL)
             {
-                builder.AddProduct(pair.StoreCode, ProductType.Consumable);
+                builder.AddProduct(productId.StoreCode, ProductType.Consumable);
             }
 
             UnityPurchasing.Initialize(this, builder);
@@ -93,10 +93,10 @@ public class InAppManager : Singleton<InAppManager>, IStoreListener
     {
         storeController = controller;
         storeExtensionProvider = extensions;
-        foreach (var pair in InAppProductId.ALL)
+        foreach (var productId in InAppProductId.ALL)
         {
-            var product = storeController.products.WithID(pair.StoreCode);
-            products.Add(new InAppProductDetail(pair, product.metadata.localizedPriceString,
+            var product = storeController.products.WithID(productId.StoreCode);
+            products.Add(new InAppProductDetail(productId, product.metadata.localizedPriceString,
             product.metadata.localizedTitle, product.metadata.localizedPrice));
         }
         EventPublisher.Publish(new InAppProductSuccessEvent(products.ToArray()));
