@@ -1,8 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Placeholder component with no behaviour yet; the class name is spelled differently from the file
-/// name.
+/// Placeholder component with no behaviour yet.
 /// </summary>
 public class InvnetoryNoADS : MonoBehaviour {
 
