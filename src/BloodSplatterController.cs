@@ -35,11 +35,11 @@ public class BloodSplatterController : MonoBehaviour
                     return;
                 }
             }
-            BloodLayer ingored = hit.collider.GetComponent<BloodLayer>();
-            if(ingored != null && ingored.isIngored) {
+            BloodLayer bloodLayer = hit.collider.GetComponent<BloodLayer>();
+            if(bloodLayer != null && bloodLayer.isIngored) {
                 return;
             }
-            if (ingored != null)
+            if (bloodLayer != null)
             {
                 float scale = 1f;
 

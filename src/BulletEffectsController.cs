@@ -60,10 +60,10 @@ public class BulletEffectsController : MonoBehaviour
         }
         else
         {
-            BulletEffect fastDecal = collider.GetComponent<BulletEffect>();
-            if(fastDecal != null)
+            BulletEffect bulletEffect = collider.GetComponent<BulletEffect>();
+            if(bulletEffect != null)
             {
-                type = fastDecal.type;
+                type = bulletEffect.type;
             }
         }  
 
