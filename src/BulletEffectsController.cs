@@ -90,10 +90,10 @@ public class BulletEffectsController : MonoBehaviour
         return ControllerOcclusionDynamic.instance.IsObjectVisible(point);
     }
 
-    private void newParticleInstance(Vector3 point, Vector3 normal, GameObject gameObject, bool mainPlayer)
+    private void newParticleInstance(Vector3 point, Vector3 normal, GameObject prefab, bool mainPlayer)
     {
-        if (mainPlayer && ObjectPool.CountSpawned(gameObject) == SIZE) {
-            List<GameObject> spawnedObjects = ObjectPool.GetSpawned(gameObject);
+        if (mainPlayer && ObjectPool.CountSpawned(prefab) == SIZE) {
+            List<GameObject> spawnedObjects = ObjectPool.GetSpawned(prefab);
             GameObject targetGO = null;
             foreach (GameObject spawnedParticle in spawnedObjects) {
                 if (!spawnedParticle.GetComponent<BulletEffectConfiguration>().mainPlayerBullet) {
@@ -115,11 +115,11 @@ public class BulletEffectsController : MonoBehaviour
             }      
             ObjectPool.Recycle(targetGO);
         }
-        else if (ObjectPool.CountSpawned(gameObject) == SIZE) {
+        else if (ObjectPool.CountSpawned(prefab) == SIZE) {
             return;
         }
 
-        GameObject particle = ObjectPool.Spawn(gameObject, point);
+        GameObject particle = ObjectPool.Spawn(prefab, point);
         particle.GetComponent<BulletEffectConfiguration>().mainPlayerBullet = mainPlayer;
         particle.transform.rotation = Quaternion.LookRotation(normal);
         particle.GetComponent<ParticleSystem>().Play();
