@@ -3,7 +3,7 @@ using UnityEngine;
 
 public class BloodSplatterController : MonoBehaviour
 {
-    private int layer;
+    private int layerMask;
     private FastDecalsAtlasRenderer fastDecalsAtlasRenderer;
     private GameObject bloodSplatter;
     public static BloodSplatterController instance;
@@ -20,18 +20,18 @@ public class BloodSplatterController : MonoBehaviour
         fastDecalsAtlasRenderer = GetComponent<FastDecalsAtlasRenderer>();
         var DefaultLayer = LayerMask.NameToLayer("Default");
         var BloodIgnoreLayer = LayerMask.NameToLayer("BloodIgnoreLayer");
-        layer = 1 << DefaultLayer | 1 << BloodIgnoreLayer;
+        layerMask = 1 << DefaultLayer | 1 << BloodIgnoreLayer;
     }
 
     public void effect(Vector3 point, Vector3 normal, Vector3 direction, Collider originalCollider)
     {
         newBloodSplatterInstance(point, direction);
         RaycastHit hit;
-        if (Physics.Raycast(new Ray(point, direction), out hit, distance, layer))
+        if (Physics.Raycast(new Ray(point, direction), out hit, distance, layerMask))
         {
             if (hit.collider == originalCollider) {
                 point = (hit.point + (direction * 0.3f));
-                if(!Physics.Raycast(new Ray(point, direction), out hit, distance, layer)) {
+                if(!Physics.Raycast(new Ray(point, direction), out hit, distance, layerMask)) {
                     return;
                 }
             }
