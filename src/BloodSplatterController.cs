@@ -46,7 +46,6 @@ public class BloodSplatterController : MonoBehaviour
                 Vector3 p = hit.point;
                 if (hit.collider.GetType() == typeof(BoxCollider))
                 {
-                    BoxCollider bCollider = (BoxCollider)hit.collider;
                     int rectColor = Random.Range(0, 6);
                     fastDecalsAtlasRenderer.DrawDecal(p + (hit.normal * OFFSET), scale, rectColor, hit.normal);
                 }  
