@@ -115,14 +115,14 @@ public class UI_ChatLog : MonoBehaviour, IUI_Button
             float delay = Time.time - timeLastMessageRecived;
             if (delay < timeActivePeriod)
             {
-                // ttt is how far into the fade window we are: with timeActivePeriod 5 and
-                // timeFadeOut 2, delay 4 gives ttt 1 and alpha 0.5.
-                float ttt = (timeFadeOut - (timeActivePeriod - delay));
-                if (ttt > 0)
+                // timeInFade is how far into the fade window we are: with timeActivePeriod 5 and
+                // timeFadeOut 2, delay 4 gives timeInFade 1 and alpha 0.5.
+                float timeInFade = (timeFadeOut - (timeActivePeriod - delay));
+                if (timeInFade > 0)
                 {
-                    // A timeFadeOut of zero never enters this branch, since ttt cannot be
+                    // A timeFadeOut of zero never enters this branch, since timeInFade cannot be
                     // positive.
-                    canvasGroup.alpha = Mathf.Max(0, (timeFadeOut - ttt) / timeFadeOut);
+                    canvasGroup.alpha = Mathf.Max(0, (timeFadeOut - timeInFade) / timeFadeOut);
                 }
                 return;
             }
