@@ -186,8 +186,8 @@ public class UI_GrenadeSelectController : MonoBehaviour
             for (int i = 0; i < listItem.Count; i++)
             {
                 float areaPrev = i * coef;
-                float areaNost = (i + 1) * coef;
-                if ((areaPrev <= slideCoeff) && ( slideCoeff < areaNost))
+                float areaNext = (i + 1) * coef;
+                if ((areaPrev <= slideCoeff) && ( slideCoeff < areaNext))
                 {
                     curItem = listItem[i];
                     curItem.Select();
