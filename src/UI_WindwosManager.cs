@@ -169,7 +169,7 @@ public class UI_WindwosManager : MonoBehaviour
             canvasGroup.priority = DEFAULT_PRIORITY;
 
             UI_Window w = null;
-            int gRang = -1;
+            int highestRank = -1;
             // Restores only the highest-ranked queued window. Ties go to the earliest in list
             // order, and ranks below 0 are never restored.
             for(int i=0;i<slot.Count;i++)
@@ -177,9 +177,9 @@ public class UI_WindwosManager : MonoBehaviour
                 if(slot[i] != window)
                     if(slot[i].isQueued)
                     {
-                        if(slot[i].rank > gRang)
+                        if(slot[i].rank > highestRank)
                         {
-                            gRang = slot[i].rank;
+                            highestRank = slot[i].rank;
                             w = slot[i];
                         }
                     }
