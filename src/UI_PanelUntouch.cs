@@ -6,7 +6,7 @@ using UnityEngine.UI;
 /// </summary>
 public class UI_PanelUntouch : UI_Window
 {
-	private float timeFixed1;
+	private float timeShowFixed;
 	
 	public Image fillImg;
 	
@@ -31,7 +31,7 @@ public class UI_PanelUntouch : UI_Window
 
 		timeUntouchable = lifeTime;
 		SetWindowLifetime(lifeTime);
-		timeFixed1 = Time.time;
+		timeShowFixed = Time.time;
 		base.Show();
 	}
 	
@@ -39,7 +39,7 @@ public class UI_PanelUntouch : UI_Window
 	{
 		if (isActive)
 		{
-			float t = Time.time - timeFixed1;
+			float t = Time.time - timeShowFixed;
 			// Clamp01 holds the fill at 0 once time runs past. A lifeTime of 0 divides by zero,
 			// and the clamp turns the result into 0 or 1.
 			fillImg.fillAmount = Mathf.Clamp01(1f - t / timeUntouchable);
