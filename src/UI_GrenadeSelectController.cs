@@ -58,7 +58,7 @@ public class UI_GrenadeSelectController : MonoBehaviour
             {
                 if ((i == count) || ((i < count) && (list[i].quant > 0)))
                 {
-                    GameObject temp = GameObject.Instantiate(itemPrefab, itemPrefab.transform.position, itemPrefab.transform.rotation) as GameObject;
+                    GameObject temp = GameObject.Instantiate(itemPrefab, itemPrefab.transform.position, itemPrefab.transform.rotation);
                     UI_GrenadeSelectItem item = temp.GetComponent<UI_GrenadeSelectItem>();
                     item.transform.SetParent(transform);
                     item.transform.localScale = itemPrefab.transform.localScale;

@@ -26,7 +26,7 @@ public class UI_IndicatorArmor : MonoBehaviour
             int curHp = ApplicationController.GC.pController.armor;
             textArmor.text = "" + curHp;
             // The bar assumes a maximum of 100: 40 armor fills 0.4.
-            barArmor.fillAmount = (float)curHp / 100f;
+            barArmor.fillAmount = curHp / 100f;
 
             // Exactly 25 and 50 fall outside every range, so the colour stays as it was.
             if (curHp < 50 && curHp > 25)

@@ -23,7 +23,7 @@ public class UI_IndicatorHp : MonoBehaviour
             textHP.text = "" + curHp;
             // The bar assumes a maximum of 100: 75 hp fills 0.75. Exactly 25 or 50 keeps the
             // previous colour.
-            barHP.fillAmount = (float)curHp / 100f;
+            barHP.fillAmount = curHp / 100f;
 
             if (curHp < 50 && curHp > 25)
             {

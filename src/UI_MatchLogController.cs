@@ -170,7 +170,7 @@ public class UI_MatchLogController : MonoBehaviour {
 	// creates new message in log
 	public void SetLog(PlayerInfo player1, PlayerInfo player2, int weaponNO, bool isHeadShot)
 	{
-		GameObject go = (GameObject)Instantiate(logPrefab, logPrefab.transform.position, logPrefab.transform.rotation);
+		GameObject go = Instantiate(logPrefab, logPrefab.transform.position, logPrefab.transform.rotation);
 		go.transform.SetParent(matchLogTransform, false);
 		MatchLogLabel label = go.GetComponent<MatchLogLabel>();
 

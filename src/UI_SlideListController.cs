@@ -108,7 +108,7 @@ public class UI_SlideListController : MonoBehaviour {
                 GameObject slideItem;
 
 
-                slideItem = Instantiate(slideComponentPrefab, slideComponentPrefab.transform.position, slideComponentPrefab.transform.rotation) as GameObject;
+                slideItem = Instantiate(slideComponentPrefab, slideComponentPrefab.transform.position, slideComponentPrefab.transform.rotation);
 
                 slideItem.transform.parent = transform;
                 slideItem.transform.localScale = slideComponentPrefab.transform.localScale;
