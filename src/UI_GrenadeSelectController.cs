@@ -131,7 +131,7 @@ public class UI_GrenadeSelectController : MonoBehaviour
                 {
                     AppLogger.Log("  p  c " + prefabContainer);
                     // With no weapons in stock a fixed icon with a count of 0 is shown.
-                    defaultItem.iconImage.sprite = prefabContainer.GetWeaponIcon(51);
+                    defaultItem.iconImage.sprite = prefabContainer.GetWeaponIcon(WeaponData.GetWeaponNo(WeaponData.Name.HEGrenade));
                     defaultItem.text.text = "" + 0;
                     defaultItem.isCancelItem = false;
                     defaultItem.weapon = null;
