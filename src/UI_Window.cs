@@ -26,7 +26,7 @@ public class UI_Window : MonoBehaviour
     /// <summary>
     /// Lower value wins: the manager keeps the minimum priority of shown windows.
     /// </summary>
-    public int priority = 6;
+    public int priority = UI_WindwosManager.DEFAULT_PRIORITY;
 
 
     [HideInInspector]
