@@ -32,7 +32,7 @@ public class UI_Window : MonoBehaviour
     [HideInInspector]
 	public bool isQueued;
     protected bool isSetForFrame;
-    protected bool isSetForFrame2;
+    protected bool wasSetForFrame;
 
 	public int rank;
 	public SlotType slotType;
@@ -87,7 +87,7 @@ public class UI_Window : MonoBehaviour
     	lifetimeType = type;
 
     	if(type == WindowLifetime.PerFrame)
-    		isSetForFrame = isSetForFrame2 = true;
+    		isSetForFrame = wasSetForFrame = true;
 
     	
     }
@@ -144,13 +144,13 @@ public class UI_Window : MonoBehaviour
     	if(isActive && lifetimeType == WindowLifetime.PerFrame)
     	{
     		
-    		if(!isSetForFrame && isSetForFrame2)
+    		if(!isSetForFrame && wasSetForFrame)
     		{
     			Hide();
     		}
 
     		if(!isSetForFrame)
-    			isSetForFrame2 = false;
+    			wasSetForFrame = false;
 
     		if(isSetForFrame)
     			isSetForFrame = false;
