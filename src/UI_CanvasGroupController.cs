@@ -84,16 +84,16 @@ public class UI_CanvasGroupController : MonoBehaviour
 		// rankDisabled.
 		if(item.diableLessPriority)
 		{
-			List<UI_CanvasGroup> list2 = GetList(item.priority, GetType.less);
-			if(list2 != null)
+			List<UI_CanvasGroup> lowerGroups = GetList(item.priority, GetType.less);
+			if(lowerGroups != null)
 			{
-				for(int i = 0; i < list2.Count; i++)
+				for(int i = 0; i < lowerGroups.Count; i++)
 				{
-					if(list2[i].isActive)
+					if(lowerGroups[i].isActive)
 					{
-						list2[i].Disable();
-						item.AddDisabledCanvas(list2[i]);
-						list2[i].rankDisabled++;
+						lowerGroups[i].Disable();
+						item.AddDisabledCanvas(lowerGroups[i]);
+						lowerGroups[i].rankDisabled++;
 					}
 				}
 			}
