@@ -51,7 +51,7 @@ public class UI_GrenadeSelectController : MonoBehaviour
         {
             int count = list.Count;
             DestroyItems();
-            int tempCounter = 0;
+            int rowCount = 0;
             // Runs one step past the list to append a cancel entry last; only weapons with quant >
             // 0 get rows.
             for (int i = 0; i <= count; i++)
@@ -63,8 +63,8 @@ public class UI_GrenadeSelectController : MonoBehaviour
                     item.transform.SetParent(transform);
                     item.transform.localScale = itemPrefab.transform.localScale;
                     // Each new row sits 97 units below the previous one.
-                    item.transform.localPosition -= new Vector3(0, 97 * tempCounter, 0);
-                    tempCounter++;
+                    item.transform.localPosition -= new Vector3(0, 97 * rowCount, 0);
+                    rowCount++;
                     if (i < count)
                     {
                         item.weapon = list[i];
