@@ -23,23 +23,23 @@ public class UI_IndicatorArmor : MonoBehaviour
     {
         if (ApplicationController.GC.pController != null)
         {
-            int curHp = ApplicationController.GC.pController.armor;
-            textArmor.text = "" + curHp;
+            int curArmor = ApplicationController.GC.pController.armor;
+            textArmor.text = "" + curArmor;
             // The bar assumes a maximum of 100: 40 armor fills 0.4.
-            barArmor.fillAmount = curHp / 100f;
+            barArmor.fillAmount = curArmor / 100f;
 
             // Exactly 25 and 50 fall outside every range, so the colour stays as it was.
-            if (curHp < 50 && curHp > 25)
+            if (curArmor < 50 && curArmor > 25)
             {
                 barArmor.color = damagedColor_50;
             }
 
-            if (curHp < 25)
+            if (curArmor < 25)
             {
                 barArmor.color = damagedColor_25;
             }
 
-            if (curHp > 50)
+            if (curArmor > 50)
             {
                 barArmor.color = defaultColor;
             }
