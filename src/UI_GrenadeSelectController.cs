@@ -51,20 +51,20 @@ public class UI_GrenadeSelectController : MonoBehaviour
         {
             int count = list.Count;
             DestroyItems();
-            int tempCounter = 0;
+            int rowCount = 0;
             // Runs one step past the list to append a cancel entry last; only weapons with quant >
             // 0 get rows.
             for (int i = 0; i <= count; i++)
             {
                 if ((i == count) || ((i < count) && (list[i].quant > 0)))
                 {
-                    GameObject temp = GameObject.Instantiate(itemPrefab, itemPrefab.transform.position, itemPrefab.transform.rotation) as GameObject;
+                    GameObject temp = GameObject.Instantiate(itemPrefab, itemPrefab.transform.position, itemPrefab.transform.rotation);
                     UI_GrenadeSelectItem item = temp.GetComponent<UI_GrenadeSelectItem>();
                     item.transform.SetParent(transform);
                     item.transform.localScale = itemPrefab.transform.localScale;
                     // Each new row sits 97 units below the previous one.
-                    item.transform.localPosition -= new Vector3(0, 97 * tempCounter, 0);
-                    tempCounter++;
+                    item.transform.localPosition -= new Vector3(0, 97 * rowCount, 0);
+                    rowCount++;
                     if (i < count)
                     {
                         item.weapon = list[i];
@@ -131,7 +131,7 @@ public class UI_GrenadeSelectController : MonoBehaviour
                 {
                     AppLogger.Log("  p  c " + prefabContainer);
                     // With no weapons in stock a fixed icon with a count of 0 is shown.
-                    defaultItem.iconImage.sprite = prefabContainer.GetWeaponIcon(51);
+                    defaultItem.iconImage.sprite = prefabContainer.GetWeaponIcon(WeaponData.GetWeaponNo(WeaponData.Name.HEGrenade));
                     defaultItem.text.text = "" + 0;
                     defaultItem.isCancelItem = false;
                     defaultItem.weapon = null;
@@ -186,8 +186,8 @@ public class UI_GrenadeSelectController : MonoBehaviour
             for (int i = 0; i < listItem.Count; i++)
             {
                 float areaPrev = i * coef;
-                float areaNost = (i + 1) * coef;
-                if ((areaPrev <= slideCoeff) && ( slideCoeff < areaNost))
+                float areaNext = (i + 1) * coef;
+                if ((areaPrev <= slideCoeff) && ( slideCoeff < areaNext))
                 {
                     curItem = listItem[i];
                     curItem.Select();
