@@ -89,7 +89,7 @@ public class UI_LeaderBoardItem : MonoBehaviour {
 	{
 		imgWeapon.sprite = PrefabContainer.instance.GetWeaponIcon (weaponNO);
 		imgWeaponFill.fillAmount = progress;
-		// Weapon number 47 gets the last-weapon colour.
+		// The golden pistol gets the last-weapon colour.
 		imgWeapon.color = (weaponNO != WeaponData.GetWeaponNo(WeaponData.Name.GoldenPistol)) ? colorWeaponNormal : colorWeaponLast; 
 	}
 
