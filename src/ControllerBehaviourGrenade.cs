@@ -71,7 +71,7 @@ public class ControllerBehaviourGrenade : MonoBehaviour {
             gInfo.isRetrieveInfo = false;
             AppLogger.Log(" gr NO " + gInfo.weaponNo);
             GameObject prefab = PrefabContainer.instance.GetWeaponItem(gInfo.weaponNo).prefab;
-            GameObject newGameObject = (GameObject)GameObject.Instantiate(prefab);
+            GameObject newGameObject = GameObject.Instantiate(prefab);
             Grenade gController = newGameObject.GetComponent<Grenade>();
             gController.isNetworkControlled = true;
             gController.SetInfo(gInfo);
@@ -139,7 +139,7 @@ public class ControllerBehaviourGrenade : MonoBehaviour {
 
 
         GameObject prefab = PrefabContainer.instance.GetWeaponItem(weaponNo).prefab;
-        GameObject newGameObject = (GameObject)GameObject.Instantiate(prefab);
+        GameObject newGameObject = GameObject.Instantiate(prefab);
         Grenade gController = newGameObject.GetComponent<Grenade>();
         gController.pController = pC;
         gController.isNetworkControlled = false;

@@ -34,7 +34,7 @@ public class RifleAnimatorEvents : WeaponAnimatorEvents
     /// </summary>
     void AttachMagazine()
     {
-        var magazine = GameObject.Instantiate(magazinePrefab) as GameObject;
+        var magazine = GameObject.Instantiate(magazinePrefab);
         magazineController = magazine.GetComponent<MagazineController>();
         magazineController.AttachHand(leftHand);
         magazinePrefab.SetActive(false);
