@@ -131,8 +131,6 @@ public class ControllerFlag : MonoBehaviour {
 	/// </summary>
 	public void SendFalgInfo(FlagInfo fInfo)
 	{
-		FlagController fController = fInfo.side == PlayerSide.CT ? flagCT : flagTR; 
-
 		fInfo.sendTime = PhotonNetwork.time;
 
 		channel.SendFlagInfo(fInfo);
@@ -181,9 +179,6 @@ public class ControllerFlag : MonoBehaviour {
 			// A placed flag that was not returned home means it was scored at the enemy base.
 			if(fInfo.state == FlagController.FlagStates.Placed && !fInfo.isReturned)
 			{
-			 	string message = GameController.instance.playerInfoLocal.side != fInfo.side ? "CATURED FLAG" : "ENEMY CAPTURED FLAG";
-
-				
 				if(GameController.instance.playerInfoLocal.side == fInfo.side)
 				{
 					UI_WindwosManager.instance.panelFlagInfo.OnCaptured(false, fInfo.side);

@@ -295,9 +295,6 @@ public class FlagController : MonoBehaviour {
 		FlagInfo traceFlagInfo = FlagInfo.GetUnhashedInfo(GameController.instance.matchInfo.flagData[PlayerInfo.GetSideNo(side)] as ExitGames.Client.Photon.Hashtable);
 
 
-		string fInfoStr = GameController.instance.matchInfo.flagData[PlayerInfo.GetSideNo(PlayerSide.CT) + 10] as string;
-
-
 		PlayerInfo pInfo =  GameController.instance.GetPlayerInfo(traceFlagInfo.playerHID);
 
 		if(traceFlagInfo.state == FlagStates.Captured)

@@ -92,7 +92,6 @@ public class GunController : Weaponry
         shootData.shotNO %= audioData.audioSources.Length;
 
         double time = AudioSettings.dspTime;
-        double numerator = time - shootData.lastFiredTime;
 
         // lastFiredTime is on the DSP audio clock. Example: with fireRate 0.1 and dspTime 5.0, the
         // first shot gives 0.1, which is below 5.0, so the value jumps to 6.0.
@@ -108,8 +107,6 @@ public class GunController : Weaponry
         // advance.
         audioData.audioSources[shootData.shotNO].clip = audioData.shootClip;
         audioData.audioSources[shootData.shotNO].Play();
-
-        var nextShotNo = (shootData.shotNO + 1) % audioData.audioSources.Length;
 
         // Increment count
         shootData.shotNO++;
