@@ -54,15 +54,15 @@ public class ControllerBehaviourGrenade : MonoBehaviour {
         GrenadeInfo gInfo = new GrenadeInfo();
         gInfo.UnHashInfo(gInfoHash);
 
-        Grenade newGrenade = FindGrenade(gInfo.ID);
+        Grenade grenade = FindGrenade(gInfo.ID);
         AppLogger.Log("gr ID " + gInfo.ID );
-        if (newGrenade != null)
+        if (grenade != null)
         {
             // Replies to a retrieve request are ignored for grenades already known, so they never
             // overwrite live state.
             if (!gInfo.isRetrieveInfo)
             {
-                newGrenade.SetInfo(gInfo);
+                grenade.SetInfo(gInfo);
             }
         }
         else

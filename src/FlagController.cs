@@ -66,9 +66,7 @@ public class FlagController : MonoBehaviour {
 	{
 		AppLogger.Log("GOT FLAG INFO   #######  HID   " + flagInfo.playerHID);
 
-		// prevState holds the incoming state, not the old one; the branches below act on the new
-		// state.
-		FlagStates prevState = fInfo.state;
+		FlagStates newState = fInfo.state;
 
 		if(fInfo.state == FlagStates.Captured)
 		{
@@ -81,12 +79,12 @@ public class FlagController : MonoBehaviour {
 
 		flagInfo = fInfo;
 
-		if(prevState == FlagStates.Captured)
+		if(newState == FlagStates.Captured)
 		{
 			OnCaptured();
 			
 		}
-		else if(prevState == FlagStates.Dropped)
+		else if(newState == FlagStates.Dropped)
 		{
 			// A dropped flag is only moved again when it is more than 2 units from the reported
 			// spot, which avoids jitter from repeated updates.
@@ -95,7 +93,7 @@ public class FlagController : MonoBehaviour {
 				OnDropped();
 			}
 		}
-		else if(prevState == FlagStates.Placed)
+		else if(newState == FlagStates.Placed)
 		{
 			OnPlaced();
 		}

@@ -13,7 +13,7 @@ public class GeneratorController : Photon.MonoBehaviour {
     /// <summary>
     /// Large value so no start time has passed before the player threshold is reached.
     /// </summary>
-    float startDelay = 100000;
+    float startTime = 100000;
 
     void Awake()
     {
@@ -28,10 +28,10 @@ public class GeneratorController : Photon.MonoBehaviour {
    void Update()
     {
 
-        // started latches, so startDelay is set only once even if players later leave.
+        // started latches, so startTime is set only once even if players later leave.
         if (!started && PhotonNetwork.playerList.Length >= GameController.playerCount) {
             started = true;
-            startDelay = Time.time + 5;
+            startTime = Time.time + 5;
         }
     }
 
