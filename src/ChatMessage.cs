@@ -23,17 +23,17 @@ public class ChatMessage {
 	/// keys.
 	/// </summary>
 	public static ChatMessage GetInfoUnhashed (Hashtable hashtable) {
-			object msgT;
+			object value;
 			ChatMessage ms=new ChatMessage();
 				
-			hashtable.TryGetValue("T", out msgT);
-			ms.sendTime=(double)msgT;
+			hashtable.TryGetValue("T", out value);
+			ms.sendTime=(double)value;
 				
-			hashtable.TryGetValue("PID", out msgT);
-			ms.playerID = (int)msgT;
+			hashtable.TryGetValue("PID", out value);
+			ms.playerID = (int)value;
 
-			hashtable.TryGetValue("MS", out msgT);
-			ms.message = (string)msgT;
+			hashtable.TryGetValue("MS", out value);
+			ms.message = (string)value;
 
 			return ms;
 	}

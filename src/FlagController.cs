@@ -233,15 +233,15 @@ public class FlagController : MonoBehaviour {
 
 
 
-		// These tags are passed to the raycast that finds the ground under the drop point.
-		string[] input = new string[4];
-		input[0] = "trigger";
-		input[1] = "localPlayer";
-		input[2] = "grenade";
-		input[3] = "player";
+		// These layers are left out of the raycast that finds the ground under the drop point.
+		string[] excludedLayers = new string[4];
+		excludedLayers[0] = "trigger";
+		excludedLayers[1] = "localPlayer";
+		excludedLayers[2] = "grenade";
+		excludedLayers[3] = "player";
 
 		RaycastHit hit;
-		if(CameraController.PhysRaycast(transform.position, Vector3.down, 100, out hit, input, includeLayer, true, true))
+		if(CameraController.PhysRaycast(transform.position, Vector3.down, 100, out hit, excludedLayers, includeLayer, true, true))
 		{
 			// The flag rests 1 unit above the ground hit, or above the carrier if no ground is
 			// found within 100 units.
