@@ -27,8 +27,6 @@ public class Weapon {
 
 	public Weapon Clone () {
 		// This is a shallow copy, so the clone points at the same gun and grenade controllers.
-		Weapon ret = (Weapon)this.MemberwiseClone ();
-
-		return ret;
+		return (Weapon)this.MemberwiseClone ();
 	}
 }
