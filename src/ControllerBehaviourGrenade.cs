@@ -54,15 +54,15 @@ public class ControllerBehaviourGrenade : MonoBehaviour {
         GrenadeInfo gInfo = new GrenadeInfo();
         gInfo.UnHashInfo(gInfoHash);
 
-        Grenade newGrenade = FindGrenade(gInfo.ID);
+        Grenade grenade = FindGrenade(gInfo.ID);
         AppLogger.Log("gr ID " + gInfo.ID );
-        if (newGrenade != null)
+        if (grenade != null)
         {
             // Replies to a retrieve request are ignored for grenades already known, so they never
             // overwrite live state.
             if (!gInfo.isRetrieveInfo)
             {
-                newGrenade.SetInfo(gInfo);
+                grenade.SetInfo(gInfo);
             }
         }
         else
@@ -71,7 +71,7 @@ public class ControllerBehaviourGrenade : MonoBehaviour {
             gInfo.isRetrieveInfo = false;
             AppLogger.Log(" gr NO " + gInfo.weaponNo);
             GameObject prefab = PrefabContainer.instance.GetWeaponItem(gInfo.weaponNo).prefab;
-            GameObject newGameObject = (GameObject)GameObject.Instantiate(prefab);
+            GameObject newGameObject = GameObject.Instantiate(prefab);
             Grenade gController = newGameObject.GetComponent<Grenade>();
             gController.isNetworkControlled = true;
             gController.SetInfo(gInfo);
@@ -139,7 +139,7 @@ public class ControllerBehaviourGrenade : MonoBehaviour {
 
 
         GameObject prefab = PrefabContainer.instance.GetWeaponItem(weaponNo).prefab;
-        GameObject newGameObject = (GameObject)GameObject.Instantiate(prefab);
+        GameObject newGameObject = GameObject.Instantiate(prefab);
         Grenade gController = newGameObject.GetComponent<Grenade>();
         gController.pController = pC;
         gController.isNetworkControlled = false;

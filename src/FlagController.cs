@@ -66,9 +66,7 @@ public class FlagController : MonoBehaviour {
 	{
 		AppLogger.Log("GOT FLAG INFO   #######  HID   " + flagInfo.playerHID);
 
-		// prevState holds the incoming state, not the old one; the branches below act on the new
-		// state.
-		FlagStates prevState = fInfo.state;
+		FlagStates newState = fInfo.state;
 
 		if(fInfo.state == FlagStates.Captured)
 		{
@@ -81,12 +79,12 @@ public class FlagController : MonoBehaviour {
 
 		flagInfo = fInfo;
 
-		if(prevState == FlagStates.Captured)
+		if(newState == FlagStates.Captured)
 		{
 			OnCaptured();
 			
 		}
-		else if(prevState == FlagStates.Dropped)
+		else if(newState == FlagStates.Dropped)
 		{
 			// A dropped flag is only moved again when it is more than 2 units from the reported
 			// spot, which avoids jitter from repeated updates.
@@ -95,7 +93,7 @@ public class FlagController : MonoBehaviour {
 				OnDropped();
 			}
 		}
-		else if(prevState == FlagStates.Placed)
+		else if(newState == FlagStates.Placed)
 		{
 			OnPlaced();
 		}
@@ -235,15 +233,15 @@ public class FlagController : MonoBehaviour {
 
 
 
-		// These tags are passed to the raycast that finds the ground under the drop point.
-		string[] input = new string[4];
-		input[0] = "trigger";
-		input[1] = "localPlayer";
-		input[2] = "grenade";
-		input[3] = "player";
+		// These layers are left out of the raycast that finds the ground under the drop point.
+		string[] excludedLayers = new string[4];
+		excludedLayers[0] = "trigger";
+		excludedLayers[1] = "localPlayer";
+		excludedLayers[2] = "grenade";
+		excludedLayers[3] = "player";
 
 		RaycastHit hit;
-		if(CameraController.PhysRaycast(transform.position, Vector3.down, 100, out hit, input, includeLayer, true, true))
+		if(CameraController.PhysRaycast(transform.position, Vector3.down, 100, out hit, excludedLayers, includeLayer, true, true))
 		{
 			// The flag rests 1 unit above the ground hit, or above the carrier if no ground is
 			// found within 100 units.
@@ -293,9 +291,6 @@ public class FlagController : MonoBehaviour {
 	void FlagStateTrace()
 	{
 		FlagInfo traceFlagInfo = FlagInfo.GetUnhashedInfo(GameController.instance.matchInfo.flagData[PlayerInfo.GetSideNo(side)] as ExitGames.Client.Photon.Hashtable);
-
-
-		string fInfoStr = GameController.instance.matchInfo.flagData[PlayerInfo.GetSideNo(PlayerSide.CT) + 10] as string;
 
 
 		PlayerInfo pInfo =  GameController.instance.GetPlayerInfo(traceFlagInfo.playerHID);
