@@ -38,9 +38,9 @@ public class OcclusionBakeUI : MonoBehaviour {
 		gameObject.SetActive(isActive);
 	}
 
-	public void SetProgress(float percantage)
+	public void SetProgress(float percentage)
 	{
-		progressPrecent.text = string.Empty + percantage + " %";
+		progressPrecent.text = string.Empty + percentage + " %";
 	}
 
 	/// <summary>

@@ -17,10 +17,10 @@ public class buttonTest : MonoBehaviour, IPointerDownHandler {
 		
 	}
 
-	public void OnPointerDown(PointerEventData poinetrData)
+	public void OnPointerDown(PointerEventData pointerData)
 	{
 		// Press position can differ from position, so both are printed.
-		string s = "down " + Time.time + " pos " + poinetrData.position + " ppos " + poinetrData.pressPosition + " ppsos " + " id " + poinetrData.pointerId;
+		string s = "down " + Time.time + " pos " + pointerData.position + " ppos " + pointerData.pressPosition + " ppsos " + " id " + pointerData.pointerId;
 		AppLogger.Log(s);
 		text.text = s;
 	}
