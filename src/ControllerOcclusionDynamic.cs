@@ -55,7 +55,6 @@ public class ControllerOcclusionDynamic : MonoBehaviour {
 		// are ignored.
 		if (Physics.Raycast (startpoint, dir.normalized, out hit, dist, layer)) 
 		{
-			float ang = Vector3.Angle(hit.normal, dir.normalized);
 			return true;
 		}
 
@@ -84,8 +83,6 @@ public class ControllerOcclusionDynamic : MonoBehaviour {
 		points[2] = pController.transform.position + Vector3.up * 0.9f - right * 0.6f;
 		points[3] = pController.transform.position + Vector3.up * 1.8f;
 		points[4] = pController.transform.position + Vector3.up * 0.2f;
-
-		bool result = false;
 
 		foreach(Vector3 p in points)
 		{

@@ -194,15 +194,14 @@ public class MeshCombiner {
             // The 1e-6 tolerance keeps a vertex shared when the two UVs are nearly equal.
             if (isVertexUsed[uindex1] && Vector2.Distance(sourceUV[index],targetUV[uindex1])>1e-06)
             {
-                int tmp = triang1.uvIndex[i];
                 // The copy's final index is the current count plus pending additions, because the
                 // add lists are appended after the loop. For example, 100 UVs plus 2 pending gives
                 // 102.
                 triang1.uvIndex[i] = targetUV.Count + addUV1.Count;
                 addUV2.Add(sourceUV[index]);
-                addVertices.Add(targetVert[tmp]);
-                addUV1.Add(targetUV0[tmp]);
-                addNormals.Add(targetNormals[tmp]);
+                addVertices.Add(targetVert[uindex1]);
+                addUV1.Add(targetUV0[uindex1]);
+                addNormals.Add(targetNormals[uindex1]);
 
             }
             else {
