@@ -27,7 +27,7 @@ public class FPSExamplePerformanceBreakdown : MonoBehaviour {
 		// create a bunch of cubes...	
 		int cubeCount = 0;
 		// Cube root rounded to nearest; 6000 gives about 18.17, so side 18 and 5832 cubes.
-		int cubeSide = System.Convert.ToInt32(Mathf.Pow(animateCount*1f, 0.33333334f));
+		int cubeSide = System.Convert.ToInt32(Mathf.Pow(animateCount, 0.33333334f));
 		Vector3 box;
         
 		for (var ix=0; ix<cubeSide; ix++)
@@ -57,7 +57,7 @@ public class FPSExamplePerformanceBreakdown : MonoBehaviour {
 	{
 		yield return new WaitForSeconds(delayTime);
 		// Needs an FPSGraphC on the same GameObject.
-		var fpsGraph = gameObject.GetComponent(typeof(FPSGraphC)) as FPSGraphC;
+		var fpsGraph = gameObject.GetComponent<FPSGraphC>();
 		fpsGraph.showPerformance();
 	}
 
