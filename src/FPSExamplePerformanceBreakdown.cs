@@ -36,13 +36,13 @@ public class FPSExamplePerformanceBreakdown : MonoBehaviour {
 			{
 				for (var iz=0; iz<cubeSide; iz++)
 				{
-					var gameObject = GameObject.CreatePrimitive(PrimitiveType.Cube);
+					var cube = GameObject.CreatePrimitive(PrimitiveType.Cube);
 					// Colliders are removed so only rendering cost is measured.
-					Destroy(gameObject.GetComponent(typeof(BoxCollider)));
+					Destroy(cube.GetComponent(typeof(BoxCollider)));
 					// Spacing of 3 units leaves a 2-unit gap between unit cubes.
 					box = new Vector3(ix*3,iy*3,iz*3);
-					gameObject.transform.position = box;
-					gameObject.name = "cube"+cubeCount;
+					cube.transform.position = box;
+					cube.name = "cube"+cubeCount;
 					cubeCount++;
 				}
 			}
