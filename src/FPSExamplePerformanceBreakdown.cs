@@ -27,7 +27,7 @@ public class FPSExamplePerformanceBreakdown : MonoBehaviour {
 		// create a bunch of cubes...	
 		int cubeCount = 0;
 		// Cube root rounded to nearest; 6000 gives about 18.17, so side 18 and 5832 cubes.
-		int cubeSide = System.Convert.ToInt32(Mathf.Pow(animateCount*1f, 0.33333334f));
+		int cubeSide = System.Convert.ToInt32(Mathf.Pow(animateCount, 0.33333334f));
 		Vector3 box;
         
 		for (var ix=0; ix<cubeSide; ix++)
@@ -36,13 +36,13 @@ public class FPSExamplePerformanceBreakdown : MonoBehaviour {
 			{
 				for (var iz=0; iz<cubeSide; iz++)
 				{
-					var gameObject = GameObject.CreatePrimitive(PrimitiveType.Cube);
+					var cube = GameObject.CreatePrimitive(PrimitiveType.Cube);
 					// Colliders are removed so only rendering cost is measured.
-					Destroy(gameObject.GetComponent(typeof(BoxCollider)));
+					Destroy(cube.GetComponent(typeof(BoxCollider)));
 					// Spacing of 3 units leaves a 2-unit gap between unit cubes.
 					box = new Vector3(ix*3,iy*3,iz*3);
-					gameObject.transform.position = box;
-					gameObject.name = "cube"+cubeCount;
+					cube.transform.position = box;
+					cube.name = "cube"+cubeCount;
 					cubeCount++;
 				}
 			}
@@ -57,7 +57,7 @@ public class FPSExamplePerformanceBreakdown : MonoBehaviour {
 	{
 		yield return new WaitForSeconds(delayTime);
 		// Needs an FPSGraphC on the same GameObject.
-		var fpsGraph = gameObject.GetComponent(typeof(FPSGraphC)) as FPSGraphC;
+		var fpsGraph = gameObject.GetComponent<FPSGraphC>();
 		fpsGraph.showPerformance();
 	}
 
