@@ -108,7 +108,7 @@ public class CountryCodeHelper : Singleton<CountryCodeHelper>
         // A request is made only when no code is stored yet, so one successful lookup is reused on
         // later runs.
         if (GetCountryCode(null) == null) {
-            CountryCodeHelper.Instance.Get<IpInfo>(System.Environment.GetEnvironmentVariable("IPINFO_URL") ?? "http://127.0.0.1:5080/ipinfo/", asc);
+            CountryCodeHelper.Instance.Get<IpInfo>(System.Environment.GetEnvironmentVariable("IPINFO_URL") ?? "http://127.0.0.1:5080/ipinfo/", onIpInfoLoaded);
         }
     }
 
@@ -116,7 +116,7 @@ public class CountryCodeHelper : Singleton<CountryCodeHelper>
     /// This receives null when the request or the parsing failed. In that case nothing is stored,
     /// and the next Awake tries again.
     /// </summary>
-    private static System.Action<IpInfo> asc = delegate(IpInfo result) {
+    private static System.Action<IpInfo> onIpInfoLoaded = delegate(IpInfo result) {
         try {
             if (result != null) {
                 Log.Info(TAG, "Success country code loaded " + result.Country);
