@@ -135,13 +135,13 @@ public class GooglePlayGameServices : IGameServices
     {
         Log.Info(TAG, "Parsing UserData " + str);
         var hashtable = new Hashtable();
-        var mas = str.Split(';');
-        foreach (var result in mas)
+        var entries = str.Split(';');
+        foreach (var entry in entries)
         {
             try
             {
-                var temp = result.Split(new[] { '=' }, 2);
-                hashtable[temp[0]] = temp[1];
+                var keyAndValue = entry.Split(new[] { '=' }, 2);
+                hashtable[keyAndValue[0]] = keyAndValue[1];
             }
             catch (Exception e)
             {
