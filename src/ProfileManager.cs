@@ -126,11 +126,11 @@ public class ProfileManager : Singleton<ProfileManager>
     /// <summary>
     /// Looks through the full case catalog, not just the player's cases.
     /// </summary>
-    private CaseData GetCaseByCode(int inventoryCode)
+    private CaseData GetCaseByCode(int caseCode)
     {
         foreach (CaseData caseData in cases)
         {
-            if (caseData.NumberCode == inventoryCode)
+            if (caseData.NumberCode == caseCode)
             {
                 return caseData;
             }
