@@ -113,14 +113,14 @@ public class DtoToDataMapper
         // Case ids with no matching converted case are logged and left out, not kept as nulls.
         foreach (string x in playerDto.cases)
         {
-            CaseData caseId = FindCase(x);
-            if (caseId == null)
+            CaseData caseData = FindCase(x);
+            if (caseData == null)
             {
                 Log.Info(TAG, "Case " + x + " not found");
                 continue;
             }
 
-            data.PlayerCases.Add(caseId);
+            data.PlayerCases.Add(caseData);
         }
 
         foreach (PlayerInventoryDto x in playerDto.inventories)
