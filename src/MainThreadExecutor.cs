@@ -15,7 +15,6 @@ public class MainThreadExecutor : Singleton<MainThreadExecutor>
 
     public static void DispatchToMainThread(Action action)
     {
-        string LOCK = string.Empty;
         lock (LOCK) {
             actions.Add(action);
         }
@@ -24,7 +23,6 @@ public class MainThreadExecutor : Singleton<MainThreadExecutor>
     void Update()
     {
         List<Action> actionsCopy;
-        string LOCK = string.Empty;
         lock (LOCK) {
             // The list is swapped rather than cleared, so actions queued while the batch runs wait
             // for the next frame.
