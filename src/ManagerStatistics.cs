@@ -69,7 +69,7 @@ public class ManagerStatistics : MonoBehaviour {
 	}
 
 	public void NewRankOpened(int leftTime, int pointsInterval, int newRankNum, int oldRankNum){
-		float pointsForSec = (float)pointsInterval / (float)leftTime;
+		float pointsForSec = (float)pointsInterval / leftTime;
 
 	}
 
