@@ -35,7 +35,7 @@ public class ProfileManager : Singleton<ProfileManager>
 
         // Firing ready here lets listeners use PlayerData; the token is stored first, so a save
         // started by a listener during publish has it.
-        print(("Prize loaded, count:= ") + prizes.Count);
+        print("Prize loaded, count:= " + prizes.Count);
         token = SessionToken.Get();
         EventPublisher.Publish(new ProfileManagerReadyEvent());
     }
@@ -400,7 +400,7 @@ public class ProfileManager : Singleton<ProfileManager>
         // stays the same as well.
         if(points - playerData.Points > 40000)
         {
-            Singleton<StatisticsManager>.Instance.LogEvent(("Incorrect points"), (points - playerData.Points) + "", null);
+            Singleton<StatisticsManager>.Instance.LogEvent("Incorrect points", (points - playerData.Points) + "", null);
             return;
         }
 
