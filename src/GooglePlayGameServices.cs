@@ -27,8 +27,8 @@ public class GooglePlayGameServices : IGameServices
             Log.Error(TAG, "User not authenticated");
             throw new Exception("User not authenticated");
         }
-        ISavedGameClient isgc = PlayGamesPlatform.Instance.SavedGame;
-        isgc.OpenWithAutomaticConflictResolution(STORE_NAME, DataSource.ReadCacheOrNetwork,
+        ISavedGameClient savedGameClient = PlayGamesPlatform.Instance.SavedGame;
+        savedGameClient.OpenWithAutomaticConflictResolution(STORE_NAME, DataSource.ReadCacheOrNetwork,
                     ConflictResolutionStrategy.UseLongestPlaytime, (status, game) =>
         {
             if (status == SavedGameRequestStatus.Success)
@@ -82,8 +82,8 @@ public class GooglePlayGameServices : IGameServices
         }
         var hashtable = new Hashtable();
         hashtable[SESSION_TOKEN] = sessionToken;
-        ISavedGameClient isgc = PlayGamesPlatform.Instance.SavedGame;
-        isgc.OpenWithAutomaticConflictResolution(STORE_NAME, DataSource.ReadCacheOrNetwork,
+        ISavedGameClient savedGameClient = PlayGamesPlatform.Instance.SavedGame;
+        savedGameClient.OpenWithAutomaticConflictResolution(STORE_NAME, DataSource.ReadCacheOrNetwork,
                     ConflictResolutionStrategy.UseLongestPlaytime, (status, game) =>
                     {
                         if (status == SavedGameRequestStatus.Success)
