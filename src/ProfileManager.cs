@@ -12,7 +12,7 @@ public class ProfileManager : Singleton<ProfileManager>
     private PlayerData playerData;
     private List<CaseData> cases;
     private List<PrizeData> prizes;
-    private static string PREFS = "LAST_PRIZE_TIME";
+    private static string LAST_PRIZE_TIME_KEY = "LAST_PRIZE_TIME";
 
     private PlayerDataIO playerDataIO;
     private Dialog profileLoadDialog;
@@ -54,7 +54,7 @@ public class ProfileManager : Singleton<ProfileManager>
 
         double currentTimeInSec = GetCurrentTimeInSec();
         // Without a saved time the value is 0, so a prize is available on first run.
-        double lastPrizeTimeInSec = SafePlayerPrefs.Get<double>(PREFS, PREFS);
+        double lastPrizeTimeInSec = SafePlayerPrefs.Get<double>(LAST_PRIZE_TIME_KEY, LAST_PRIZE_TIME_KEY);
         prizeAvailable = (currentTimeInSec > lastPrizeTimeInSec + showTimeIntervalInSec);
         Log.Info(TAG, "Check " + currentTimeInSec + ">" + lastPrizeTimeInSec + "+" + showTimeIntervalInSec);
         if (prizeAvailable)
@@ -453,7 +453,7 @@ public class ProfileManager : Singleton<ProfileManager>
         availablePrizeCount--;
         if(availablePrizeCount <= 0)
         {
-            SafePlayerPrefs.Set(PREFS, GetCurrentTimeInSec(), PREFS);
+            SafePlayerPrefs.Set(LAST_PRIZE_TIME_KEY, GetCurrentTimeInSec(), LAST_PRIZE_TIME_KEY);
         }
     }
 
