@@ -27,8 +27,8 @@ public class GooglePlayGameServices : IGameServices
             Log.Error(TAG, "User not authenticated");
             throw new Exception("User not authenticated");
         }
-        ISavedGameClient isgc = PlayGamesPlatform.Instance.SavedGame;
-        isgc.OpenWithAutomaticConflictResolution(STORE_NAME, DataSource.ReadCacheOrNetwork,
+        ISavedGameClient savedGameClient = PlayGamesPlatform.Instance.SavedGame;
+        savedGameClient.OpenWithAutomaticConflictResolution(STORE_NAME, DataSource.ReadCacheOrNetwork,
                     ConflictResolutionStrategy.UseLongestPlaytime, (status, game) =>
         {
             if (status == SavedGameRequestStatus.Success)
@@ -82,8 +82,8 @@ public class GooglePlayGameServices : IGameServices
         }
         var hashtable = new Hashtable();
         hashtable[SESSION_TOKEN] = sessionToken;
-        ISavedGameClient isgc = PlayGamesPlatform.Instance.SavedGame;
-        isgc.OpenWithAutomaticConflictResolution(STORE_NAME, DataSource.ReadCacheOrNetwork,
+        ISavedGameClient savedGameClient = PlayGamesPlatform.Instance.SavedGame;
+        savedGameClient.OpenWithAutomaticConflictResolution(STORE_NAME, DataSource.ReadCacheOrNetwork,
                     ConflictResolutionStrategy.UseLongestPlaytime, (status, game) =>
                     {
                         if (status == SavedGameRequestStatus.Success)
@@ -135,13 +135,13 @@ public class GooglePlayGameServices : IGameServices
     {
         Log.Info(TAG, "Parsing UserData " + str);
         var hashtable = new Hashtable();
-        var mas = str.Split(';');
-        foreach (var result in mas)
+        var entries = str.Split(';');
+        foreach (var entry in entries)
         {
             try
             {
-                var temp = result.Split(new[] { '=' }, 2);
-                hashtable[temp[0]] = temp[1];
+                var keyAndValue = entry.Split(new[] { '=' }, 2);
+                hashtable[keyAndValue[0]] = keyAndValue[1];
             }
             catch (Exception e)
             {

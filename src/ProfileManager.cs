@@ -12,7 +12,7 @@ public class ProfileManager : Singleton<ProfileManager>
     private PlayerData playerData;
     private List<CaseData> cases;
     private List<PrizeData> prizes;
-    private static string PREFS = "LAST_PRIZE_TIME";
+    private static string LAST_PRIZE_TIME_KEY = "LAST_PRIZE_TIME";
 
     private PlayerDataIO playerDataIO;
     private Dialog profileLoadDialog;
@@ -35,7 +35,7 @@ public class ProfileManager : Singleton<ProfileManager>
 
         // Firing ready here lets listeners use PlayerData; the token is stored first, so a save
         // started by a listener during publish has it.
-        print(("Prize loaded, count:= ") + prizes.Count);
+        print("Prize loaded, count:= " + prizes.Count);
         token = SessionToken.Get();
         EventPublisher.Publish(new ProfileManagerReadyEvent());
     }
@@ -54,7 +54,7 @@ public class ProfileManager : Singleton<ProfileManager>
 
         double currentTimeInSec = GetCurrentTimeInSec();
         // Without a saved time the value is 0, so a prize is available on first run.
-        double lastPrizeTimeInSec = SafePlayerPrefs.Get<double>(PREFS, PREFS);
+        double lastPrizeTimeInSec = SafePlayerPrefs.Get<double>(LAST_PRIZE_TIME_KEY, LAST_PRIZE_TIME_KEY);
         prizeAvailable = (currentTimeInSec > lastPrizeTimeInSec + showTimeIntervalInSec);
         Log.Info(TAG, "Check " + currentTimeInSec + ">" + lastPrizeTimeInSec + "+" + showTimeIntervalInSec);
         if (prizeAvailable)
@@ -126,11 +126,11 @@ public class ProfileManager : Singleton<ProfileManager>
     /// <summary>
     /// Looks through the full case catalog, not just the player's cases.
     /// </summary>
-    private CaseData GetCaseByCode(int inventoryCode)
+    private CaseData GetCaseByCode(int caseCode)
     {
         foreach (CaseData caseData in cases)
         {
-            if (caseData.NumberCode == inventoryCode)
+            if (caseData.NumberCode == caseCode)
             {
                 return caseData;
             }
@@ -400,7 +400,7 @@ public class ProfileManager : Singleton<ProfileManager>
         // stays the same as well.
         if(points - playerData.Points > 40000)
         {
-            Singleton<StatisticsManager>.Instance.LogEvent(("Incorrect points"), (points - playerData.Points) + "", null);
+            Singleton<StatisticsManager>.Instance.LogEvent("Incorrect points", (points - playerData.Points) + "", null);
             return;
         }
 
@@ -453,7 +453,7 @@ public class ProfileManager : Singleton<ProfileManager>
         availablePrizeCount--;
         if(availablePrizeCount <= 0)
         {
-            SafePlayerPrefs.Set(PREFS, GetCurrentTimeInSec(), PREFS);
+            SafePlayerPrefs.Set(LAST_PRIZE_TIME_KEY, GetCurrentTimeInSec(), LAST_PRIZE_TIME_KEY);
         }
     }
 
