@@ -36,7 +36,7 @@ public static class PhotonNetwork
     public static PhotonPlayer[] playerList { get { List<PhotonPlayer> all = new List<PhotonPlayer>(others); if (inRoom) all.Insert(0, localPlayer); return all.ToArray(); } }
     public static PhotonPlayer[] otherPlayers { get { return others.ToArray(); } }
     /// <summary>The shared clock: UnityEngine.Time.time.</summary>
-    public static double time { get { return (double)Time.time; } }
+    public static double time { get { return Time.time; } }
     /// <summary>The round trip to the server in ms: none here, the server being this machine.</summary>
     public static int GetPing() { return 0; }
 
