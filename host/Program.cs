@@ -140,12 +140,10 @@ namespace Host
 
         private static bool Matches(GameObject go, string[] path)
         {
-            {
-                Transform t = go.transform;
-                int i = path.Length - 1;
-                while (i >= 0 && t != null && t.name == path[i]) { t = t.parent; i--; }
-                return i < 0;
-            }
+            Transform t = go.transform;
+            int i = path.Length - 1;
+            while (i >= 0 && t != null && t.name == path[i]) { t = t.parent; i--; }
+            return i < 0;
         }
 
         private static void Show(GameObject go, int depth, StringBuilder output)
