@@ -121,16 +121,16 @@ namespace Host
                 group.SetSctive(position == WeaponController.WeaponPosition.Primary);
                 foreach (PrefabContainer.WeaponContainer weapon in catalogue.weapons) {
                     if (weapon.weaponData.weaponType != position) continue;
-                    GameObject get = SceneBuilder.Child(group.weaponInfoGroup, "info" + weapon.weaponData.name);
-                    get.AddComponent<Image>();
-                    get.AddComponent<UI_Selectable>();
-                    UI_WeaponInfoItem info = SceneBuilder.Child(get, "panel").AddComponent<UI_WeaponInfoItem>();
+                    GameObject infoTab = SceneBuilder.Child(group.weaponInfoGroup, "info" + weapon.weaponData.name);
+                    infoTab.AddComponent<Image>();
+                    infoTab.AddComponent<UI_Selectable>();
+                    UI_WeaponInfoItem info = SceneBuilder.Child(infoTab, "panel").AddComponent<UI_WeaponInfoItem>();
                     info.weapon = weapon.weaponData.name;
                     SceneBuilder.Fill(info, 3);
                     Fader(info.imageLocked);
-                    UI_WeaponInfoGet infoGet = get.AddComponent<UI_WeaponInfoGet>();
+                    UI_WeaponInfoGet infoGet = infoTab.AddComponent<UI_WeaponInfoGet>();
                     infoGet.UI_weaponInfo = info;
-                    infoGet.imageIcon = SceneBuilder.Child(get, "imageIcon").AddComponent<Image>();
+                    infoGet.imageIcon = SceneBuilder.Child(infoTab, "imageIcon").AddComponent<Image>();
 
                     GameObject go = SceneBuilder.Child(group.gameObject, weapon.weaponData.name.ToString());
                     go.AddComponent<Image>();

@@ -70,7 +70,7 @@ namespace UnityEngine
         public void CombineMeshes(CombineInstance[] combine, bool mergeSubMeshes, bool useMatrices)
         {
             List<Vector3> v = new List<Vector3>(), n = new List<Vector3>();
-            List<Vector2> a = new List<Vector2>(), b = new List<Vector2>();
+            List<Vector2> uvs = new List<Vector2>(), uv2s = new List<Vector2>();
             List<int> t = new List<int>();
             foreach (CombineInstance ci in combine)
             {
@@ -79,15 +79,15 @@ namespace UnityEngine
                 int offset = v.Count;
                 foreach (Vector3 p in ci.mesh.verts) v.Add(m.MultiplyPoint3x4(p));
                 foreach (Vector3 p in ci.mesh.norms) n.Add(m.MultiplyVector(p).normalized);
-                a.AddRange(ci.mesh.uv0);
-                b.AddRange(ci.mesh.uv1);
+                uvs.AddRange(ci.mesh.uv0);
+                uv2s.AddRange(ci.mesh.uv1);
                 foreach (int i in ci.mesh.tris) t.Add(i + offset);
             }
             if (v.Count > 65535) throw new ArgumentException("Mesh.CombineMeshes: more than 65535 vertices in a 16-bit index mesh.");
             verts = v.ToArray();
             norms = n.ToArray();
-            uv0 = a.ToArray();
-            uv1 = b.ToArray();
+            uv0 = uvs.ToArray();
+            uv1 = uv2s.ToArray();
             tris = t.ToArray();
             RecalculateBounds();
         }
