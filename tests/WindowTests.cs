@@ -18,11 +18,6 @@ public class WindowTests : GameTest
         windows = UI_WindwosManager.instance;
     }
 
-    private bool LayerShown(CanvasGroupType type)
-    {
-        return UI_PlayMenuController.instance.GetComponent<UI_CanvasGroupController>().listCanvasGroup.Find(l => l.canvasType == type).isActive;
-    }
-
     [Fact]
     public void AHigherRankQueuesTheShownWindowWhichComesBackWhenTheLifetimeEnds()
     {
